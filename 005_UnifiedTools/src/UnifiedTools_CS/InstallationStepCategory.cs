@@ -1,0 +1,12 @@
+namespace UnifiedTools_CS
+{
+    /// <summary>
+    /// Category that an installation step belongs to.
+    /// </summary>
+    public enum InstallationStepCategory
+    {
+        MDTConfig,
+        Config,
+        MainInstaller
+    }
+}

@@ -1,0 +1,46 @@
+namespace DramevanPlayer.Helpers {
+	using System;
+	using System.IO;
+	using System.Reflection;
+
+	public class Native {
+		/// <summary>
+		/// Extracts the decoder DLL that matches the process bitness into the temp folder. The file
+		/// name carries the assembly version, so an existing file for the same version is reused.
+		/// Returns null on any failure.
+		/// </summary>
+		public static string ExportJpegDecoder() {
+			try {
+				Assembly _assembly = System.Reflection.Assembly.GetExecutingAssembly();
+				AssemblyName _assemblyName = new AssemblyName(_assembly.FullName);
+				var TempFolderPath = Path.GetTempPath();
+				// IntPtr.Size is 8 in a 64-bit process and 4 in a 32-bit one.
+				var DllName = (8 == IntPtr.Size) ? "dramevanJpgDc64.dll" : "dramevanJpgDc32.dll";
+				var TempFilePath = TempFolderPath + DllName + "." + _assemblyName.Version;
+				if (File.Exists(TempFilePath)) {
+					return TempFilePath;
+				}
+				var manifestResourceNames = _assembly.GetManifestResourceNames();
+				var stream = _assembly.GetManifestResourceStream("DramevanPlayer.Native." + DllName);
+				// If the copy fails partway, the partial file stays behind, and later calls return
+				// it as if it were complete.
+				using (var DllFile = File.Create(TempFilePath)) {
+					var buffer = new byte[18];
+					var ByteCount = (int)stream.Length;
+					while (0 < ByteCount) {
+						int cbToRead = Math.Min(buffer.Length, ByteCount);
+						stream.Read(buffer, 0, cbToRead);
+						DllFile.Write(buffer, 0, cbToRead);
+						ByteCount -= cbToRead;
+					}
+					DllFile.Flush();
+				}
+				return TempFilePath;
+			} catch (Exception ex) {
+				var e = new Exception("Could not load native JpegDecoder", ex);
+				App.LogToServer(e);
+			}
+			return null;
+		}
+	}
+}

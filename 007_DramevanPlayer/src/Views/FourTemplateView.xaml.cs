@@ -1,0 +1,15 @@
+namespace DramevanPlayer.Views
+{
+    using System.Windows.Controls;
+
+    public partial class FourTemplateView : UserControl
+    {
+        /// <summary>
+        /// The layout is fixed; this view has no code-behind logic.
+        /// </summary>
+        public FourTemplateView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

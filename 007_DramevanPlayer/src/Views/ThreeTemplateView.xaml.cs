@@ -1,0 +1,14 @@
+namespace DramevanPlayer.Views
+{
+    using System.Windows.Controls;
+    public partial class ThreeTemplateView : UserControl
+    {
+        /// <summary>
+        /// The layout is fixed; this view has no code-behind logic.
+        /// </summary>
+        public ThreeTemplateView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace LegacyContentConverter
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,272 @@
+namespace ObbeNor
+{
+    /// <summary>
+    /// Values are explicit and positional, so inserting a member without its own number would not
+    /// shift the others; reusing or changing an existing number changes which parameter that number
+    /// names.
+    /// </summary>
+    internal enum VSParameterEnum
+    {
+        DeviceUsed = 0,
+        PlatformUsed = 1,
+        RunningMode = 2,
+        ClientWarning = 3,
+        ServerVersion = 4,
+        AirwayBlockage = 5,
+        AuscultationFocus = 6,
+        Bleeding = 7,
+        BleedingRate = 8,
+        BPCuffCalibrationResult = 9,
+        BPCuffGain = 10,
+        BPCuffPressure = 11,
+
+        /// <summary>
+        /// Members prefixed BU are grouped together from 12 to 40; new ones added elsewhere keep
+        /// their own numbers and do not have to sit in this range.
+        /// </summary>
+        BUBatteries = 12,
+        BUBatteryStatus = 13,
+        BUBoardControllerVersion = 14,
+        BUBuildStamp = 15,
+        BUHardwareVersion = 16,
+        BUHostName = 17,
+        BUClientConnected = 18,
+        BUSerial = 19,
+        BUSystemVersion = 20,
+        BUUID = 21,
+        BUWiFiMac = 22,
+        BUWiFiIp = 23,
+        BUWiFiSsid = 24,
+        BUWiFiFrequency = 25,
+        BUWiFiSignalStrength = 26,
+        BUWiFiStatus = 27,
+        BUWiredMac = 28,
+        BUWiredIp = 29,
+        BUWiredStatus = 30,
+        BUConnectToSsid = 31,
+        /// <summary>
+        /// BUConnectToPassword names a parameter that carries a WiFi password, so its value should
+        /// not be written to logs.
+        /// </summary>
+        BUConnectToPassword = 32,
+        BUEventConnectToWiFi = 33,
+        BUConnectAudio = 34,
+        BUDisconnectAudio = 35,
+        BUConnectAudioToIP = 36,
+        AudioRTPBufferTimeMs = 37,
+        BUMicStatus = 38,
+        BUAudioConnected = 39,
+        BUEnableStreams = 40,
+
+        /// <summary>
+        /// Names beginning with Event appear throughout the list, not only here, so the prefix and
+        /// not the position marks an event parameter.
+        /// </summary>
+        EventServerPing = 41,
+        EventCheckedPulseCarotid = 42,
+        EventCheckedPulseBrachialLeft = 43,
+        EventCheckedPulseBrachialRight = 44,
+        EventCheckedPulseRadialLeft = 45,
+        EventCheckedPulseRadialRight = 46,
+        ChestRise = 47,
+        ClientHostname = 48,
+        CompleteFilteredLog = 49,
+        CPRmeterConnected = 50,
+        CurrentManikinType = 51,
+        CurrentManikinTypeStr = 52,
+        CurrentSoundRouting = 53,
+        Cyanosis = 54,
+        CyanosisThreshold = 55,
+        CyanosisLevel = 56,
+        EventActivateWaiting = 57,
+        EventCancelWaiting = 58,
+        EventCompression = 59,
+        EventBUBatteryCritical = 60,
+        EventBUBatteryFatal = 61,
+        EventBUBatteryLow = 62,
+        EventBUPowerDownFromRC = 63,
+        EventBUPoweringDown = 64,
+        EventCalibrateCuff = 65,
+        EventGroupCount = 66,
+        EventHeadTilt = 67,
+        EventJawThrust = 68,
+        EventNewLogFile = 69,
+        EventReqCompleteLog = 70,
+        EventSaveCustomState = 71,
+        EventCprSingleCompression = 72,
+        EventVentilationLeft = 73,
+        EventVentilationRight = 74,
+        SingleVentilationLeft = 75,
+        SingleVentilationRight = 76,
+        EventBPMeasured = 77,
+
+        ExhaleCO2 = 78,
+        Instructor = 79,
+        IOSoftwareVersion = 80,
+        Language = 81,
+        LastActivateTime = 82,
+        LegacyIAEnablePacing = 83,
+        LegacyIAPacingSpike = 84,
+        LegacyIAEnableExhaleInhale = 85,
+        LegacyIAEventExhale = 86,
+        LegacyIAEventInhale = 87,
+        LineInVolume = 88,
+        LinkBoxName = 89,
+        SessionSyncStatus = 90,
+        LogDeleteEntry = 91,
+        LogEventTime = 92,
+        ManikinBatteryStatus = 93,
+        ManikinPower = 94,
+        EventManikinShaked = 95,
+        ManikinState = 96,
+        ManikinUpdateProgress = 97,
+        ManikinUpdateInfo = 98,
+        ManikinUpdateInfos = 99,
+        ManikinUpdate = 100,
+        ManikinUpdateResult = 101,
+        MovementRate = 102,
+        NewLogEvent = 103,
+        PalpatingPulseBrachial = 104,
+        PalpatingPulseCarotid = 105,
+        PalpatingPulseFemoral = 106,
+        PalpatingPulseRadial = 107,
+        Participant1 = 108,
+        Participant2 = 109,
+        Participant3 = 110,
+        PMAttach3leadECG = 111,
+        PMObtain12leadECG = 112,
+        PMAttachABPSensor = 113,
+        PMAttachPulseOximeter = 114,
+        PMAttachNIBPCuff = 115,
+        Pneumothorax = 116,
+        PneumothoraxStrength = 117,
+        ServerBuildStamp = 118,
+        ServerSystemVersion = 119,
+        SessionName = 120,
+        SessionState = 121,
+        SessionTime = 122,
+        SessionTimeFactor = 123,
+        StomachDistension = 124,
+        SystemTime = 125,
+        SystemTimeLocation = 126,
+        SetManikinType = 127,
+        StateChangeCommands = 128,
+        StateCount = 129,
+        StateName = 130,
+        ValidateParametersEnabled = 131,
+        TestPacingSpike = 132,
+        ThemeCount = 133,
+        ThemeId = 134,
+        ThemeName = 135,
+        TongueEdema = 136,
+        TongueEdemaStrength = 137,
+        TransitionProgress = 138,
+        UrineStrength = 139,
+        Urine = 140,
+        UseFahrenheit = 141,
+        Uterus = 142,
+        UterusStrength = 143,
+        VirtualServer = 144,
+        WaitingStateId = 145,
+
+        /// <summary>
+        /// The Realtime compression values continue the main numbering at 146, with gaps only as
+        /// blank lines, not skipped numbers.
+        /// </summary>
+        RealtimeCompressionDepth = 146,
+        RealtimeCompressionCount = 147,
+        RealtimeCompressionRate = 148,
+        RealtimeCompressionStarted = 149,
+        RealtimeCompressionForce = 150,
+
+        RealtimeCompressionReleaseDepthEvent = 151,
+        RealtimeCompressionPeakDepthEvent = 152,
+
+        CompShallowFeedbackLevel2 = 153,
+        CompLeaningFeedbackLevel2 = 154,
+
+        RealtimeInactivityTime = 155,
+
+        RealtimeCompressionPeakDepth = 156,
+        RealtimeCompressionReleaseDepth = 157,
+        RealtimeCompressionReleaseForce = 158,
+        RealtimeVentilationVolume = 159,
+
+        ECGConfig = 160,
+        HR = 161,
+        RR = 162,
+        BP = 163,
+        MaxBP = 164,
+        MovementState = 165,
+        CompressorOn = 166,
+        CompressorSetting = 167,
+        Seizure = 168,
+        LungSoundLeft = 169,
+        LungSoundRight = 170,
+        VocalSound = 171,
+        EventPlayVocalSound = 172,
+        VocalSoundPlaying = 173,
+        VocalSoundProgress = 174,
+        VocalSoundRepeat = 175,
+        EventGetManikinType = 176,
+        EventPlayKorotkoffSound = 177,
+        KorotkoffSound = 178,
+        ScenarioCommand = 179,
+        ScenarioCommandResult = 180,
+        ScenarioView = 181,
+        ScenarioFrameName = 182,
+        ScenarioFrameDesc = 183,
+        ScenarioFrameTime = 184,
+        ScenarioEventsViewTime = 185,
+        ScenarioViewItemRemoved = 186,
+        ScenarioViewItemCount = 187,
+        ScenarioViewItemTrigger = 188,
+        ScenarioViewItemHighlight = 189,
+        ScenarioWarning = 190,
+        ScenarioInstructorPopup = 191,
+        ScenarioTrends = 192,
+        ParamsRefreshing = 193,
+
+        /// <summary>
+        /// 197 is the highest number before the dependent block, so new independent parameters take
+        /// 198 and up to stay below 1000.
+        /// </summary>
+        BUConnectToAdhoc = 194,
+        BUConnectToChannel = 195,
+        BUWiFiChannel = 196,
+        BUWiFiState = 197,
+
+        /// <summary>
+        /// The marker member 1000 separates the two ranges: a value above it is a dependent
+        /// parameter and a value below it is not, so a range check can use this member as the
+        /// boundary.
+        /// </summary>
+        __StartOfDependentParameters = 1000,
+        /// <summary>
+        /// Dependent parameters start at 1001, one above the marker, and run in sequence to 1021
+        /// with no gaps.
+        /// </summary>
+        BPSystolic = 1001,
+        BPDiastolic = 1002,
+        PulseCentral = 1003,
+        PulsePeripheral = 1004,
+        OverridePulse = 1005,
+        MaxBPSystolic = 1006,
+        MaxBPDiastolic = 1007,
+        SeizureOn = 1008,
+        SeizureType = 1009,
+        SeizureStrength = 1010,
+        Rhythm = 1011,
+        ExtraSystoleType = 1012,
+        ExtraSystoleProbability = 1013,
+        VFAmplitude = 1014,
+        AVBlockRatio = 1015,
+        ACArtifacts = 1016,
+        MuscularArtifacts = 1017,
+        HyperkalemiaSeverity = 1018,
+        AsystoleType = 1019,
+        StElevation = 1020,
+        PEA = 1021
+    
+}
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Data.Entity.Migrations;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.Security;
+using Dramevan.Repositories.Migrations;
+using Dramevan.Web.Helpers;
+namespace Dramevan.Web.Filters
+{
+    public class UpdateDatabaseFilter:ActionFilterAttribute
+    {
+        public override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            var migrator = new DbMigrator(new Configuration());
+            var pendingMigrations = migrator.GetPendingMigrations();
+            if (pendingMigrations.Count() > 0 || (Membership.GetAllUsers().Count == 0 && ! SiteConfiguration.IsSimViewer))
+            {
+                filterContext.Result = new RedirectToRouteResult(new RouteValueDictionary
+                {{"controller", "UpdateDatabase"}, {"action", "Index"}});
+                
+            }
+         
+        }
+    }
+}
