@@ -63,7 +63,7 @@ namespace Dramevan.Net
                             // Only IPv4 addresses in the Preferred state count; tentative or
                             // duplicate ones are skipped until a later change settles them.
                             if (addr.Address.AddressFamily == AddressFamily.InterNetwork &&
-                                addr.DuplicateAddressDetectionState == DuplicateAddressDetectionState.Preferred)
+                                _IsPreferred(addr))
                             {
                                 newAddrs.Add(addr.Address);
 
@@ -84,6 +84,22 @@ namespace Dramevan.Net
 
             // The fresh set replaces the old one, so later diffs compare against this scan.
             _addresses = newAddrs;
+        }
+
+        /// <summary>
+        /// Mono on Linux does not report the duplicate-address state and throws instead; there an
+        /// address counts as preferred.
+        /// </summary>
+        protected static bool _IsPreferred(UnicastIPAddressInformation addr)
+        {
+            try
+            {
+                return addr.DuplicateAddressDetectionState == DuplicateAddressDetectionState.Preferred;
+            }
+            catch (NotImplementedException)
+            {
+                return true;
+            }
         }
 
         protected void _AddressChangedCallback(object sender, EventArgs e)
