@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using LiquidTechnologies.Runtime.Silverlight50;
-using LiquidTechnologies.Runtime.Silverlight50.Conversions;
+using static LiquidTechnologies.Runtime.Silverlight50.Conversions;
 using LiquidTechnologies.Runtime.Silverlight50.Schema;
 using LiquidTechnologies.Runtime.Silverlight50.BadgerFish;
 using Zalrevel.ManikinCapabilities;
