@@ -93,6 +93,18 @@ namespace Zalrevel.UnifiedLogLib
             ///         
             /// </summary>
             WRONG = 2,
+            Correct = CORRECT,
+            Wrong = WRONG,
+            Incorrect = WRONG,
+            INCORRECT = WRONG,
+            NotCorrect = WRONG,
+            NotApplicable = NOT_APPLICABLE,
+            Neutral = NOT_APPLICABLE,
+            None = NOT_APPLICABLE,
+            NOT_RELEVANT = NOT_APPLICABLE,
+            Undefined = NOT_APPLICABLE,
+            UNDEFINED = NOT_APPLICABLE,
+            Unset = NOT_APPLICABLE,
         }
         
         /// <summary>
@@ -131,6 +143,10 @@ namespace Zalrevel.UnifiedLogLib
             ///         
             /// </summary>
             new_ = 3,
+            Init = ORIGINAL,
+            NORMAL = ORIGINAL,
+            Edited = EDITED,
+            New = new_,
         }
         
         /// <summary>
@@ -372,6 +388,18 @@ namespace Zalrevel.UnifiedLogLib
             ///         
             /// </summary>
             event_ = 32,
+            Compression = 33,
+            Ventilation = 34,
+            SessionInfo = 35,
+            SessionScore = 36,
+            SessionStatistics = 37,
+            ShockRejected = 38,
+            ShockAccepted = 39,
+            Shock = 40,
+            AEDPadsLoose = 41,
+            AEDPadsOK = 42,
+            AEDEvent = 43,
+            EventLogSet = 44,
         }
         
         /// <summary>
@@ -1803,6 +1831,45 @@ namespace Zalrevel.UnifiedLogLib
             ///         
             /// </summary>
             AedInterferenceScoreReduction = 202,
+            CompressionMeanRate = 203,
+            CompMsecsToPeakDepth = 204,
+            CompAbsoluteDepth = 205,
+            CompRelativeDepth = 206,
+            TimeSessionEnd = 207,
+            TimeEnd = 208,
+            HandsPositionError = 209,
+            TimeSessionStart = 210,
+            SessionTime = 211,
+            ScenarioID = 212,
+            ParticipantName = 213,
+            TotalResult = 214,
+            CompressionTotalScore = 215,
+            VentilationTotalScore = 216,
+            CategoryThreshBasic = 217,
+            CategoryThreshAdvanced = 218,
+            fFlowTimePercentage = 219,
+            CompressionCount = 220,
+            CompressionMeanDepth = 221,
+            CompressionSDevDepth = 222,
+            CompressionCorrectRelease = 223,
+            CorrectCompDepth = 224,
+            CorrectCompRate = 225,
+            VentilationCount = 226,
+            VentilationMeanVolume = 227,
+            VentilationClassCorrectVolume = 228,
+            VentilationClassTooMuchVolume = 229,
+            VentilationClassUnderVolume = 230,
+            VentilationMeanRate = 231,
+            InactivityTimeSeconds = 232,
+            InactivityAverageTimeSeconds = 233,
+            CycleCount = 234,
+            CorrectHandPos = 235,
+            AED_Event = 236,
+            AED_EventType = 237,
+            AED_ECGType = 238,
+            VentilationTime = 239,
+            VentilationVolume = 240,
+            EpochTimeInMsec = 241,
         }
         
         /// <summary>
@@ -1985,6 +2052,11 @@ namespace Zalrevel.UnifiedLogLib
             ///           @desc: Constant value for the TYPEUnit enumeration
             ///         </summary>
             J = 21,
+            TimeSecond = 22,
+            TimeMillisecond1970 = 23,
+            Meter2xHundredth = 24,
+            ventilationsPerMin = 25,
+            ENUM_GLUNIT_BINARYDEPTHS = 26,
         }
         
         /// <summary>
@@ -2497,6 +2569,66 @@ namespace Zalrevel.UnifiedLogLib
                 // "Event" back to event_.
                 return "Event";
             }
+            else
+            if (workingValue == TYPEEvent.Compression)
+            {
+                return "Compression";
+            }
+            else
+            if (workingValue == TYPEEvent.Ventilation)
+            {
+                return "Ventilation";
+            }
+            else
+            if (workingValue == TYPEEvent.SessionInfo)
+            {
+                return "SessionInfo";
+            }
+            else
+            if (workingValue == TYPEEvent.SessionScore)
+            {
+                return "SessionScore";
+            }
+            else
+            if (workingValue == TYPEEvent.SessionStatistics)
+            {
+                return "SessionStatistics";
+            }
+            else
+            if (workingValue == TYPEEvent.ShockRejected)
+            {
+                return "ShockRejected";
+            }
+            else
+            if (workingValue == TYPEEvent.ShockAccepted)
+            {
+                return "ShockAccepted";
+            }
+            else
+            if (workingValue == TYPEEvent.Shock)
+            {
+                return "Shock";
+            }
+            else
+            if (workingValue == TYPEEvent.AEDPadsLoose)
+            {
+                return "AEDPadsLoose";
+            }
+            else
+            if (workingValue == TYPEEvent.AEDPadsOK)
+            {
+                return "AEDPadsOK";
+            }
+            else
+            if (workingValue == TYPEEvent.AEDEvent)
+            {
+                return "AEDEvent";
+            }
+            else
+            if (workingValue == TYPEEvent.EventLogSet)
+            {
+                return "EventLogSet";
+            }
             throw new LtInvalidValueException(("Unknown enumeration value for Zalrevel.UnifiedLogLib.Enumerations.TYPEEvent [" 
                             + (enumValue + "]")));
         }
@@ -2577,6 +2709,30 @@ namespace Zalrevel.UnifiedLogLib
                 // "Event" with a capital letter, matching what ToString writes for event_.
                 case "Event":
                     return TYPEEvent.event_;
+                case "Compression":
+                    return TYPEEvent.Compression;
+                case "Ventilation":
+                    return TYPEEvent.Ventilation;
+                case "SessionInfo":
+                    return TYPEEvent.SessionInfo;
+                case "SessionScore":
+                    return TYPEEvent.SessionScore;
+                case "SessionStatistics":
+                    return TYPEEvent.SessionStatistics;
+                case "ShockRejected":
+                    return TYPEEvent.ShockRejected;
+                case "ShockAccepted":
+                    return TYPEEvent.ShockAccepted;
+                case "Shock":
+                    return TYPEEvent.Shock;
+                case "AEDPadsLoose":
+                    return TYPEEvent.AEDPadsLoose;
+                case "AEDPadsOK":
+                    return TYPEEvent.AEDPadsOK;
+                case "AEDEvent":
+                    return TYPEEvent.AEDEvent;
+                case "EventLogSet":
+                    return TYPEEvent.EventLogSet;
             }
             throw new LtInvalidValueException(("Unknown enumeration value for Zalrevel.UnifiedLogLib.Enumerations.TYPEEvent [" 
                             + (enumValue + "]")));
@@ -2771,6 +2927,31 @@ namespace Zalrevel.UnifiedLogLib
                 // a lower-case "j" throws.
                 return "J";
             }
+            else
+            if (workingValue == TYPEUnit.TimeSecond)
+            {
+                return "timeSecond";
+            }
+            else
+            if (workingValue == TYPEUnit.TimeMillisecond1970)
+            {
+                return "timeMillisecond1970";
+            }
+            else
+            if (workingValue == TYPEUnit.Meter2xHundredth)
+            {
+                return "meter2xHundredth";
+            }
+            else
+            if (workingValue == TYPEUnit.ventilationsPerMin)
+            {
+                return "ventilationsPerMin";
+            }
+            else
+            if (workingValue == TYPEUnit.ENUM_GLUNIT_BINARYDEPTHS)
+            {
+                return "ENUM_GLUNIT_BINARYDEPTHS";
+            }
             throw new LtInvalidValueException(("Unknown enumeration value for Zalrevel.UnifiedLogLib.Enumerations.TYPEUnit [" 
                             + (enumValue + "]")));
         }
@@ -2829,6 +3010,16 @@ namespace Zalrevel.UnifiedLogLib
                     return TYPEUnit.Ml;
                 case "J":
                     return TYPEUnit.J;
+                case "timeSecond":
+                    return TYPEUnit.TimeSecond;
+                case "timeMillisecond1970":
+                    return TYPEUnit.TimeMillisecond1970;
+                case "meter2xHundredth":
+                    return TYPEUnit.Meter2xHundredth;
+                case "ventilationsPerMin":
+                    return TYPEUnit.ventilationsPerMin;
+                case "ENUM_GLUNIT_BINARYDEPTHS":
+                    return TYPEUnit.ENUM_GLUNIT_BINARYDEPTHS;
             }
             throw new LtInvalidValueException(("Unknown enumeration value for Zalrevel.UnifiedLogLib.Enumerations.TYPEUnit [" 
                             + (enumValue + "]")));
@@ -3872,6 +4063,201 @@ namespace Zalrevel.UnifiedLogLib
                 return "aedInterferenceScoreReduction";
             }
             // Reached for any number outside 0 to 202, or any number with no branch above.
+            else
+            if (workingValue == TYPEEventParam.CompressionMeanRate)
+            {
+                return "compressionMeanRate";
+            }
+            else
+            if (workingValue == TYPEEventParam.CompMsecsToPeakDepth)
+            {
+                return "compMsecsToPeakDepth";
+            }
+            else
+            if (workingValue == TYPEEventParam.CompAbsoluteDepth)
+            {
+                return "compAbsoluteDepth";
+            }
+            else
+            if (workingValue == TYPEEventParam.CompRelativeDepth)
+            {
+                return "compRelativeDepth";
+            }
+            else
+            if (workingValue == TYPEEventParam.TimeSessionEnd)
+            {
+                return "timeSessionEnd";
+            }
+            else
+            if (workingValue == TYPEEventParam.TimeEnd)
+            {
+                return "timeEnd";
+            }
+            else
+            if (workingValue == TYPEEventParam.HandsPositionError)
+            {
+                return "handsPositionError";
+            }
+            else
+            if (workingValue == TYPEEventParam.TimeSessionStart)
+            {
+                return "timeSessionStart";
+            }
+            else
+            if (workingValue == TYPEEventParam.SessionTime)
+            {
+                return "sessionTime";
+            }
+            else
+            if (workingValue == TYPEEventParam.ScenarioID)
+            {
+                return "scenarioID";
+            }
+            else
+            if (workingValue == TYPEEventParam.ParticipantName)
+            {
+                return "participantName";
+            }
+            else
+            if (workingValue == TYPEEventParam.TotalResult)
+            {
+                return "totalResult";
+            }
+            else
+            if (workingValue == TYPEEventParam.CompressionTotalScore)
+            {
+                return "compressionTotalScore";
+            }
+            else
+            if (workingValue == TYPEEventParam.VentilationTotalScore)
+            {
+                return "ventilationTotalScore";
+            }
+            else
+            if (workingValue == TYPEEventParam.CategoryThreshBasic)
+            {
+                return "categoryThreshBasic";
+            }
+            else
+            if (workingValue == TYPEEventParam.CategoryThreshAdvanced)
+            {
+                return "categoryThreshAdvanced";
+            }
+            else
+            if (workingValue == TYPEEventParam.fFlowTimePercentage)
+            {
+                return "fFlowTimePercentage";
+            }
+            else
+            if (workingValue == TYPEEventParam.CompressionCount)
+            {
+                return "compressionCount";
+            }
+            else
+            if (workingValue == TYPEEventParam.CompressionMeanDepth)
+            {
+                return "compressionMeanDepth";
+            }
+            else
+            if (workingValue == TYPEEventParam.CompressionSDevDepth)
+            {
+                return "compressionSDevDepth";
+            }
+            else
+            if (workingValue == TYPEEventParam.CompressionCorrectRelease)
+            {
+                return "compressionCorrectRelease";
+            }
+            else
+            if (workingValue == TYPEEventParam.CorrectCompDepth)
+            {
+                return "correctCompDepth";
+            }
+            else
+            if (workingValue == TYPEEventParam.CorrectCompRate)
+            {
+                return "correctCompRate";
+            }
+            else
+            if (workingValue == TYPEEventParam.VentilationCount)
+            {
+                return "ventilationCount";
+            }
+            else
+            if (workingValue == TYPEEventParam.VentilationMeanVolume)
+            {
+                return "ventilationMeanVolume";
+            }
+            else
+            if (workingValue == TYPEEventParam.VentilationClassCorrectVolume)
+            {
+                return "ventilationClassCorrectVolume";
+            }
+            else
+            if (workingValue == TYPEEventParam.VentilationClassTooMuchVolume)
+            {
+                return "ventilationClassTooMuchVolume";
+            }
+            else
+            if (workingValue == TYPEEventParam.VentilationClassUnderVolume)
+            {
+                return "ventilationClassUnderVolume";
+            }
+            else
+            if (workingValue == TYPEEventParam.VentilationMeanRate)
+            {
+                return "ventilationMeanRate";
+            }
+            else
+            if (workingValue == TYPEEventParam.InactivityTimeSeconds)
+            {
+                return "inactivityTimeSeconds";
+            }
+            else
+            if (workingValue == TYPEEventParam.InactivityAverageTimeSeconds)
+            {
+                return "inactivityAverageTimeSeconds";
+            }
+            else
+            if (workingValue == TYPEEventParam.CycleCount)
+            {
+                return "cycleCount";
+            }
+            else
+            if (workingValue == TYPEEventParam.CorrectHandPos)
+            {
+                return "correctHandPos";
+            }
+            else
+            if (workingValue == TYPEEventParam.AED_Event)
+            {
+                return "aed_Event";
+            }
+            else
+            if (workingValue == TYPEEventParam.AED_EventType)
+            {
+                return "aed_EventType";
+            }
+            else
+            if (workingValue == TYPEEventParam.AED_ECGType)
+            {
+                return "aed_ECGType";
+            }
+            else
+            if (workingValue == TYPEEventParam.VentilationTime)
+            {
+                return "ventilationTime";
+            }
+            else
+            if (workingValue == TYPEEventParam.VentilationVolume)
+            {
+                return "ventilationVolume";
+            }
+            else
+            if (workingValue == TYPEEventParam.EpochTimeInMsec)
+            {
+                return "epochTimeInMsec";
+            }
             throw new LtInvalidValueException(("Unknown enumeration value for Zalrevel.UnifiedLogLib.Enumerations.TYPEEventParam [" 
                             + (enumValue + "]")));
         }
@@ -4291,6 +4677,84 @@ namespace Zalrevel.UnifiedLogLib
                     return TYPEEventParam.VirtualRescuerInterferenceScoreReduction;
                 case "aedInterferenceScoreReduction":
                     return TYPEEventParam.AedInterferenceScoreReduction;
+                case "compressionMeanRate":
+                    return TYPEEventParam.CompressionMeanRate;
+                case "compMsecsToPeakDepth":
+                    return TYPEEventParam.CompMsecsToPeakDepth;
+                case "compAbsoluteDepth":
+                    return TYPEEventParam.CompAbsoluteDepth;
+                case "compRelativeDepth":
+                    return TYPEEventParam.CompRelativeDepth;
+                case "timeSessionEnd":
+                    return TYPEEventParam.TimeSessionEnd;
+                case "timeEnd":
+                    return TYPEEventParam.TimeEnd;
+                case "handsPositionError":
+                    return TYPEEventParam.HandsPositionError;
+                case "timeSessionStart":
+                    return TYPEEventParam.TimeSessionStart;
+                case "sessionTime":
+                    return TYPEEventParam.SessionTime;
+                case "scenarioID":
+                    return TYPEEventParam.ScenarioID;
+                case "participantName":
+                    return TYPEEventParam.ParticipantName;
+                case "totalResult":
+                    return TYPEEventParam.TotalResult;
+                case "compressionTotalScore":
+                    return TYPEEventParam.CompressionTotalScore;
+                case "ventilationTotalScore":
+                    return TYPEEventParam.VentilationTotalScore;
+                case "categoryThreshBasic":
+                    return TYPEEventParam.CategoryThreshBasic;
+                case "categoryThreshAdvanced":
+                    return TYPEEventParam.CategoryThreshAdvanced;
+                case "fFlowTimePercentage":
+                    return TYPEEventParam.fFlowTimePercentage;
+                case "compressionCount":
+                    return TYPEEventParam.CompressionCount;
+                case "compressionMeanDepth":
+                    return TYPEEventParam.CompressionMeanDepth;
+                case "compressionSDevDepth":
+                    return TYPEEventParam.CompressionSDevDepth;
+                case "compressionCorrectRelease":
+                    return TYPEEventParam.CompressionCorrectRelease;
+                case "correctCompDepth":
+                    return TYPEEventParam.CorrectCompDepth;
+                case "correctCompRate":
+                    return TYPEEventParam.CorrectCompRate;
+                case "ventilationCount":
+                    return TYPEEventParam.VentilationCount;
+                case "ventilationMeanVolume":
+                    return TYPEEventParam.VentilationMeanVolume;
+                case "ventilationClassCorrectVolume":
+                    return TYPEEventParam.VentilationClassCorrectVolume;
+                case "ventilationClassTooMuchVolume":
+                    return TYPEEventParam.VentilationClassTooMuchVolume;
+                case "ventilationClassUnderVolume":
+                    return TYPEEventParam.VentilationClassUnderVolume;
+                case "ventilationMeanRate":
+                    return TYPEEventParam.VentilationMeanRate;
+                case "inactivityTimeSeconds":
+                    return TYPEEventParam.InactivityTimeSeconds;
+                case "inactivityAverageTimeSeconds":
+                    return TYPEEventParam.InactivityAverageTimeSeconds;
+                case "cycleCount":
+                    return TYPEEventParam.CycleCount;
+                case "correctHandPos":
+                    return TYPEEventParam.CorrectHandPos;
+                case "aed_Event":
+                    return TYPEEventParam.AED_Event;
+                case "aed_EventType":
+                    return TYPEEventParam.AED_EventType;
+                case "aed_ECGType":
+                    return TYPEEventParam.AED_ECGType;
+                case "ventilationTime":
+                    return TYPEEventParam.VentilationTime;
+                case "ventilationVolume":
+                    return TYPEEventParam.VentilationVolume;
+                case "epochTimeInMsec":
+                    return TYPEEventParam.EpochTimeInMsec;
             }
             throw new LtInvalidValueException(("Unknown enumeration value for Zalrevel.UnifiedLogLib.Enumerations.TYPEEventParam [" 
                             + (enumValue + "]")));

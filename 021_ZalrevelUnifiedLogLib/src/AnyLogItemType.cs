@@ -1,5 +1,5 @@
 using LiquidTechnologies.Runtime.Net40;
-using LiquidTechnologies.Runtime.Net40.Conversions;
+using static LiquidTechnologies.Runtime.Net40.Conversions;
 
 namespace Zalrevel.UnifiedLogLib {
     /// <summary>

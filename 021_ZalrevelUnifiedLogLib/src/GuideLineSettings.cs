@@ -41,7 +41,7 @@ namespace Zalrevel.UnifiedLogLib
 		{
 			// Init runs from both constructors, so every new instance starts with the same member
 			// layout whichever element name it was given.
-			this.Registration.iRegistrationIndicator = 0;
+			Registration.iRegistrationIndicator = 0;
 			// Members whose properties carry ElementInfoAllClsMnd attributes get a child object
 			// here, each named after its own element, so a new instance already holds one object
 			// per mandatory element.

@@ -68,7 +68,7 @@ namespace LiquidTechnologies.Runtime.Silverlight50
 
         public SchemaType SchemaType { get; set; }
 
-        /// <summary>Prefixes written on the root element of a saved document.</summary>
+        /// <summary>Prefixes for the schema namespaces, as the generated registrations set them.</summary>
         public Dictionary<string, string> NamespaceAliases { get; } = new Dictionary<string, string>();
 
         public bool IgnoreUnknownAttributes { get; set; }
@@ -121,6 +121,11 @@ namespace LiquidTechnologies.Runtime.Silverlight50
             Integer, Int, Long, UInt32, Boolean, Bool, Double, DateTime, XmlSignedInteger, XsdDouble,
             eNONE, eSTRING, eBOOLEAN, eDOUBLE, type_none, type_string, type_unsignedByte,
             StringFromString, IntFromString
+        }
+
+        public static string stringFromString(string value, WhitespaceUtils.WhitespaceRule rule)
+        {
+            return WhitespaceUtils.Apply(value, rule);
         }
 
         public static bool booleanFromString(string value, WhitespaceUtils.WhitespaceRule rule)
@@ -878,14 +883,9 @@ namespace LiquidTechnologies.Runtime.Silverlight50
 
         public string ToXml()
         {
-            return ToXml(XmlSerializationContext.Default);
-        }
-
-        internal string ToXml(XmlSerializationContext context)
-        {
             var writer = new Utf8StringWriter();
             using (XmlWriter xml = XmlWriter.Create(writer, new XmlWriterSettings { Indent = true }))
-                ToXmlDocument(context).Save(xml);
+                ToXmlDocument().Save(xml);
             return writer.ToString();
         }
 
@@ -893,20 +893,14 @@ namespace LiquidTechnologies.Runtime.Silverlight50
         {
             var stream = new MemoryStream();
             using (XmlWriter xml = XmlWriter.Create(stream, new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) }))
-                ToXmlDocument(XmlSerializationContext.Default).Save(xml);
+                ToXmlDocument().Save(xml);
             stream.Position = 0;
             return stream;
         }
 
-        private XDocument ToXmlDocument(XmlSerializationContext context)
+        private XDocument ToXmlDocument()
         {
-            XElement root = XmlBinder.Write(this, (XNamespace)ChildNamespace + _elementName);
-            foreach (KeyValuePair<string, string> alias in context.NamespaceAliases)
-            {
-                if (root.Attribute(XNamespace.Xmlns + alias.Key) == null && root.Name.NamespaceName != alias.Value)
-                    root.SetAttributeValue(XNamespace.Xmlns + alias.Key, alias.Value);
-            }
-            return new XDocument(new XDeclaration("1.0", "utf-8", null), root);
+            return new XDocument(new XDeclaration("1.0", "utf-8", null), XmlBinder.Write(this, (XNamespace)ChildNamespace + _elementName));
         }
 
         private sealed class Utf8StringWriter : StringWriter

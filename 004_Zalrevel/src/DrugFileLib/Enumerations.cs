@@ -24,7 +24,7 @@ namespace Zalrevel.DrugFileLib
 
         public enum DrugLocationEnum { ALL }
 
-        public enum AdminTypeEnum { BOLUS }
+        public enum AdminTypeEnum { BOLUS, IV, IV_Bolus, Rectal_Gel, Orn_Syringe_Inj, Inj_IM, Oral_Solid, Gastric_Tube, Inj_SubQ, InhNebulized_Sol, Inh_Gas, Inh_Spray_Aerosol, Invalid, Inj_ET_Bolus, Inj_IV_Push }
 
         public enum AdminUnitTypeEnum { UNITS_BOLUS }
 
@@ -196,6 +196,34 @@ namespace Zalrevel.DrugFileLib
             {
                 case AdminTypeEnum.BOLUS:
                     return "BOLUS";
+                case AdminTypeEnum.IV:
+                    return "IV";
+                case AdminTypeEnum.IV_Bolus:
+                    return "IV_Bolus";
+                case AdminTypeEnum.Rectal_Gel:
+                    return "Rectal_Gel";
+                case AdminTypeEnum.Orn_Syringe_Inj:
+                    return "Orn_Syringe_Inj";
+                case AdminTypeEnum.Inj_IM:
+                    return "Inj_IM";
+                case AdminTypeEnum.Oral_Solid:
+                    return "Oral_Solid";
+                case AdminTypeEnum.Gastric_Tube:
+                    return "Gastric_Tube";
+                case AdminTypeEnum.Inj_SubQ:
+                    return "Inj_SubQ";
+                case AdminTypeEnum.InhNebulized_Sol:
+                    return "InhNebulized_Sol";
+                case AdminTypeEnum.Inh_Gas:
+                    return "Inh_Gas";
+                case AdminTypeEnum.Inh_Spray_Aerosol:
+                    return "Inh_Spray_Aerosol";
+                case AdminTypeEnum.Invalid:
+                    return "Invalid";
+                case AdminTypeEnum.Inj_ET_Bolus:
+                    return "Inj_ET_Bolus";
+                case AdminTypeEnum.Inj_IV_Push:
+                    return "Inj_IV_Push";
             }
             throw new LtInvalidValueException("Unknown enumeration value for Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum [" + enumValue.ToString() + "]");
         }
@@ -206,6 +234,34 @@ namespace Zalrevel.DrugFileLib
             {
                 case "BOLUS":
                     return AdminTypeEnum.BOLUS;
+                case "IV":
+                    return AdminTypeEnum.IV;
+                case "IV_Bolus":
+                    return AdminTypeEnum.IV_Bolus;
+                case "Rectal_Gel":
+                    return AdminTypeEnum.Rectal_Gel;
+                case "Orn_Syringe_Inj":
+                    return AdminTypeEnum.Orn_Syringe_Inj;
+                case "Inj_IM":
+                    return AdminTypeEnum.Inj_IM;
+                case "Oral_Solid":
+                    return AdminTypeEnum.Oral_Solid;
+                case "Gastric_Tube":
+                    return AdminTypeEnum.Gastric_Tube;
+                case "Inj_SubQ":
+                    return AdminTypeEnum.Inj_SubQ;
+                case "InhNebulized_Sol":
+                    return AdminTypeEnum.InhNebulized_Sol;
+                case "Inh_Gas":
+                    return AdminTypeEnum.Inh_Gas;
+                case "Inh_Spray_Aerosol":
+                    return AdminTypeEnum.Inh_Spray_Aerosol;
+                case "Invalid":
+                    return AdminTypeEnum.Invalid;
+                case "Inj_ET_Bolus":
+                    return AdminTypeEnum.Inj_ET_Bolus;
+                case "Inj_IV_Push":
+                    return AdminTypeEnum.Inj_IV_Push;
             }
             throw new LtInvalidValueException("Unknown enumeration value for Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum [" + enumValue + "]");
         }

@@ -5,7 +5,7 @@ using System.Resources;
 using System.Xml;
 using System.Net;
 using DrugLib;
-using Zalrevel.DrugFileLib.Enumerations;
+using static Zalrevel.DrugFileLib.Enumerations;
 
 namespace Dramevan
 {

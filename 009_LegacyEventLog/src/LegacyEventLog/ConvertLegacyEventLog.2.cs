@@ -1,4 +1,4 @@
-namespace LegacyEventLog {
+namespace Dramevan {
 using System;
 using System.Collections.Generic;
 using System.IO;

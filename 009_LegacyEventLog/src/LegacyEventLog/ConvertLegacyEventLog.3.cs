@@ -1,8 +1,8 @@
-using DrugFile;
+using DrugLib;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
-namespace LegacyEventLog
+namespace Dramevan
 {
     public partial class ConvertLegacyEventLog
     {

@@ -7,7 +7,7 @@ using System.Resources;
 using System.Diagnostics.CodeAnalysis;
 
 
-namespace LegacyEventLog {
+namespace Dramevan {
     /// <summary>
     /// Reads a Debrief event log and converts that log to version 6.9 format.
     /// </summary>
@@ -73,7 +73,9 @@ namespace LegacyEventLog {
                 Urine,
                 MapText,
                 MapValue,
-                Volume
+                Volume,
+                // Parameters in the Default mode carry their value as the element's text.
+                Text = Default
             };
 
             public string text;

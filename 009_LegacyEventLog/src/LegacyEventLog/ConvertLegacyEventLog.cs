@@ -2,13 +2,13 @@ using System;
 using System.Xml;
 using System.Collections.Generic;
 using System.Text;
-using Zalrevel.DrugFileLib.Enumerations;
+using static Zalrevel.DrugFileLib.Enumerations;
 using Zalrevel.DrugFileLib;
 using System.Resources;
 using System.Globalization;
 using System.IO;
 
-namespace LegacyEventLog
+namespace Dramevan
 {
     public partial class ConvertLegacyEventLog
     {
