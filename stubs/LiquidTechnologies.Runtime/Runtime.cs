@@ -597,11 +597,16 @@ namespace LiquidTechnologies.Runtime.Silverlight50
 
         public int Count { get { return _items.Count; } }
 
-        public T this[int index] { get { return _items[index]; } }
+        public T this[int index] { get { return _items[index]; } set { _items[index] = value; } }
 
         public virtual void Add(T item)
         {
             _items.Add(item);
+        }
+
+        public void Insert(int index, T item)
+        {
+            _items.Insert(index, item);
         }
 
         public bool Remove(T item)

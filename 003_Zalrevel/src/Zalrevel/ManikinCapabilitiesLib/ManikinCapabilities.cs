@@ -25,10 +25,10 @@ namespace Zalrevel.ManikinCapabilitiesLib
 #pragma warning disable 1591
 // Enumeration helper functions
 #region ENUMHELPER
-	public class Enumerations
+	public static class Enumerations
 	{
-		public enum ManikinNameEnum {SimMan3G, SimMan3GTrauma, SimMan3GMystic, SimMan3GEssential, SimMan3GEssentialBleeding, SimMan, SimMomGroup, SimMomManualDelivery, SimMomAutomaticDelivery, SimJunior, SimBaby, SimNewB, ALS, SimManALS, MCKellyAdv, MCKellyBasic, MCKid, NursingAnne, NursingKelly, NursingKid, NursingBaby, PrematureAnne, RASim, RAAdvSkillTrainer, SoundsTrainer, BPTrainer, ECGTrainer, StandardizedPatient, TaskTrainer, UnknownManikin}
-		public enum PlatformNameEnum {SimSW, SimSWFullStopauto, VS2}
+		public enum ManikinNameEnum {SimMan3G, SimMan3GTrauma, SimMan3GMystic, SimMan3GEssential, SimMan3GEssentialBleeding, SimMan, SimMomGroup, SimMomManualDelivery, SimMomAutomaticDelivery, SimJunior, SimBaby, SimNewB, ALS, SimManALS, MCKellyAdv, MCKellyBasic, MCKid, NursingAnne, NursingKelly, NursingKid, NursingBaby, PrematureAnne, RASim, RAAdvSkillTrainer, SoundsTrainer, BPTrainer, ECGTrainer, StandardizedPatient, TaskTrainer, UnknownManikin, None, All, MOM, MOM_LEGACY, SO_SIMPAD, SIM_BABY, SIM_JUNIOR, THREEG_INTUBATION, THREEG_INTUBATION_ARMS, THREEG_INTUBATION_LEGS, THREEG_INTUBATION_ARMS_LEGS, THREEG_JUNIOR, SM_3G, SM_NWB, SM_JR, SM_CLASSIC, SM_SB1, SM_NEWB_SIM, SM_MOM, SM_MCK_BASIC, SM_119_ALS, SM_121_ALS, SM_122_ALS, SM_125_ALS, SM_ALS_NEW, SIMJUNIOR_EHR, ZALREVEL_RASIM, FEMALE, MALE, CHILD, INFANT, RASIM, SIMJUNIOR, ALSSIM, MCK_BASIC, USA, SimMom, RABLS}
+		public enum PlatformNameEnum {SimSW, SimSWFullStopauto, VS2, None}
 		/// <summary>
 		/// This enum declares the same members as PlatformNameEnum, and its converters use the same
 		/// text for each, so a change to one set of names should be made to both.
@@ -187,7 +187,7 @@ namespace Zalrevel.ManikinCapabilitiesLib
 		/// Every manikin member maps to text equal to its own name, so adding a member needs a
 		/// matching case here and in ManikinNameEnumFromString, or both conversions throw for it.
 		/// </summary>
-		public static string ManikinNameEnumToString(Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum enumValue)
+		public static string ManikinNameEnumToString(this Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum enumValue)
 		{
 			switch (enumValue)
 			{
@@ -251,6 +251,82 @@ namespace Zalrevel.ManikinCapabilitiesLib
 					return "TaskTrainer";
 				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.UnknownManikin:
 					return "UnknownManikin";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.None:
+					return "None";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.All:
+					return "All";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.MOM:
+					return "MOM";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.MOM_LEGACY:
+					return "MOM_LEGACY";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SO_SIMPAD:
+					return "SO_SIMPAD";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SIM_BABY:
+					return "SIM_BABY";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SIM_JUNIOR:
+					return "SIM_JUNIOR";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_INTUBATION:
+					return "THREEG_INTUBATION";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_INTUBATION_ARMS:
+					return "THREEG_INTUBATION_ARMS";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_INTUBATION_LEGS:
+					return "THREEG_INTUBATION_LEGS";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_INTUBATION_ARMS_LEGS:
+					return "THREEG_INTUBATION_ARMS_LEGS";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_JUNIOR:
+					return "THREEG_JUNIOR";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_3G:
+					return "SM_3G";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_NWB:
+					return "SM_NWB";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_JR:
+					return "SM_JR";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_CLASSIC:
+					return "SM_CLASSIC";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_SB1:
+					return "SM_SB1";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_NEWB_SIM:
+					return "SM_NEWB_SIM";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_MOM:
+					return "SM_MOM";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_MCK_BASIC:
+					return "SM_MCK_BASIC";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_119_ALS:
+					return "SM_119_ALS";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_121_ALS:
+					return "SM_121_ALS";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_122_ALS:
+					return "SM_122_ALS";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_125_ALS:
+					return "SM_125_ALS";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_ALS_NEW:
+					return "SM_ALS_NEW";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SIMJUNIOR_EHR:
+					return "SIMJUNIOR_EHR";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.ZALREVEL_RASIM:
+					return "ZALREVEL_RASIM";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.FEMALE:
+					return "FEMALE";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.MALE:
+					return "MALE";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.CHILD:
+					return "CHILD";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.INFANT:
+					return "INFANT";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.RASIM:
+					return "RASIM";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SIMJUNIOR:
+					return "SIMJUNIOR";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.ALSSIM:
+					return "ALSSIM";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.MCK_BASIC:
+					return "MCK_BASIC";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.USA:
+					return "USA";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SimMom:
+					return "SimMom";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.RABLS:
+					return "RABLS";
 			}
 
 			throw new LtInvalidValueException("Unknown enumeration value for Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum [" + enumValue.ToString() + "]");
@@ -324,6 +400,82 @@ namespace Zalrevel.ManikinCapabilitiesLib
 					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.TaskTrainer;
 				case "UnknownManikin":
 					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.UnknownManikin;
+				case "None":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.None;
+				case "All":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.All;
+				case "MOM":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.MOM;
+				case "MOM_LEGACY":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.MOM_LEGACY;
+				case "SO_SIMPAD":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SO_SIMPAD;
+				case "SIM_BABY":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SIM_BABY;
+				case "SIM_JUNIOR":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SIM_JUNIOR;
+				case "THREEG_INTUBATION":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_INTUBATION;
+				case "THREEG_INTUBATION_ARMS":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_INTUBATION_ARMS;
+				case "THREEG_INTUBATION_LEGS":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_INTUBATION_LEGS;
+				case "THREEG_INTUBATION_ARMS_LEGS":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_INTUBATION_ARMS_LEGS;
+				case "THREEG_JUNIOR":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.THREEG_JUNIOR;
+				case "SM_3G":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_3G;
+				case "SM_NWB":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_NWB;
+				case "SM_JR":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_JR;
+				case "SM_CLASSIC":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_CLASSIC;
+				case "SM_SB1":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_SB1;
+				case "SM_NEWB_SIM":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_NEWB_SIM;
+				case "SM_MOM":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_MOM;
+				case "SM_MCK_BASIC":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_MCK_BASIC;
+				case "SM_119_ALS":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_119_ALS;
+				case "SM_121_ALS":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_121_ALS;
+				case "SM_122_ALS":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_122_ALS;
+				case "SM_125_ALS":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_125_ALS;
+				case "SM_ALS_NEW":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SM_ALS_NEW;
+				case "SIMJUNIOR_EHR":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SIMJUNIOR_EHR;
+				case "ZALREVEL_RASIM":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.ZALREVEL_RASIM;
+				case "FEMALE":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.FEMALE;
+				case "MALE":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.MALE;
+				case "CHILD":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.CHILD;
+				case "INFANT":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.INFANT;
+				case "RASIM":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.RASIM;
+				case "SIMJUNIOR":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SIMJUNIOR;
+				case "ALSSIM":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.ALSSIM;
+				case "MCK_BASIC":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.MCK_BASIC;
+				case "USA":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.USA;
+				case "SimMom":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SimMom;
+				case "RABLS":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.RABLS;
 			}
 
 			throw new LtInvalidValueException("Unknown enumeration value for Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum [" + enumValue + "]");
@@ -357,6 +509,8 @@ namespace Zalrevel.ManikinCapabilitiesLib
 					return "SimSW.auto";
 				case Zalrevel.ManikinCapabilitiesLib.Enumerations.PlatformNameEnum.VS2:
 					return "VS2";
+				case Zalrevel.ManikinCapabilitiesLib.Enumerations.PlatformNameEnum.None:
+					return "None";
 			}
 
 			throw new LtInvalidValueException("Unknown enumeration value for Zalrevel.ManikinCapabilitiesLib.Enumerations.PlatformNameEnum [" + enumValue.ToString() + "]");
@@ -376,6 +530,8 @@ namespace Zalrevel.ManikinCapabilitiesLib
 					return Zalrevel.ManikinCapabilitiesLib.Enumerations.PlatformNameEnum.SimSWFullStopauto;
 				case "VS2":
 					return Zalrevel.ManikinCapabilitiesLib.Enumerations.PlatformNameEnum.VS2;
+				case "None":
+					return Zalrevel.ManikinCapabilitiesLib.Enumerations.PlatformNameEnum.None;
 			}
 
 			throw new LtInvalidValueException("Unknown enumeration value for Zalrevel.ManikinCapabilitiesLib.Enumerations.PlatformNameEnum [" + enumValue + "]");

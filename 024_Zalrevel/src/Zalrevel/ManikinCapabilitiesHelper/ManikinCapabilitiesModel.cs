@@ -13,6 +13,9 @@ using ManikinCapabilitiesHelperCsNet;
 
 namespace Zalrevel.ManikinCapabilitiesHelper
 {
+    // The class, not the sibling namespace Zalrevel.ManikinCapabilities.
+    using ManikinCapabilities = Zalrevel.ManikinCapabilitiesLib.ManikinCapabilities;
+
     /// <summary>
     /// Answers capability questions from two XML documents: response/sensor capabilities and event
     /// capabilities. All lookups are indexes built once at initialisation.
@@ -1012,7 +1015,7 @@ namespace Zalrevel.ManikinCapabilitiesHelper
 
             if (response.EnumToNumericMap != null)
             {
-                EnumMap<double> retval = new EnumMap<double>(isNumeric: true);
+                EnumMap<double> retval = new EnumMap<double>(numericMapping: true);
                 string tmpDefault;
                 List<string> choices = GetChoices(responseId, hasMapping: true, default_: out tmpDefault, platform: platform, manikinName: manikinName, getDependencyValue: getDependencyValue);
 
@@ -1053,7 +1056,7 @@ namespace Zalrevel.ManikinCapabilitiesHelper
                 }
             }
 
-            EnumMap<double> other = new EnumMap<double>(isNumeric: false);
+            EnumMap<double> other = new EnumMap<double>(numericMapping: false);
             List<string> values = GetChoices(responseId, out default_, platform, manikinName, getDependencyValue);
             if (values != null)
             {
