@@ -4,7 +4,7 @@ namespace ManikinCapabilitiesEditor
   using Zalrevel.ManikinCapabilitiesHelper;
   using Zalrevel.ManikinCapabilitiesLib;
   using Zalrevel.ScenarioFileLib;
-  using LiquidTechnologies.Runtime.Net40;
+  using LiquidTechnologies.Runtime.Silverlight50;
   using ManikinCapabilitiesHelperCsNet;
   using Microsoft.Win32;
   using System;
@@ -594,7 +594,7 @@ namespace ManikinCapabilitiesEditor
 
                   // dependentValue receives the initial selection for the dependency, which the UI
                   // shows as the current DependentValue.
-                  response.DependencyChoices = manikinCapabilities.GetChoices(dependency, false, ref dependentValue, ANY_PLATFORM, currMan, null);
+                  response.DependencyChoices = manikinCapabilities.GetChoices(dependency, false, out dependentValue, ANY_PLATFORM, currMan, null);
                   response.DependentValue = dependentValue;
                   response.DependencyDefaultValueMap = new Dictionary<string, string>();
                   response.DependencyChoiceMap = new Dictionary<string, string>();
@@ -604,7 +604,7 @@ namespace ManikinCapabilitiesEditor
                     var dependencyEnumValue = element;
                     // The delegate pins the dependency to one choice, so the query returns the
                     // values allowed while the dependency holds that choice.
-                    var choices = manikinCapabilities.GetChoices(responseResponsesEnum, false, ref dependentValue, ANY_PLATFORM, currMan,
+                    var choices = manikinCapabilities.GetChoices(responseResponsesEnum, false, out dependentValue, ANY_PLATFORM, currMan,
                         delegate (AllResponsesEnum dependencyEnum)
                         {
                           return dependencyEnumValue;
@@ -641,19 +641,19 @@ namespace ManikinCapabilitiesEditor
                 }
                 else
                 {
-                  var choices = manikinCapabilities.GetChoices(responseResponsesEnum, false, ref dependentValue, ANY_PLATFORM, currMan, null);
+                  var choices = manikinCapabilities.GetChoices(responseResponsesEnum, false, out dependentValue, ANY_PLATFORM, currMan, null);
 
                   if (choices.Count() > 0)
                   {
                     // This call only fills defaultValue; the returned map is not used.
-                    manikinCapabilities.GetEnumMap(responseResponsesEnum, ref defaultValue, currMan);
+                    manikinCapabilities.GetEnumMap(responseResponsesEnum, out defaultValue, currMan);
 
                     response.DefaultValue = defaultValue;
                     response.SupportedValues = getSupportedValuesString(choices);
                   }
                   else
                   {
-                    ResponseRange range = manikinCapabilities.GetRange(responseResponsesEnum, ANY_PLATFORM, currMan, null, null, ref unusedRangeDefault);
+                    ResponseRange range = manikinCapabilities.GetRange(responseResponsesEnum, ANY_PLATFORM, currMan, null, null, out unusedRangeDefault);
 
                     if (range != null)
                     {
