@@ -62,21 +62,21 @@ namespace InstructorApplication
 
             ConfigurationManager.AppSettings["lang"] = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
 
-            string language = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.uniOff).GetProductRegistryEntry(Path.Combine("Languages", "Instructor Application"), "Selected");
+            string language = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.InstructorApplication).GetProductRegistryEntry(Path.Combine("Languages", "Instructor Application"), "Selected");
             Translator.setCultureInfoFromStartArgs(e.Args, language);
             Translator.SapsCommonResourcesBridge_enableBridge();
             AssemblyInfo.Initialize();
 
             try
             {
-                ApplicationInsightClient.Instance.Initialize("YOUR_APPLICATION_INSIGHT_KEY", "InstructorApplication", InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.uniOff).Version, language, string.Format("{0}x{1}", System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height), null);
+                ApplicationInsightClient.Instance.Initialize("YOUR_APPLICATION_INSIGHT_KEY", "InstructorApplication", InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.InstructorApplication).Version, language, string.Format("{0}x{1}", System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height), null);
                 ConfigureClientWarning.InitializeClientWarningManager();
             }
             catch (Exception) { }
 
             StartupLib.Initialize(AssemblyInfo.GetAssemblyInfo(AssemblyInfoEnum.executingAssembly));
 
-            string drugLanguage = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.uniOff).GetProductRegistryEntry(Path.Combine("Languages", "Drug Aliases"), "Selected");
+            string drugLanguage = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.InstructorApplication).GetProductRegistryEntry(Path.Combine("Languages", "Drug Aliases"), "Selected");
             Translator.SetDrugCulture(ConfigurationManager.AppSettings["language"], drugLanguage);
 
             Thread.CurrentThread.Name = "UI thread";
@@ -142,7 +142,7 @@ namespace InstructorApplication
         {
             try
             {
-                string sharedPluginsPath = Path.Combine(InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.uniOff).InstallPath, "InstructorApplication");
+                string sharedPluginsPath = Path.Combine(InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.InstructorApplication).InstallPath, "InstructorApplication");
                 string backupPluginsPath = Path.Combine(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Zalrevel_Medical_A_S"), "PluginsBackup");
                 if (!Directory.Exists(backupPluginsPath))
                     Directory.CreateDirectory(backupPluginsPath);
@@ -159,7 +159,7 @@ namespace InstructorApplication
         {
             try
             {
-                string sharedPluginsPath = Path.Combine(InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.uniOff).InstallPath, "InstructorApplication");
+                string sharedPluginsPath = Path.Combine(InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.InstructorApplication).InstallPath, "InstructorApplication");
                 string backupPluginsPath = Path.Combine(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Zalrevel_Medical_A_S"), "PluginsBackup");
                 if (!Directory.Exists(backupPluginsPath))
                     return 0;

@@ -30,7 +30,7 @@ namespace PatientMonitorApplication
                     StartupLib.KillIfAlreadyRunning();
 
                 string language = InstallationManager.Instance.GetInstallation(
-                    InstallationManager.InstallationEnum.ZalrevelPatientMonitor).
+                    InstallationManager.InstallationEnum.PatientMonitor).
                     GetProductRegistryEntry(Path.Combine("Languages", "Patient Monitor"), "Selected");
 
              

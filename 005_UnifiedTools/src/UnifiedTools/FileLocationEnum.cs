@@ -32,6 +32,11 @@ namespace UnifiedTools
         SavedSessions,
         WindowLayout,
         CtgFiles,
-        EncryptedScenarios
+        EncryptedScenarios,
+        HttpPath,
+        ScenarioPath,
+        External,
+        ZALREVEL_SESSION_FILES,
+        MISC
     }
 }

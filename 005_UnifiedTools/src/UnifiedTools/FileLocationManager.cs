@@ -6,7 +6,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Threading;
 using System.Windows;
-using System.Runtime.InteropServices.Automation;
+using Microsoft.Win32;
 using UnifiedTranslation;
 
 namespace UnifiedTools
@@ -997,51 +997,40 @@ namespace UnifiedTools
                 CreateDirectory(path);
             }
 
-            if (Application.Current.IsRunningOutOfBrowser)
+            List<FileLocationManager.CopyConflict> conflicts = new List<CopyConflict>();
+            // The SimDesigner and IA entries can target the same location, so both sets are copied
+            // into one folder. The first copy adds the destination version file, which can stop the
+            // second unless its version is higher.
+            foreach (ResourceSourceLocation rsl in ResourceSourceLocations)
             {
-                if (Application.Current.HasElevatedPermissions && AutomationFactory.IsAvailable)
+                string installPath = "";
+                // The destination is the category root with no manikin subfolder and no stepping
+                // up, so the copy goes to the configured folder even if it does not exist yet.
+                string destinationPath = GetPath(rsl.targetFileLocation, null, null, false);
+                try
                 {
-                    List<FileLocationManager.CopyConflict> conflicts = new List<CopyConflict>();
-                    // The SimDesigner and IA entries can target the same location, so both sets
-                    // are copied into one folder. The first copy adds the destination version
-                    // file, which can stop the second unless its version is higher.
-                    foreach (ResourceSourceLocation rsl in ResourceSourceLocations)
-                    {
-                        string installPath = "";
-                        // The destination is the category root with no manikin subfolder and no
-                        // stepping up, so the copy goes to the configured folder even if it does
-                        // not exist yet.
-                        string destinationPath = GetPath(rsl.targetFileLocation, null, null, false);
-                        try
-                        {
-                            dynamic shell = AutomationFactory.CreateObject("WScript.Shell");
-                            string regEntry = @"HKLM\" + rsl.registryKeyGivingPath + @"\" + rsl.registryValueGivingPath;
-                            // If the registry read fails, installPath stays empty. The source then
-                            // resolves relative to the current directory and is skipped if it does
-                            // not exist.
-                            installPath = (string)shell.RegRead(regEntry);
-                        }
-                        catch (Exception)
-                        {
-                        }
+                    // If the registry read fails, installPath stays empty. The source then resolves
+                    // relative to the current directory and is skipped if it does not exist.
+                    installPath = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + rsl.registryKeyGivingPath, rsl.registryValueGivingPath, "") ?? "";
+                }
+                catch (Exception)
+                {
+                }
 
-                        try
-                        {
-                            String sourceDirectory = Path.Combine(installPath, rsl.sourceDirectory);
-                            if (Directory.Exists(sourceDirectory))
-                            {
-                                List<CopyConflict> currConflicts = TryCopyResourceDir(sourceDirectory, destinationPath, rsl.sourcePattern);
-                                conflicts.AddRange(currConflicts);
-                            }
-                        }
-                        catch (Exception)
-                        {
-                        }
+                try
+                {
+                    String sourceDirectory = Path.Combine(installPath, rsl.sourceDirectory);
+                    if (Directory.Exists(sourceDirectory))
+                    {
+                        List<CopyConflict> currConflicts = TryCopyResourceDir(sourceDirectory, destinationPath, rsl.sourcePattern);
+                        conflicts.AddRange(currConflicts);
                     }
-                    return conflicts;
+                }
+                catch (Exception)
+                {
                 }
             }
-            return new List<CopyConflict>();
+            return conflicts;
         }
 
         /// <summary>
@@ -1260,8 +1249,7 @@ namespace UnifiedTools
 
         #region Registry hack
         /// <summary>
-        /// Registry access goes through WScript.Shell and works only out of browser with elevated
-        /// trust. In any other case nothing is written.
+        /// Stores the settings file location in the registry; a write that fails is ignored.
         /// </summary>
         protected void SetSettingsFileRegistryEntry()
         {
@@ -1270,22 +1258,7 @@ namespace UnifiedTools
                 // The default location is stored as an empty string. Reading it back gives "",
                 // which fails File.Exists, so the setter returns to the default.
                 string setting = SettingsLocation == DefaultSettingsLocation ? "" : SettingsLocation;
-                if (Application.Current.IsRunningOutOfBrowser)
-                {
-                    if (Application.Current.HasElevatedPermissions && AutomationFactory.IsAvailable)
-                    {
-
-                        try
-                        {
-                            dynamic shell = AutomationFactory.CreateObject("WScript.Shell");
-                            string regEntry = @"HKEY_LOCAL_MACHINE\SOFTWARE\Zalrevel Medical\SimSW\FilePathSettings";
-                            shell.RegWrite(regEntry, setting);
-                        }
-                        catch (Exception)
-                        {
-                        }
-                    }
-                }
+                Registry.SetValue(SettingsFileRegistryKey, SettingsFileRegistryValue, setting);
             }
             catch
             {
@@ -1296,31 +1269,14 @@ namespace UnifiedTools
         }
 
         /// <summary>
-        /// Returns null when not out of browser, when trust is not elevated, or when the value
-        /// cannot be read. The SettingsLocation setter then picks the default.
+        /// Returns null when the value cannot be read. The SettingsLocation setter then picks the
+        /// default.
         /// </summary>
         protected string GetSettingsFileRegistryEntry()
         {
             try
             {
-                if (Application.Current.IsRunningOutOfBrowser)
-                {
-                    if (Application.Current.HasElevatedPermissions && AutomationFactory.IsAvailable)
-                    {
-
-                        try
-                        {
-                            dynamic shell = AutomationFactory.CreateObject("WScript.Shell");
-                            string regEntry = @"HKEY_LOCAL_MACHINE\SOFTWARE\Zalrevel Medical\SimSW\FilePathSettings";
-                            return (string)shell.RegRead(regEntry);
-                        }
-                        catch (Exception)
-                        {
-
-                        }
-                    }
-                }
-                return null;
+                return (string)Registry.GetValue(SettingsFileRegistryKey, SettingsFileRegistryValue, null);
             }
             catch
             {

@@ -53,7 +53,11 @@ namespace UnifiedTools
 			ResusciAnne,
 			SimJunior,
 			VitalSim,
-			PCSkillRep
+			PCSkillRep,
+			ZalrevelNetworkRunner,
+			SctlRoot,
+			UnitedStatesManikin_NoUserData,
+			SimMan3G_NoGui
 		}
 
 		protected Dictionary<InstallationEnum, InstallationProductInfo> installations;
@@ -360,6 +364,46 @@ namespace UnifiedTools
 				null,
 				null);
 
+			installations[InstallationEnum.ZalrevelNetworkRunner] = new UpdaterBasedInstallationProductInfo(
+				"Network Runner",
+				REG_BASE_KEY + "Zalrevel Network Runner",
+				UINSTALL_REG_BASE_KEY + "Zalrevel Network Runner",
+				"DisplayVersion",
+				REG_BASE_KEY + "Zalrevel Network Runner",
+				"Path",
+				null,
+				null);
+
+			installations[InstallationEnum.SctlRoot] = new UpdaterBasedInstallationProductInfo(
+				"SCTL",
+				REG_BASE_KEY + "SCTL",
+				UINSTALL_REG_BASE_KEY + "SCTL",
+				"DisplayVersion",
+				REG_BASE_KEY + "SCTL",
+				"Path",
+				null,
+				null);
+
+			installations[InstallationEnum.UnitedStatesManikin_NoUserData] = new UpdaterBasedInstallationProductInfo(
+				"United States Manikin",
+				REG_BASE_KEY + "United States Manikin",
+				UINSTALL_REG_BASE_KEY + "United States Manikin",
+				"DisplayVersion",
+				REG_BASE_KEY + "United States Manikin",
+				"Path",
+				null,
+				null);
+
+			installations[InstallationEnum.SimMan3G_NoGui] = new UpdaterBasedInstallationProductInfo(
+				"SimMan 3G (no user interface)",
+				REG_BASE_KEY + "SimMan 3G NoGui",
+				UINSTALL_REG_BASE_KEY + "SimMan 3G NoGui",
+				"VersionNr",
+				REG_BASE_KEY + "SimMan 3G NoGui",
+				"Path",
+				null,
+				null);
+
 			installations[InstallationEnum.SonoSim] = new SonoSimInstallationProductInfo();
 
 			installations[InstallationEnum.ACLS_RQI] = new UpdaterBasedInstallationProductInfo(
@@ -498,9 +542,22 @@ namespace UnifiedTools
 			return installations[installationEnum];
 		}
 
+		/// <summary>
+		/// The installed product whose install folder holds the running program, or null when none
+		/// does.
+		/// </summary>
 		public InstallationProductInfo GetRunningInstallation()
 		{
-			throw new Exception("GetRunningInstallation: No implementation made for Silverlight currently");
+			string running = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location);
+			foreach (InstallationProductInfo installation in installations.Values)
+			{
+				if (installation.Installed && !String.IsNullOrEmpty(installation.InstallPath)
+					&& running.StartsWith(System.IO.Path.GetFullPath(installation.InstallPath), StringComparison.OrdinalIgnoreCase))
+				{
+					return installation;
+				}
+			}
+			return null;
 		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using System.Runtime.InteropServices.Automation;
+using Microsoft.Win32;
 using System.IO;
 
 
@@ -76,22 +76,37 @@ namespace UnifiedTools
         public string Icon { get; set; }
 
         /// <summary>
-        /// The registry write and remove methods always throw on this platform, so callers must
-        /// catch or avoid them.
+        /// Deletes the sub key of the product key with everything under it; a missing key is left
+        /// alone.
         /// </summary>
         public void RemoveProductRegistryKey(string key)
         {
-            throw new Exception("RemoveProductRegistryKey: Not implementation made for Silverlight currently");
+            using (RegistryKey productKey = OpenRegistryKey(MainRegistryPath, true))
+            {
+                if (productKey != null)
+                {
+                    productKey.DeleteSubKeyTree(key, false);
+                }
+            }
         }
 
         public void RemoveProductRegistryEntry(string key, string value)
         {
-            throw new Exception("RemoveProductRegistryKey: Not implementation made for Silverlight currently");
+            using (RegistryKey registryKey = OpenRegistryKey(MainRegistryPath + "\\" + key, true))
+            {
+                if (registryKey != null)
+                {
+                    registryKey.DeleteValue(value, false);
+                }
+            }
         }
 
+        /// <summary>
+        /// Writes a string value under the product key, creating the sub key when needed.
+        /// </summary>
         public void SetProductRegistryEntry(string key, string value, string content)
         {
-            throw new Exception("SetProductRegistryEntry: Not implementation made for Silverlight currently");
+            Registry.SetValue(MainRegistryPath + "\\" + key, value, content);
         }
 
         public string GetProductRegistryEntry(string value)
@@ -119,8 +134,8 @@ namespace UnifiedTools
         }
 
         /// <summary>
-        /// Always returns an empty array here: either the key is null or the thrown exception is
-        /// caught.
+        /// The names of the sub keys of key\value (of key itself when value is null); empty when
+        /// the key is null or cannot be opened.
         /// </summary>
         protected string[] GetRegistrySubKeys(string key, string value)
         {
@@ -130,7 +145,10 @@ namespace UnifiedTools
             }
             try
             {
-                throw new Exception("GetRegistrySubKeys: No implementation made for Silverlight currently");
+                using (RegistryKey registryKey = OpenRegistryKey(value == null ? key : key + "\\" + value, false))
+                {
+                    return registryKey == null ? new string[] { } : registryKey.GetSubKeyNames();
+                }
             }
             catch
             {
@@ -149,24 +167,29 @@ namespace UnifiedTools
                 return "";
             }
 
-            // COM automation is only reachable out of browser with elevated trust, so registry
-            // reads yield "" in the browser.
-            if ((Application.Current.IsRunningOutOfBrowser) && (Application.Current.HasElevatedPermissions) && (AutomationFactory.IsAvailable))
-            {
-                try
-                {
-                    dynamic shell = AutomationFactory.CreateObject("WScript.Shell");
-                    string path = key + "\\" + value;
-                    // WScript.Shell treats the part after the last backslash as the value name, so
-                    // the key and value are joined into one path.
-                    return shell.RegRead(path);
-                }
-                catch (System.IO.FileNotFoundException)
-                {
-                }
-            }
+            object content = Registry.GetValue(key, value, null);
+            return content == null ? "" : content.ToString();
+        }
 
-            return "";
+        /// <summary>
+        /// Opens a key given by its full path, such as "HKEY_LOCAL_MACHINE\Software\X"; null when
+        /// it does not exist.
+        /// </summary>
+        internal static RegistryKey OpenRegistryKey(string path, bool writable)
+        {
+            int separator = path.IndexOf('\\');
+            string rootName = separator < 0 ? path : path.Substring(0, separator);
+            string subKey = separator < 0 ? "" : path.Substring(separator + 1);
+            RegistryKey root;
+            switch (rootName.ToUpperInvariant())
+            {
+                case "HKEY_LOCAL_MACHINE": root = Registry.LocalMachine; break;
+                case "HKEY_CURRENT_USER": root = Registry.CurrentUser; break;
+                case "HKEY_CLASSES_ROOT": root = Registry.ClassesRoot; break;
+                case "HKEY_USERS": root = Registry.Users; break;
+                default: throw new ArgumentException("Unknown registry root in " + path);
+            }
+            return root.OpenSubKey(subKey, writable);
         }
 
         /// <summary>

@@ -4,8 +4,6 @@ using System.Text;
 using System.IO;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
-using UnifiedTranslation_CS;
-using UnifiedTools.Models;
 
 namespace UnifiedTools_CS
 {

@@ -106,9 +106,9 @@ namespace LegacyContentConverter.ViewModel
             scenarioConverterApp = UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SctlRoot).InstallPath + @"\AuxiliaryTools\ScenarioHandlerEditor\ScenarioEditor.exe";
             handlerConverterApp = UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SctlRoot).InstallPath + @"\AuxiliaryTools\ScenarioHandlerEditor\EventHandlerEditor.exe";
 
-            if (UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SimdesignerApp).Installed)
+            if (UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SimDesigner).Installed)
             {
-                simdesignerConverterAppPath = UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SimdesignerApp).InstallPath;
+                simdesignerConverterAppPath = UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SimDesigner).InstallPath;
             }
 
             if (!File.Exists(scenarioConverterApp) || !File.Exists(handlerConverterApp))
@@ -303,7 +303,7 @@ namespace LegacyContentConverter.ViewModel
                 OnPropertyChanged("ConversionTasks");
                 if (simDesignerTasks.Count > 0)
                 {
-                    if (new Version(UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SimdesignerApp).Version) >= new Version("1.1.0.599"))
+                    if (new Version(UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SimDesigner).Version) >= new Version("1.1.0.599"))
                     {
                         UpdateConversionText(simDesignerTasks[0].location.RelativeSourcePath);
                         startSimDesignerAutoConversion(simDesignerTasks);
@@ -383,7 +383,7 @@ namespace LegacyContentConverter.ViewModel
                             // When the designer is installed it takes scenarios, handlers and
                             // themes. Without it, themes fall through to plain copy, because the
                             // editors only handle scenarios and handlers.
-                            if (UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SimdesignerApp).Installed)
+                            if (UnifiedTools.InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.SimDesigner).Installed)
                             {
                                 simDesignerTasks.Add(c);
                                 continue;

@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using UnifiedTools;
+using Xunit;
+
+public class FileLocationTests
+{
+    [Fact]
+    public void SpecialFolderPlaceholdersExpand()
+    {
+        var locations = new FileLocationManager();
+        string documents = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+
+        string expanded = locations.ExpandPath("{MyDocuments}" + Path.DirectorySeparatorChar + "Sims", false);
+
+        Assert.Equal(Path.Combine(documents, "Sims"), expanded);
+        // An unknown placeholder stays as it is.
+        Assert.EndsWith("{Nowhere}" + Path.DirectorySeparatorChar + "Sims", locations.ExpandPath("{Nowhere}" + Path.DirectorySeparatorChar + "Sims", false));
+    }
+
+    [Fact]
+    public void FiltersNameTheFileTypesAndTheirSuffixes()
+    {
+        Assert.Equal("Theme files (*.thx;*.thm) |*.thx;*.thm|All files (*.*) |*.*", FileLocationFilter.GetFilter(false, FileLocationEnum.ThemeFiles));
+        Assert.Equal("Sound files (*.wav) |*.wav|All files (*.*) |*.*", FileLocationFilter.GetFilter(true, FileSuffixEnum.Sound));
+        Assert.Equal(".scx", FileLocationFilter.GetDefaultSuffix(FileLocationEnum.ScenarioFiles, true));
+        Assert.Equal("", FileLocationFilter.GetDefaultSuffix(FileLocationEnum.WindowLayout, true));
+    }
+}
