@@ -12,15 +12,9 @@ using ElteNo;
 using SapsCommonResources;
 using SapsCommonResources.Padlock;
 using PatientMonitorApplication.Properties;
-using ManikinCapabilitiesNamespace.Config;
-using ManikinCapabilities;
 using UnifiedTools;
-using UnifiedTools.ZalrevelCommandLine;
-using UnifiedTools.UnifiedLogging;
 using Zalrevel.Startup;
 using ElteNoWPF.Manikin_PC_Status;
-using ElteNoPublic.Startup;
-using Zalrevel.Globals;
 
 
 namespace PatientMonitorApplication
@@ -74,9 +68,10 @@ namespace PatientMonitorApplication
             }
 
             // Enable pupillary responses
-            ConfigurationManager.AppSettings["enablePupilMonitor"] = "true";
-            // Writing to AppSettings only changes the in-memory collection for this process; the
-            // config file on disk is not changed.
+            // app.config sets it already; where it does not, writing to AppSettings only changes
+            // the in-memory collection for this process (mono's collection is read-only).
+            if (ConfigurationManager.AppSettings["enablePupilMonitor"] != "true")
+                ConfigurationManager.AppSettings["enablePupilMonitor"] = "true";
             NameValueCollection appSettings = ConfigurationManager.AppSettings;
 
             InitializeComponent();

@@ -6,11 +6,8 @@ using System.Threading;
 using PatientMonitorApplication.Properties;
 using Zalrevel.Startup;
 using ZalrevelUtil;
-using ManikinCapabilitiesNamespace.Config;
 using SapsCommonResources;
 using UnifiedTools;
-using UnifiedTools.ZalrevelCommandLine;
-using UnifiedTools.UnifiedLogging;
 using System.Resources;
 using System.Configuration;
 

@@ -11,10 +11,7 @@ namespace jalderia.multimedia.foundation.core
         public static Guid AUDIO_MAJOR_TYPE_VALUE = new Guid(0x73647561, 0x0000, 0x0010, 0x80, 0x00, 0x00, 0xAA, 0x00, 0x38, 0x9B, 0x71);
 
         public static Guid MF_MT_MAJOR_TYPE = new Guid("48eba18e-f8c9-4687-bf11-0a74c9f96a8f");
-        /// <summary>
-        /// This holds the same Guid as MF_MT_MAJOR_TYPE, so both lookups return the same attribute.
-        /// </summary>
-        public static Guid MF_MT_SUBTYPE = new Guid("48eba18e-f8c9-4687-bf11-0a74c9f96a8f");
+        public static Guid MF_MT_SUBTYPE = new Guid("f7e34c9a-42e8-4714-b74b-cb29d72c35e5");
 
         public static Guid MF_MT_FRAME_SIZE = new Guid("1652c33d-d6b2-4012-b834-72030849a37d");
         public static Guid MF_MT_FRAME_RATE = new Guid("c459a2e8-3d2c-4e44-b132-fee5156c7bb0");

@@ -1,0 +1,17 @@
+namespace NetParamLibCS
+{
+    /// <summary>Translates the texts that parameters carry.</summary>
+    public interface ITranslator
+    {
+        string Translate(string text);
+    }
+
+    /// <summary>
+    /// Converts parameter texts into the program's language through the translator the program
+    /// sets.
+    /// </summary>
+    public static class CultureConverter
+    {
+        public static ITranslator ActiveTranslator { get; set; }
+    }
+}
