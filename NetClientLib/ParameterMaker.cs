@@ -17,7 +17,7 @@ namespace NetClientLib
             return instance;
         }
 
-        /// <summary>The parameter of the list with this name; the same one each time it is asked for.</summary>
+        /// <summary>The parameter of the list with this name, the same one each time it is asked for, and a job of the connections.</summary>
         public ParameterDoc createServerMirrorParameter(string listName, string name, ParameterType type, SendBehavior behavior)
         {
             string key = listName + "/" + name;
@@ -28,8 +28,8 @@ namespace NetClientLib
                 {
                     parameter = new ParameterDocValue<string>(listName, name);
                     parameters.Add(key, parameter);
-                    NetClientManager.sGet().addJob(key);
                 }
+                NetClientManager.sGet().addJob(key);
                 return parameter;
             }
         }
