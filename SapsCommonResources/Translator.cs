@@ -52,6 +52,12 @@ namespace SapsCommonResources
             }
         }
 
+        /// <summary>Every caller passes false; the text is translated as by the one-argument form.</summary>
+        public static string gettextTranslate(string text, bool noTranslation)
+        {
+            return gettextTranslate(text);
+        }
+
         public static string gettextTranslate(string text)
         {
             lock (translations)

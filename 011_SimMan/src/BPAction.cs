@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using SimMan.skagerak_common_scenario_files;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimMan.Resources;
 using System.Resources;
 

@@ -11,9 +11,10 @@ using System.IO;
 using SimMan.skagerak_common_scenario_files;
 
 using Zalrevel.ManikinCapabilitiesLib;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 using LiquidTechnologies.Runtime.Net40;
 
@@ -752,7 +753,7 @@ namespace SimMan
                     }
                     else
                     {
-                        ResponsesType responses = f.EntryResponse.Responses;
+                        Zalrevel.ScenarioFileLib.ResponsesType responses = f.EntryResponse.Responses;
                         if (responses.CommentResponses == null && responses.HandlerResponse == null &&
                             responses.TimerVariableResponses == null && responses.UserDefinedVariableResponses == null &&
                             responses.MediaResponses == null && responses.SingleValueResponses == null &&

@@ -1065,12 +1065,13 @@ namespace SimMan
 				}
 
 				FrameIconComponent		f								= MainApp.stringToFrameIconComponent( (string)_args[0] );
-				MyCanvas				mc								= f.getCanvasFromPartNum( Convert.ToInt32((string)_args[1]) );
 
 				if(f == null)
 				{
 					throw new UndoRedoException("");
 				}
+
+				MyCanvas				mc								= f.getCanvasFromPartNum( Convert.ToInt32((string)_args[1]) );
 
 				mc.Comment					= (string)_args[2];
 				mc.CommentOutputText		= (string)_args[3];
@@ -1124,12 +1125,13 @@ namespace SimMan
 				}
 
 				FrameIconComponent		f							= MainApp.stringToFrameIconComponent( (string)_args[1] );
-				MyCanvas				mc							= f.getCanvasFromPartNum( Convert.ToInt32((string)_args[2]) );
 
 				if(f == null)
 				{
 					throw new UndoRedoException("");
 				}
+
+				MyCanvas				mc							= f.getCanvasFromPartNum( Convert.ToInt32((string)_args[2]) );
 
 				mc.OutputType				= (string)_args[0];
 				mc.OutputAttr				= (string)_args[3];

@@ -74,6 +74,12 @@ namespace LiquidTechnologies.Runtime.Silverlight50
         public bool IgnoreUnknownAttributes { get; set; }
 
         public bool IgnoreUnknownElements { get; set; }
+
+        /// <summary>When false, an optional attribute that is not set is written with its schema default.</summary>
+        public bool NoOptionalAttributeDefaultOutput { get; set; } = true;
+
+        /// <summary>When true, each written element carries xsi:type with its schema type.</summary>
+        public bool WriteTypeAttribute { get; set; }
     }
 
     public static class WhitespaceUtils
@@ -380,6 +386,7 @@ namespace LiquidTechnologies.Runtime.Silverlight50
         internal string ToStringMethod;
         internal WhitespaceUtils.WhitespaceRule Whitespace;
         internal PrimitiveRestrictions Restrictions;
+        internal string Default;
 
         internal XmlMemberInfoAttribute(string name, string ns)
         {
@@ -448,6 +455,7 @@ namespace LiquidTechnologies.Runtime.Silverlight50
         {
             IsAttribute = true;
             IsValidProperty = isValidProperty;
+            Default = defaultValue;
             Primitive(rule, new[] { pattern, totalDigits, fractionDigits, minInclusive, maxInclusive, minExclusive, maxExclusive, length, minLength, maxLength });
         }
     }
@@ -465,6 +473,7 @@ namespace LiquidTechnologies.Runtime.Silverlight50
         {
             IsAttribute = true;
             IsValidProperty = isValidProperty;
+            Default = defaultValue;
             Enum(enumClass, fromStringMethod, toStringMethod);
         }
     }
@@ -903,6 +912,20 @@ namespace LiquidTechnologies.Runtime.Silverlight50
             return stream;
         }
 
+        public void ToXmlFile(string fileName, XmlSerializationContext ctx = null)
+        {
+            XmlBinder.Writing = ctx ?? XmlSerializationContext.Default;
+            try
+            {
+                using (XmlWriter xml = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) }))
+                    ToXmlDocument().Save(xml);
+            }
+            finally
+            {
+                XmlBinder.Writing = XmlSerializationContext.Default;
+            }
+        }
+
         private XDocument ToXmlDocument()
         {
             return new XDocument(new XDeclaration("1.0", "utf-8", null), XmlBinder.Write(this, (XNamespace)ChildNamespace + _elementName));
@@ -1290,9 +1313,20 @@ namespace LiquidTechnologies.Runtime.Silverlight50
 
         #region Writing
 
+        /// <summary>The context of the document being written (ToXmlFile sets it).</summary>
+        [ThreadStatic] private static XmlSerializationContext writing;
+
+        internal static XmlSerializationContext Writing
+        {
+            get { return writing ?? XmlSerializationContext.Default; }
+            set { writing = value; }
+        }
+
         internal static XElement Write(XmlObjectBase obj, XName name)
         {
             var element = new XElement(name);
+            if (Writing.WriteTypeAttribute)
+                element.SetAttributeValue(XNamespace.Get("http://www.w3.org/2001/XMLSchema-instance") + "type", obj.GetType().Name);
             WriteContent(obj, element);
             return element;
         }
@@ -1309,8 +1343,9 @@ namespace LiquidTechnologies.Runtime.Silverlight50
                 if (info.IsAttribute)
                 {
                     object value = IsSet(obj, m) ? m.Property.GetValue(obj, null) : null;
-                    if (value != null)
-                        element.SetAttributeValue(info.Namespace.Length > 0 ? ns + info.Name : (XName)info.Name, Text(m, value));
+                    string text = value != null ? Text(m, value) : Writing.NoOptionalAttributeDefaultOutput || info.Default == "" ? null : info.Default;
+                    if (text != null)
+                        element.SetAttributeValue(info.Namespace.Length > 0 ? ns + info.Name : (XName)info.Name, text);
                     continue;
                 }
                 if (info.Kind == XmlMemberInfoAttribute.Shape.Collection)
