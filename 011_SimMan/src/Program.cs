@@ -51,9 +51,8 @@ namespace SimMan
 
             if (editor.batchMode)
                 return file == null ? 1 : Convert(editor, file);
-            string comment;
             if (file != null)
-                editor.createDiagramFromFile(Path.GetFileName(file), Path.GetDirectoryName(file), out comment);
+                editor.openScenario(file);
             Application.Run(editor);
             return 0;
         }
@@ -92,7 +91,14 @@ namespace SimMan
                 return 1;
             }
 
-            using (var package = new ZipArchive(File.Create(Path.ChangeExtension(file, ".scx")), ZipArchiveMode.Create))
+            Pack(scenario, Path.ChangeExtension(file, ".scx"));
+            return 0;
+        }
+
+        /// <summary>Writes the exported scenario and the files written or listed with it as a .scx package.</summary>
+        internal static void Pack(string scenario, string scx)
+        {
+            using (var package = new ZipArchive(File.Create(scx), ZipArchiveMode.Create))
             {
                 using (var writer = new StreamWriter(package.CreateEntry("Scenario.xml").Open(), new UTF8Encoding(false)))
                     writer.Write(scenario);
@@ -103,7 +109,6 @@ namespace SimMan
                 foreach (string external in ExternalFileManager.get().ExternalFiles)
                     package.CreateEntryFromFile(external, Path.GetFileName(external));
             }
-            return 0;
         }
     }
 }

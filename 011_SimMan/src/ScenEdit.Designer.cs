@@ -28,6 +28,11 @@ namespace SimMan
         private void InitializeComponent()
         {
             this.toolStrip = new System.Windows.Forms.ToolStrip();
+            this.openButton = new System.Windows.Forms.ToolStripButton();
+            this.saveButton = new System.Windows.Forms.ToolStripButton();
+            this.exportButton = new System.Windows.Forms.ToolStripButton();
+            this.newFrameButton = new System.Windows.Forms.ToolStripButton();
+            this.toolbox = new System.Windows.Forms.FlowLayoutPanel();
             this.undoButton = new System.Windows.Forms.ToolStripButton();
             this.redoButton = new System.Windows.Forms.ToolStripButton();
             this.scenarioNameLabel = new System.Windows.Forms.Label();
@@ -41,12 +46,47 @@ namespace SimMan
             // toolStrip
             // 
             this.toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.openButton,
+            this.saveButton,
+            this.exportButton,
+            this.newFrameButton,
             this.undoButton,
             this.redoButton});
             this.toolStrip.Location = new System.Drawing.Point(0, 0);
             this.toolStrip.Name = "toolStrip";
             this.toolStrip.Size = new System.Drawing.Size(800, 25);
             this.toolStrip.TabIndex = 0;
+            // 
+            // openButton
+            // 
+            this.openButton.Name = "openButton";
+            this.openButton.Text = "Open";
+            this.openButton.Click += new System.EventHandler(this.openButton_Click);
+            // 
+            // saveButton
+            // 
+            this.saveButton.Name = "saveButton";
+            this.saveButton.Text = "Save as text";
+            this.saveButton.Click += new System.EventHandler(this.saveButton_Click);
+            // 
+            // exportButton
+            // 
+            this.exportButton.Name = "exportButton";
+            this.exportButton.Text = "Export";
+            this.exportButton.Click += new System.EventHandler(this.exportButton_Click);
+            // 
+            // newFrameButton
+            // 
+            this.newFrameButton.Name = "newFrameButton";
+            this.newFrameButton.Text = "New frame";
+            this.newFrameButton.Click += new System.EventHandler(this.newFrameButton_Click);
+            // 
+            // toolbox
+            // 
+            this.toolbox.Dock = System.Windows.Forms.DockStyle.Left;
+            this.toolbox.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
+            this.toolbox.Name = "toolbox";
+            this.toolbox.Size = new System.Drawing.Size(130, 533);
             // 
             // undoButton
             // 
@@ -104,6 +144,7 @@ namespace SimMan
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(800, 600);
             this.Controls.Add(this.panel2);
+            this.Controls.Add(this.toolbox);
             this.Controls.Add(this.scenarioNameLabel);
             this.Controls.Add(this.toolStrip);
             this.Controls.Add(this.statusStrip);
@@ -121,6 +162,11 @@ namespace SimMan
         #endregion
 
         private System.Windows.Forms.ToolStrip toolStrip;
+        private System.Windows.Forms.ToolStripButton openButton;
+        private System.Windows.Forms.ToolStripButton saveButton;
+        private System.Windows.Forms.ToolStripButton exportButton;
+        private System.Windows.Forms.ToolStripButton newFrameButton;
+        private System.Windows.Forms.FlowLayoutPanel toolbox;
         private System.Windows.Forms.ToolStripButton undoButton;
         private System.Windows.Forms.ToolStripButton redoButton;
         private System.Windows.Forms.Label scenarioNameLabel;

@@ -63,6 +63,7 @@ namespace SimMan
         {
             instance = this;
             InitializeComponent();
+            createToolbox();
             undoRedoManager = new UndoRedoManager(this);
             loadFrame0();
         }
@@ -139,10 +140,6 @@ namespace SimMan
             }
         }
 
-        public void setUserConvLayOutMode(bool newUserConvention)
-        {
-            newUserConvLayOutMode = newUserConvention;
-        }
 
         /// <summary>
         /// Called after loading a scenario from an older version. The actions that refer to handlers
@@ -218,15 +215,6 @@ namespace SimMan
             frame.Selected = true;
         }
 
-        public void OnEventsClicked(FrameIconComponent sender, MyCanvas output)
-        {
-            select(sender);
-        }
-
-        public void OnActionsClicked(FrameIconComponent sender)
-        {
-            select(sender);
-        }
 
         public void setFocusHandler(object sender, EventArgs e)
         {
