@@ -63,9 +63,9 @@ namespace LegacyContentConverter
             this.isMiscFile = false;
             // Kind is decided by the extension of the relative source path; a file can match
             // several lists, which combines the suffixes below.
-            this.isScenario = ResourceTree_VM.ScenarioExtensions.IndexOf(Path.GetExtension(location.RelativeSourcePath), StringComparison.InvariantCultureIgnoreCase) >= 0;
-            this.isTheme = ResourceTree_VM.ThemeExtensions.IndexOf(Path.GetExtension(location.RelativeSourcePath), StringComparison.InvariantCultureIgnoreCase) >= 0;
-            this.isHandler = ResourceTree_VM.HandlerExtensions.IndexOf(Path.GetExtension(location.RelativeSourcePath), StringComparison.InvariantCultureIgnoreCase) >= 0;
+            this.isScenario = ResourceTree_VM.ScenarioExtensions.Split(',').Contains(Path.GetExtension(location.RelativeSourcePath), StringComparer.InvariantCultureIgnoreCase);
+            this.isTheme = ResourceTree_VM.ThemeExtensions.Split(',').Contains(Path.GetExtension(location.RelativeSourcePath), StringComparer.InvariantCultureIgnoreCase);
+            this.isHandler = ResourceTree_VM.HandlerExtensions.Split(',').Contains(Path.GetExtension(location.RelativeSourcePath), StringComparer.InvariantCultureIgnoreCase);
             // SimMom files are matched by file name and get no target location here.
             this.isSimMomFile = ResourceTree_VM.simMomCTGFiles.Contains(Path.GetFileName(location.Location), StringComparer.InvariantCultureIgnoreCase);
 
