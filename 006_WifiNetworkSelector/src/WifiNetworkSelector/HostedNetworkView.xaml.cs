@@ -4,6 +4,7 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Input;
 using VirtualRouter.Wlan;
+using WinAPI = VirtualRouter.Wlan.WinAPI;
 
 namespace WifiNetworkSelector
 {

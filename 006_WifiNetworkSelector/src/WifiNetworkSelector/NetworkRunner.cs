@@ -587,7 +587,7 @@ namespace WifiNetworkSelector
                                             // Five-second wait before the adapter address is
                                             // changed.
                                             Thread.Sleep(5000);
-                                            if (LocalNetworkTools.SetNetworkConfiguration(network.NetworkInterface, true, IPAddress.Any, IPAddress.Any))
+                                            if (SetNetworkConfiguration(network.NetworkInterface, true, IPAddress.Any, IPAddress.Any))
                                             {
                                                 if (allowNotification)
                                                 {
@@ -642,13 +642,12 @@ namespace WifiNetworkSelector
                         Log("Connecting to " + networkSSID);
                         var con = new WlanConnectViewModel(new WlanSelectItem(nl, network), "", true);
 
-                        // Starts unset, so WaitOne(0) inside the handler returns false and the
-                        // handler returns without notifying or setting it; the 5000 ms wait below
-                        // then runs out in full.
+                        // Starts unset; the handler notifies once and sets it, which ends the
+                        // wait below, and returns at once if it is already set.
                         var doneEvent = new AutoResetEvent(false);
                         con.NextEvent += step =>
                         {
-                            if (!doneEvent.WaitOne(0, false))
+                            if (doneEvent.WaitOne(0, false))
                             {
                                 return;
                             }

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Threading;
+using Makaretu.Dns;
+using MDNSServices;
+using Xunit;
+
+public class MDNSServiceTests
+{
+    // Loopback has no multicast: the advertiser and the browser meet on the machine's own
+    // non-loopback interface, each with its own MulticastService.
+    private static IMDNSService Browse(string type, ServiceProfile profile, out ServiceDiscovery advertiser)
+    {
+        var mdns = new MulticastService();
+        advertiser = new ServiceDiscovery(mdns);
+        mdns.Start();
+        advertiser.Advertise(profile);
+        return MDNSServiceFactory.CreateService(new List<string> { type });
+    }
+
+    private static bool WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(100);
+        return done();
+    }
+
+    [Fact]
+    public void FindsAnAdvertisedServiceWithHostPortTxtAndAddress()
+    {
+        var profile = new ServiceProfile("Sim1", "_simventures._tcp", 8090);
+        profile.AddProperty("ver", "6.1.0");
+        var service = Browse("_simventures._tcp", profile, out ServiceDiscovery advertiser);
+        int rounds = 0;
+        service.PollingCompleted += (s, e) => rounds++;
+        try
+        {
+            MDNSServiceItem item = null;
+            Assert.True(WaitFor(() => (item = service.ServiceList.Values.FirstOrDefault()) != null && item.Addresses.Count > 0 && rounds > 0));
+            Assert.Equal("Sim1._simventures._tcp.local", service.ServiceList.Keys.Single());
+            Assert.Equal("sim1.simventures.local", item.HostName.ToLower());
+            Assert.Equal("sim1", item.HostNameWithoutDomain.ToLower());
+            Assert.Equal(8090, item.Port);
+            Assert.Contains("ver=6.1.0", item.TxtArray);
+            MDNSServiceItemLocation first = item.Addresses[0];
+            Assert.Equal(AddressFamily.InterNetwork, first.IPAddress.AddressFamily);
+            NetworkInterface nic = NetworkInterface.GetAllNetworkInterfaces().Single(n => n.GetIPProperties().UnicastAddresses.Any(u => u.Address.Equals(first.IPAddress)));
+            Assert.Equal(nic.GetIPProperties().GetIPv4Properties().Index, first.InterfaceIndex);
+        }
+        finally
+        {
+            service.Disconnect();
+            advertiser.Mdns.Stop();
+        }
+    }
+
+    [Fact]
+    public void AnUnadvertisedServiceIsRemoved()
+    {
+        var profile = new ServiceProfile("linkbox-t", "_simlink._tcp", 7558);
+        var service = Browse("_simlink._tcp", profile, out ServiceDiscovery advertiser);
+        string removed = null;
+        service.RemovedService += (s, name) => removed = name;
+        try
+        {
+            Assert.True(WaitFor(() => service.ServiceList.Count == 1));
+            advertiser.Unadvertise(profile);
+            Assert.True(WaitFor(() => removed != null));
+            Assert.Equal("linkbox-t._simlink._tcp.local", removed);
+            Assert.Empty(service.ServiceList);
+        }
+        finally
+        {
+            service.Disconnect();
+            advertiser.Mdns.Stop();
+        }
+    }
+
+    [Fact]
+    public void ItemsAreEqualByFullName()
+    {
+        var a = new MDNSServiceItem { FullName = "PatientMonitor1._http._tcp.local", HostName = "a.local" };
+        var b = new MDNSServiceItem { FullName = "patientmonitor1._http._tcp.local", HostName = "b.local" };
+        Assert.Contains(b, new List<MDNSServiceItem> { a });
+        Assert.NotEqual(a, new MDNSServiceItem { FullName = "PatientMonitor2._http._tcp.local", HostName = "a.local" });
+    }
+
+    [Fact]
+    public void IPv4AddressesComeFirstAndOnce()
+    {
+        var item = new MDNSServiceItem();
+        item.AddAddress(IPAddress.Parse("fe80::1"), 1);
+        item.AddAddress(IPAddress.Parse("10.0.0.5"), 1);
+        Assert.False(item.AddAddress(IPAddress.Parse("10.0.0.5"), 1));
+        item.AddAddress(IPAddress.Parse("10.0.0.6"), 1);
+        Assert.Equal(new[] { "10.0.0.5", "10.0.0.6", "fe80::1" }, item.Addresses.Select(a => a.IPAddress.ToString()));
+    }
+}
