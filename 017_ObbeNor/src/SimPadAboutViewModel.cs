@@ -243,7 +243,7 @@ namespace ObbeNor
 		{	
 			// Moving back keeps the VS2 connection for the previous step. Any other way of leaving
 			// this step closes it.
-			if (stopMethod != StopMethod.MovedBack)
+			if (stopMethod != StopMethod.Back)
 			{
 				vscom.Disconnect();
 			}

@@ -364,7 +364,7 @@ namespace ObbeNor
                 }
             }
             SetMessage(MessageEnum.Message, Localization.Translate("Retrieving information from {0}", deviceTypeName));
-            SetMessage(MessageEnum.DetailOnly, Localization.Translate("Device information: ", device.Description));
+            SetMessage(MessageEnum.DetailOnly, Localization.Translate("Device information: {0}", device.Description));
             
             Version v;
             String fileName;

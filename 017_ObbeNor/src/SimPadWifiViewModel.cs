@@ -207,7 +207,7 @@ namespace ObbeNor
                     }
                     else if(_lastLocallyHostedNetwork != null)
                     {
-                        if (!networks.Contains(_lastLocallyHostedNetwork, new Tools.LambdaComparer<SimPadWifiNetworkItem>((a, b) => a.Ssid == b.Ssid)))
+                        if (networks.Contains(_lastLocallyHostedNetwork, new Tools.LambdaComparer<SimPadWifiNetworkItem>((a, b) => a.Ssid == b.Ssid)))
                         {
                             networks.Remove(_lastLocallyHostedNetwork);
                         }
@@ -256,12 +256,12 @@ namespace ObbeNor
 
                         // The raw SSID is stored, possibly empty, while Name holds the display
                         // text.
-                        var item = new SimPadWifiNetworkItem(this, ssid, isAdhoc, ssidName, desc, tooltip, network.wlanSignalQuality);
+                        var scanned = new SimPadWifiNetworkItem(this, ssid, isAdhoc, ssidName, desc, tooltip, network.wlanSignalQuality);
 
-                        if (!networks.Contains(item, new Tools.LambdaComparer<SimPadWifiNetworkItem>((a, b) => a.Ssid == b.Ssid)))
+                        if (!networks.Contains(scanned, new Tools.LambdaComparer<SimPadWifiNetworkItem>((a, b) => a.Ssid == b.Ssid)))
                         {
-                            Log.Info("Added network {0}", item.Name);
-                            networks.Add(item);
+                            Log.Info("Added network {0}", scanned.Name);
+                            networks.Add(scanned);
                         }
                     }
                 }
@@ -736,8 +736,8 @@ namespace ObbeNor
 
         public override void Stop(StopMethod stopMethod)
         {
-            // The device link is closed on every stop except a failed one, which leaves it open.
-            if (stopMethod != StopMethod.Failed)
+            // The device link is closed on every stop except Back, which leaves it open for the device step.
+            if (stopMethod != StopMethod.Back)
             {
                 vscom.Disconnect();
             }

@@ -17,6 +17,11 @@ namespace System.Windows
             return MessageBoxResult.OK;
         }
 
+        public static MessageBoxResult Show(string text, string caption, MessageBoxButton button)
+        {
+            return Show(caption + ": " + text);
+        }
+
         public static MessageBoxResult Show(string text, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult)
         {
             return Show(caption + ": " + text);
