@@ -1,23 +1,27 @@
+using System.Collections.Generic;
+using System.Linq;
 using Zalrevel.DrugFileLib;
 
 namespace DrugLib
 {
     /// <summary>One drug of the drug list.</summary>
-    public class Drug
+    public partial class Drug
     {
         private readonly DrugInfoType _info;
+        private readonly List<DrugAdminInfoType> _adminInfos;
 
-        internal Drug(DrugInfoType info)
+        internal Drug(DrugInfoType info, IEnumerable<DrugAdminInfoType> adminInfos = null)
         {
             _info = info;
+            _adminInfos = (adminInfos ?? Enumerable.Empty<DrugAdminInfoType>()).ToList();
         }
 
-        public Enumerations.DrugEnum getId()
+        public Zalrevel.DrugFileLib.Enumerations.DrugEnum getId()
         {
             return _info.DrugId;
         }
 
-        internal Enumerations.DrugCategoryEnum getCategory()
+        internal Zalrevel.DrugFileLib.Enumerations.DrugCategoryEnum getCategory()
         {
             return _info.Category;
         }

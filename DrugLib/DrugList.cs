@@ -18,7 +18,8 @@ namespace DrugLib
 
         private DrugList(Zalrevel.DrugFileLib.DrugLib file)
         {
-            _drugs = file.DrugInfos == null ? new List<Drug>() : file.DrugInfos.DrugInfoCol.Select(info => new Drug(info)).ToList();
+            _drugs = file.DrugInfos == null ? new List<Drug>() : file.DrugInfos.DrugInfoCol.Select(info => new Drug(info,
+                file.DrugAdminInfos?.DrugAdminInfoCol.Where(admin => admin.DrugId == info.DrugId))).ToList();
         }
 
         public static DrugList get()
@@ -39,22 +40,22 @@ namespace DrugLib
         /// <summary>The drug whose id has this text, or null when the list holds none.</summary>
         public Drug getDrugFromDrugEnumString(string drugEnumString)
         {
-            return _drugs.FirstOrDefault(drug => Enumerations.DrugEnumToString(drug.getId()) == drugEnumString);
+            return _drugs.FirstOrDefault(drug => Zalrevel.DrugFileLib.Enumerations.DrugEnumToString(drug.getId()) == drugEnumString);
         }
 
         /// <summary>The categories that hold drugs, in the order of the file, with their names.</summary>
-        public Dictionary<Enumerations.DrugCategoryEnum, string> getCategoryNames()
+        public Dictionary<Zalrevel.DrugFileLib.Enumerations.DrugCategoryEnum, string> getCategoryNames()
         {
-            var names = new Dictionary<Enumerations.DrugCategoryEnum, string>();
+            var names = new Dictionary<Zalrevel.DrugFileLib.Enumerations.DrugCategoryEnum, string>();
             foreach (Drug drug in _drugs)
             {
                 if (!names.ContainsKey(drug.getCategory()))
-                    names.Add(drug.getCategory(), Enumerations.DrugCategoryEnumToString(drug.getCategory()));
+                    names.Add(drug.getCategory(), Zalrevel.DrugFileLib.Enumerations.DrugCategoryEnumToString(drug.getCategory()));
             }
             return names;
         }
 
-        public List<Drug> getDrugsByCategory(Enumerations.DrugCategoryEnum category)
+        public List<Drug> getDrugsByCategory(Zalrevel.DrugFileLib.Enumerations.DrugCategoryEnum category)
         {
             return _drugs.Where(drug => drug.getCategory() == category).ToList();
         }

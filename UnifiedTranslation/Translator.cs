@@ -7,7 +7,7 @@ namespace UnifiedTranslation
     /// Translates the texts the programs present: labels, folder names and file filters, looked up
     /// by key in the presentation texts (Presentation.resx) for a culture.
     /// </summary>
-    public static class Translator
+    public static partial class Translator
     {
         private static readonly ResourceManager Presentation = new ResourceManager("UnifiedTranslation.Presentation", typeof(Translator).Assembly);
 

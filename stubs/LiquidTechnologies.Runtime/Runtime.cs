@@ -590,7 +590,7 @@ namespace LiquidTechnologies.Runtime.Silverlight50
 
     public abstract class XmlCollectionBase<T> : IEnumerable<T>, IXmlCollection
     {
-        protected readonly List<T> _items = new List<T>();
+        protected List<T> _items = new List<T>();
         private readonly string _elementName;
         private readonly string _namespace;
         private readonly int _minOccurs;
@@ -626,6 +626,14 @@ namespace LiquidTechnologies.Runtime.Silverlight50
         public void Clear()
         {
             _items.Clear();
+        }
+
+        /// <summary>A copy of the collection holding copies of its items.</summary>
+        public object Clone()
+        {
+            var copy = (XmlCollectionBase<T>)MemberwiseClone();
+            copy._items = _items.Select(item => item is ICloneable cloneable ? (T)cloneable.Clone() : item).ToList();
+            return copy;
         }
 
         public IEnumerator<T> GetEnumerator()
@@ -906,10 +914,16 @@ namespace LiquidTechnologies.Runtime.Silverlight50
         public Stream ToXmlStream()
         {
             var stream = new MemoryStream();
-            using (XmlWriter xml = XmlWriter.Create(stream, new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) }))
-                ToXmlDocument().Save(xml);
+            ToXmlStream(stream);
             stream.Position = 0;
             return stream;
+        }
+
+        /// <summary>Writes the XML into the given stream (left open, at the end of what was written).</summary>
+        public void ToXmlStream(Stream stream)
+        {
+            using (XmlWriter xml = XmlWriter.Create(stream, new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false), CloseOutput = false }))
+                ToXmlDocument().Save(xml);
         }
 
         public void ToXmlFile(string fileName, XmlSerializationContext ctx = null)

@@ -13,7 +13,7 @@ namespace Dramevan.Utilities
         public static byte[] GetBytes(bool[] bits, int minSize = 1)
         {
             var returnValue = new byte[Math.Max(minSize, (int)Math.Ceiling(bits.Length/8.0))];
-            var array = new BitArray(bits.Reverse().ToArray());
+            var array = new BitArray(Enumerable.Reverse(bits).ToArray());
             array.CopyTo(returnValue, 0);
             return returnValue;
         }

@@ -7,7 +7,9 @@ namespace Dramevan.Web
     using System.Configuration;
     using Microsoft.AspNet.SignalR;
     using Microsoft.Practices.Unity.Configuration;
-    using Microsoft.Practices.Unity;
+    using Unity;
+    using Unity.Lifetime;
+    using Unity.Injection;
     using Microsoft.Web.Optimization;
     using Unity.Mvc4;
     using Dramevan.Web.Helpers;
@@ -24,6 +26,7 @@ namespace Dramevan.Web
             GlobalHost.DependencyResolver = new SignalRUnityDependencyResolver(Container);
             DependencyResolver.SetResolver(new UnityDependencyResolver(Container));
             AutoMapperConfigurator.Configure();
+            MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
 
             ConfigureBundles(typeof(Dramevan.Web.Optimization.JavaScriptTransform), typeof(Dramevan.Web.Optimization.CssImageEmbedTransform));
         }

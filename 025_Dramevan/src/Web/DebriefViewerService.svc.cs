@@ -19,7 +19,7 @@ using System.ServiceModel.Activation;
 using Dramevan.Web.JsonModel;
 using Dramevan.Web.Service;
 using CSharp.Library.Extensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using File = Dramevan.Poco.File;
 
 namespace Dramevan.Web

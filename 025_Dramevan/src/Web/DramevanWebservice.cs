@@ -22,11 +22,12 @@ namespace Dramevan.Web
     using Dramevan.Web.Service.ServiceBehaviors;
     using ICSharpCode.SharpZipLib.Zip;
     using Microsoft.AspNet.SignalR;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using mParsers;
     using SimulationLib.Logging;
     using dramevanWorkerManager.NET;
     using CardData = Dramevan.CPRCardData.CardData;
+    using File = System.IO.File;
 
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]

@@ -16,7 +16,7 @@ using System.Data.Entity;
 using Dramevan.Web.Helpers;
 using System.ServiceModel.Activation;
 using System.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Dramevan.Web
 {

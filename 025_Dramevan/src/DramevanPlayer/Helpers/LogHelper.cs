@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zalrevel.UnifiedLogLib;
-using Zalrevel.UnifiedLogLib.Enumerations;
+using static Zalrevel.UnifiedLogLib.Enumerations;
 using LiquidTechnologies.Runtime.Net40;
 using Dramevan.Poco;
 using Zalrevel.UnifiedTools;

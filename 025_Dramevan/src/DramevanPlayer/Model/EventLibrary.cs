@@ -6,10 +6,9 @@ using Dramevan.Poco;
 using Dramevan.Shared;
 using DrugLib;
 using DrugLib.Enumerations;
-using Zalrevel.DrugFileLib.Enumerations;
 using Zalrevel.RuntimeHelpers;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime.Net40;
 using SimDesigner.DataModels;
 

@@ -9,7 +9,7 @@ using Dramevan.Repositories;
 using Dramevan.Repositories.Migrations;
 using Dramevan.Poco;
 using Dramevan.Repositories.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Dramevan.Web.Cleanup
 {

@@ -13,7 +13,7 @@ using Dramevan.Repositories.Interfaces;
 using System.Text.RegularExpressions;
 using Dramevan.Web.Auth;
 using Dramevan.Poco;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Dramevan.Web.Controllers
 {

@@ -57,7 +57,7 @@ namespace Dramevan.Web.Controllers
                     Time = timestamp,
                     Type = "Dialg file",
                     HostName = hostName,
-                    WebHostHtmlMessage = string.Format("<div>Download log</div><a href=\"{1}\">{0}</a></br><div>Show log</div><a href=\"{2}\">{0}</a>", Path.GetFileName(file), Url.Action("Download", "Log", new { name = Path.GetFileName(file) }), Url.Action("Show", "Log", new { name = Path.GetFileName(file) }))
+                    WebHostHtmlMessage = string.Format("<div>Download log</div><a href=\"{1}\">{0}</a></br><div>Show log</div><a href=\"{2}\">{0}</a>", Path.GetFileName(file), Url.Action("Download", "Log", new { file = Path.GetFileName(file) }), Url.Action("Show", "Log", new { file = Path.GetFileName(file) }))
                 });
             }
         }

@@ -6,7 +6,7 @@ using Dramevan.Repositories.Interfaces;
 using Dramevan.Web.Helpers;
 using Dramevan.Web.Models;
 using Dramevan.Web.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Dramevan.Web.Controllers
 {

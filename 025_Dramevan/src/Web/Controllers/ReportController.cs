@@ -7,7 +7,7 @@ using Dramevan.Interfaces;
 using Dramevan.Repositories.Interfaces;
 using Dramevan.Web.Helpers;
 using Dramevan.Web.Helpers.Report;
-using MigraDoc.Rendering;
+using MigraDocCore.Rendering;
 namespace Dramevan.Web.Controllers
 {
     public class ReportController : Controller

@@ -42,7 +42,7 @@ namespace Dramevan.Web.Controllers
             {
                 string statusMessage = string.Empty;
                 var graph = deviceAndGraph.Value;
-                graph.getStatusMessage(ref statusMessage);
+                graph.getStatusMessage(out statusMessage);
                 var debugDevice = new DeviceDebugModel.Device
                 {
                     Error = graph.getError(),

@@ -6,7 +6,7 @@ using System;
 using System.IO;
 using System.Web;
 using jalderia.multimedia.foundation.core;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Dramevan.Web.Feed
 {
@@ -77,7 +77,7 @@ namespace Dramevan.Web.Feed
 
             // The completion callback closes the connection, so a client that gets an error
             // message is always disconnected afterwards.
-            try { _streamer.BeginWrite((byte)LiveCommands.ReportError, buf, new AsyncCallback(_SendErrorMessageComplete), null); }
+            try { _streamer.BeginWrite((byte)LiveCommands.ReportErrorMessage, buf, new AsyncCallback(_SendErrorMessageComplete), null); }
             catch (Exception ex) { _Error(ex); }
         }
 
@@ -88,7 +88,7 @@ namespace Dramevan.Web.Feed
 
             // Unlike _SendErrorMessage this does not check _streamer for null, so it must only run
             // after Connect has set it.
-            try { _streamer.BeginWrite((byte)LiveCommands.ResetVideoSource, buf, new AsyncCallback(_SendResetVideoSourceComplete), null); }
+            try { _streamer.BeginWrite((byte)LiveCommands.ReportResetVideoSource, buf, new AsyncCallback(_SendResetVideoSourceComplete), null); }
             catch (Exception ex) { _Error(ex); }
         }
 
@@ -248,7 +248,7 @@ namespace Dramevan.Web.Feed
                     buf = stream.ToArray();
                 }
 
-                _streamer.BeginWrite((byte)LiveCommands.OpenMedia, buf, new AsyncCallback(_SendOpenMedia_Complete), null);
+                _streamer.BeginWrite((byte)LiveCommands.ReportOpenMediaCompleted, buf, new AsyncCallback(_SendOpenMedia_Complete), null);
             }
             catch (Exception ex) { _LogAndWriteError(ex, "Stream could not be started"); }
         }
@@ -306,7 +306,7 @@ namespace Dramevan.Web.Feed
                 // The header is always read for sample 0, so every sample in the batch gets the
                 // first sample's timestamp and stream index.
                 int hr = samples.GetHeader(0, out streamIndex, out pHeader);
-                Interop.Core.Base.ThrowFailed(hr);
+                dramevanWorkerManager.Core.Base.ThrowFailed(hr);
 
                 tMFSampleHeader header = (tMFSampleHeader)System.Runtime.InteropServices.Marshal.PtrToStructure(pHeader, typeof(tMFSampleHeader));
 
@@ -316,7 +316,7 @@ namespace Dramevan.Web.Feed
                 // The first Copy with a null buffer only reports the sample length; the second
                 // fills the array of that size.
                 hr = samples.Copy(x, ref sampleLength, null);
-                Interop.Core.Base.ThrowFailed(hr);
+                dramevanWorkerManager.Core.Base.ThrowFailed(hr);
 
                 if (sampleLength != 0)
                 {
@@ -324,7 +324,7 @@ namespace Dramevan.Web.Feed
                     fixed (byte* ptr = sample)
                     {
                         hr = samples.Copy(x, ref sampleLength, ptr);
-                        Interop.Core.Base.ThrowFailed(hr);
+                        dramevanWorkerManager.Core.Base.ThrowFailed(hr);
                     }
                     // Serialises writes from event callbacks so frames are queued to the streamer
                     // one at a time in order.

@@ -9,9 +9,7 @@ using Dramevan.Shared;
 using Dramevan.Web.Helpers;
 using DramevanPlayer.Feed.Live;
 using Elmah;
-using Microsoft.Practices.Unity;
-using Polenter.Serialization;
-using Polenter.Serialization.Core;
+using Unity;
 using Dramevan.Utilities;
 using CSharp.Library.Enums;
 using CSharp.Library.Log;
@@ -25,12 +23,6 @@ namespace Dramevan.Web.Feed
         public GraphStream()
             : base()
         {
-            var settings = new SharpSerializerBinarySettings();
-            settings.Mode = BinarySerializationMode.SizeOptimized;
-            settings.IncludeCultureInTypeName = false;
-            settings.IncludeAssemblyVersionInTypeName = false;
-            settings.IncludePublicKeyTokenInTypeName = false;
-            _serializer = new SharpSerializer(settings);
 
             _errorLogAccess = ErrorLog.GetDefault(HttpContext.Current);
             _acBeginWrite_Complete = _BeginWrite_Complete;
@@ -264,7 +256,7 @@ namespace Dramevan.Web.Feed
                     data = stream.ToArray();
                 }
 
-                _streamer.BeginWrite((byte)LiveCommands.ReportOpenMedia, data, _SendOpenMedia_Complete, null);
+                _streamer.BeginWrite((byte)LiveCommands.ReportOpenMediaCompleted, data, _SendOpenMedia_Complete, null);
             }
             catch(Exception ex)
             {
@@ -344,7 +336,6 @@ namespace Dramevan.Web.Feed
         #region Fields
         protected HttpResponseStreamer _streamer;
         protected AsyncCallback _acBeginWrite_Complete;
-        protected SharpSerializer _serializer;
 
         protected dramevan.IGraph _graph;
 

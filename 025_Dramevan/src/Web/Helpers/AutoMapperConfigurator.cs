@@ -10,21 +10,24 @@ namespace Dramevan.Web.Helpers
     {
         public static void Configure()
         {
-            Mapper.CreateMap<ServerConfig, ServerSettings>();
-            Mapper.CreateMap<ServerSettings, ServerConfig>();
+            Mapper.Initialize(cfg =>
+            {
+            cfg.CreateMap<ServerConfig, ServerSettings>();
+            cfg.CreateMap<ServerSettings, ServerConfig>();
 
             // Active, Deleted and Id are set on the device separately, so the template must not
             // overwrite them.
-            Mapper.CreateMap<DeviceTemplate, Device>()
+            cfg.CreateMap<DeviceTemplate, Device>()
                 .ForMember(dest => dest.Active, opts => opts.Ignore())
                 .ForMember(dest => dest.Deleted, opts => opts.Ignore())
                 .ForMember(dest => dest.Id, opts => opts.Ignore());
 
             // Copies property values only; the keys and owner ids of the target are kept.
-            Mapper.CreateMap<DeviceProperty, DeviceProperty>()
+            cfg.CreateMap<DeviceProperty, DeviceProperty>()
                 .ForMember(dest => dest.Id, opts => opts.Ignore())
                 .ForMember(dest => dest.DeviceId, opts => opts.Ignore())
                 .ForMember(dest => dest.DeviceTemplateId, opts => opts.Ignore());
+            });
 
             // Throws at startup if any destination member is left unmapped and not ignored.
             Mapper.AssertConfigurationIsValid();

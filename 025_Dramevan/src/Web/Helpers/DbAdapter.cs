@@ -6,6 +6,7 @@ using System.Data.Entity;
 using System.IO;
 using Dramevan.Poco;
 using System.Data.SqlServerCe;
+using File = System.IO.File;
 
 namespace Dramevan.Web.Helpers
 {

@@ -16,7 +16,7 @@ using System.Threading;
 using System.Resources;
 using System.Globalization;
 using Dramevan.Repositories.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using Dramevan.Poco;
 
 

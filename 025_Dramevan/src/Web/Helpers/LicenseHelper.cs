@@ -1,7 +1,7 @@
 using Dramevan.Poco;
 using Dramevan.Repositories.Interfaces;
 using CSharp.Library.Log;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.IO;
 using System.Net;

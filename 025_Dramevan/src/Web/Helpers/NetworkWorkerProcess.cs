@@ -6,7 +6,7 @@ using System.Threading;
 using Dramevan.Repositories.Interfaces;
 using Dramevan.Web.Controllers;
 using Dramevan.Web.JsonModel;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Dramevan.Web.Helpers
 {

@@ -1,6 +1,6 @@
 using Microsoft.AspNet.SignalR;
 using Microsoft.AspNet.SignalR.Hubs;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Threading.Tasks;
 
 namespace Dramevan.Web.Helpers

@@ -1,5 +1,5 @@
 using Microsoft.AspNet.SignalR;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using Microsoft.AspNet.SignalR.Hubs;

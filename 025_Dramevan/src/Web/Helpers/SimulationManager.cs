@@ -25,7 +25,7 @@ using System.Threading;
 using System.Web;
 using System.Xml.Linq;
 using LiquidTechnologies.Runtime.Net40;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Dramevan.Web.Helpers
 {
@@ -242,7 +242,7 @@ namespace Dramevan.Web.Helpers
 					string videoGraphStatus = null;
 					if (pair.Value.getError())
 					{
-						pair.Value.getStatusMessage(ref videoGraphStatus);
+						pair.Value.getStatusMessage(out videoGraphStatus);
 						Logger.Instance.LogTrace(LogFilter.SimulationManager, "ReCycling the graph \"{0}({1})\" because it have failed with status: {2}",
 							pair.Key.getCSharpProperty("display_name"), pair.Key.getCSharpProperty("id"), videoGraphStatus);
 						removeGraph = true;

@@ -8,7 +8,7 @@ using Dramevan.Repositories.Interfaces;
 using Dramevan.Web.Model;
 using Dramevan.Repositories.Migrations;
 using System.Data.Entity.Migrations;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Dramevan.Web.Helpers
 {
@@ -21,7 +21,7 @@ namespace Dramevan.Web.Helpers
             // below, and it is also the fallback when the stored path cannot be created.
             string workingDirectory = ConfigurationManager.AppSettings["pathToSaveFiles"];
 
-            var dbMigrator = new DbMigrator(new Configuration());
+            var dbMigrator = new DbMigrator(new Dramevan.Repositories.Migrations.Configuration());
 
             // While migrations are pending the ServerConfig table may not match the model, so the
             // database is not touched and the app setting path is returned as is.
@@ -248,7 +248,7 @@ namespace Dramevan.Web.Helpers
             {
                 var val = ConfigurationManager.AppSettings["maxRecordingTimeSpan"];
                 if (val == null)
-                    return Dramevan.Web.Helpers.SSXFileParser.MaxRecordingTimer.DEFAULT_MAXRECORDING_TIMESPAN;
+                    return Dramevan.Web.Helpers.MaxRecordingTimer.DEFAULT_MAXRECORDING_TIMESPAN;
                 else
                     return System.TimeSpan.Parse(val);
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Dramevan.Web.JsonModel;
 using dramevan;
@@ -84,7 +84,7 @@ namespace Dramevan.Web.Helpers
                 foreach (var sysNotif in SystemHealthHelper.ActiveSystemNotifications)
                 {
                     var warning = new Warning();
-                    warning.Id = sysNotif.Id.ToString();
+                    warning.Id = sysNotif.Id;
                     warning.Message = sysNotif.Message;
                     status.Warnings.Add(warning);
                 }
@@ -109,7 +109,7 @@ namespace Dramevan.Web.Helpers
                 {
                     var camera = videoAndGraph.Key;
                     string message = string.Empty;
-                    graph.getStatusMessage(ref message);
+                    graph.getStatusMessage(out message);
 
                     var deviceStatus = new DeviceStatus();
                     deviceStatus.Message = message;                    

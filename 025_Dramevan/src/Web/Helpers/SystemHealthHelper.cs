@@ -1,7 +1,7 @@
 using Dramevan.Repositories.Interfaces;
 using Dramevan.Shared;
 using dramevanWorkerManager;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.IO;
 using System.Collections.Generic;
@@ -130,9 +130,8 @@ namespace Dramevan.Web.Helpers
 
         public static Int32 CudaEncoderState()
         {
-            var deviceDatabase = MediaConfiguration.DirectShowDeviceDatabase;
 
-                return deviceDatabase.GetCudaEncoderState();
+                return dramevanWorkerManager.MediaConfiguration.DirectShowDeviceDatabase.GetCudaEncoderState();
         }
 
         public static Boolean IsCudaPresent()
@@ -143,16 +142,14 @@ namespace Dramevan.Web.Helpers
 
         public static Boolean IsNvidiaGraphicsCardPresent()
         {
-            var deviceDatabase = MediaConfiguration.DirectShowDeviceDatabase;
-            int driverState = deviceDatabase.CheckNVidiaGraphicsDriver();
+            int driverState = dramevanWorkerManager.MediaConfiguration.DirectShowDeviceDatabase.CheckNVidiaGraphicsDriver();
             // Negative means no NVIDIA card. 0 means the driver is up to date, and positive means
             // present but outdated.
             return (driverState >= 0);
         }
         public static Boolean IsNVidiaDriverUptodate()
         {
-            var deviceDatabase = MediaConfiguration.DirectShowDeviceDatabase;
-            int driverState = deviceDatabase.CheckNVidiaGraphicsDriver();
+            int driverState = dramevanWorkerManager.MediaConfiguration.DirectShowDeviceDatabase.CheckNVidiaGraphicsDriver();
             return (driverState == 0);
         }
 

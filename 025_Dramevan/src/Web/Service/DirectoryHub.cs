@@ -6,7 +6,7 @@ using DirectoryLib;
 using Microsoft.AspNet.SignalR;
 using Microsoft.AspNet.SignalR.Hubs;
 using Dramevan.Web.JsonModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using Dramevan.Repositories.Interfaces;
 
 namespace Dramevan.Web.Service

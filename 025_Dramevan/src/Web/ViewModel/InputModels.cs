@@ -7,7 +7,7 @@ using System.Web.Mvc;
 using System.IO;
 using Dramevan.Shared;
 using Dramevan.Poco;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Dramevan.Web.ViewModel
 {
@@ -70,7 +70,7 @@ namespace Dramevan.Web.ViewModel
         Array Licenses(int macro)
         {
             var unitOfWork = Bootstrapper.Container.Resolve<Dramevan.Repositories.Interfaces.IUnitOfWork>();
-            var lics = unitOfWork.License.Get(x => x.MacroNumber == macro, null, "LicenseKey");
+            var lics = unitOfWork.License.Get(x => x.MacroNumber == macro);
             return lics.Select(c => c.LicenseKey).ToArray();
         }
         /// <summary>

@@ -2,7 +2,7 @@ namespace Dramevan.Web.ViewModel
 {
     using System;
     using Dramevan.Web.Helpers;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Microsoft.Win32;
 
     /// <summary>

@@ -5,7 +5,7 @@ namespace Dramevan.Web.ViewModel
     using System.Linq;
     using System.Web.Mvc;
     using Dramevan.Web.Helpers.Attributes;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Poco;
     using Webdiyer.WebControls.Mvc;
     using Dramevan.Repositories.Interfaces;

@@ -2,14 +2,15 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Web;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace Palmmedia.Common.Ioc {
   /// <summary>
   /// Unity lifetime manager keeping one instance per HTTP request in HttpContext.Items; the module
   /// disposes those instances at EndRequest.
   /// </summary>
-  public class UnityPerWebRequestLifetimeManager : LifetimeManager {
+  public class UnityPerWebRequestLifetimeManager : LifetimeManager, ITypeLifetimeManager {
     private HttpContextBase httpContext;
 
     /// <summary>
@@ -105,7 +106,9 @@ namespace Palmmedia.Common.Ioc {
     /// Retrieves a value from the backing store associated with this <see cref="LifetimeManager"/>.
     /// </summary>
     /// <returns>The desired object.</returns>
-    public override object GetValue() {
+    protected override Unity.Lifetime.LifetimeManager OnCreateLifetimeManager() => new UnityPerWebRequestLifetimeManager();
+
+    public override object GetValue(Unity.Lifetime.ILifetimeContainer container = null) {
       return this.Value;
     }
 
@@ -113,14 +116,14 @@ namespace Palmmedia.Common.Ioc {
     /// Stores the given value in the backing store for retrieval later.
     /// </summary>
     /// <param name="newValue">The object being stored.</param>
-    public override void SetValue(object newValue) {
+    public override void SetValue(object newValue, Unity.Lifetime.ILifetimeContainer container = null) {
       this.Value = newValue;
     }
 
     /// <summary>
     /// Removes the given object from the backing store.
     /// </summary>
-    public override void RemoveValue() {
+    public override void RemoveValue(Unity.Lifetime.ILifetimeContainer container = null) {
       this.Value = null;
     }
   }

@@ -9,7 +9,7 @@ using CSharp.Library.Log;
 using CSharp.Library.Helpers.WebHelpers;
 using DramevanPlayer.Feed.Playback;
 using Dramevan.Infrastructure;
-using Microsoft.Practices.Unity;
+using Unity;
 using CSharp.Library.Enums;
 
 namespace Dramevan.Web.Feed.Playback

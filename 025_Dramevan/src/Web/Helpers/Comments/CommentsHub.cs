@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Web;
 using Microsoft.AspNet.SignalR.Hubs;
 using Microsoft.AspNet.SignalR;
-using Microsoft.Practices.Unity;
+using Unity;
 using Dramevan.Poco;
 
 
@@ -28,7 +28,7 @@ namespace Dramevan.Web.Helpers.Comments
         /// <summary>
         /// A factory for a Unity container that resolves ISimulationManager and builds the hub.
         /// </summary>
-        public static object CreateCommentsHub(Microsoft.Practices.Unity.IUnityContainer p)
+        public static object CreateCommentsHub(Unity.IUnityContainer p)
         {
             var simulationManager = p.Resolve<ISimulationManager>();
             var commentsHub = new CommentsHub(simulationManager);

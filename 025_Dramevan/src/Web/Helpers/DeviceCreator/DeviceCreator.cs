@@ -13,6 +13,7 @@ using dramevanWorkerManager.MediaConfiguration;
 using DirectoryLib;
 using DirectoryLib.Model;
 using DirectShowDeviceDiscovery;
+using File = System.IO.File;
 
 namespace Dramevan.Web.Helpers.DeviceCreator
 {

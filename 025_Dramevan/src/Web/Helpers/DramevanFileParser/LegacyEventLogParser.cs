@@ -15,7 +15,7 @@ namespace Dramevan.Web.Helpers.DramevanFileParser
     {
         private Guid _simulationId;
         private IUnitOfWork _unitOfWork;
-        private IDebriefViewerService _debriefViewerService;
+        private DebriefViewerService _debriefViewerService;
         private DateTime? _sessionCreateServerTime;
         private TimeSpan _clientTimeOffset;
 

@@ -11,7 +11,7 @@ namespace Dramevan.Web.Helpers.LifetimeManagers
     /// http://unity.codeplex.com/wikipage?title=Lifetime%20Managers
     /// http://stackoverflow.com/questions/4118364/strange-intermittent-objectcontext-instance-has-been-diposed-error/9712776#9712776
     /// </summary>
-    public class UnityPerWebRequestLifetimeManager : Microsoft.Practices.Unity.LifetimeManager
+    public class UnityPerWebRequestLifetimeManager : Unity.Lifetime.LifetimeManager, Unity.Lifetime.ITypeLifetimeManager
     {
         private HttpContextBase httpContext; // Response from http://unity.codeplex.com/discussions/343180
 
@@ -94,17 +94,19 @@ namespace Dramevan.Web.Helpers.LifetimeManagers
             }
         }
 
-        public override object GetValue()
+        protected override Unity.Lifetime.LifetimeManager OnCreateLifetimeManager() => new UnityPerWebRequestLifetimeManager();
+
+        public override object GetValue(Unity.Lifetime.ILifetimeContainer container = null)
         {
             return this.Value;
         }
 
-        public override void SetValue(object newValue)
+        public override void SetValue(object newValue, Unity.Lifetime.ILifetimeContainer container = null)
         {
             this.Value = newValue;
         }
 
-        public override void RemoveValue()
+        public override void RemoveValue(Unity.Lifetime.ILifetimeContainer container = null)
         {
             this.Value = null;
         }

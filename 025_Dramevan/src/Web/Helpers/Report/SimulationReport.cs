@@ -13,12 +13,13 @@ using DramevanPlayer.Helpers;
 using Zalrevel.ScenarioFileLib;
 using Zalrevel.SimulationLib;
 using Zalrevel.UnifiedLogLib;
-using Zalrevel.UnifiedLogLib.Enumerations;
+using static Zalrevel.UnifiedLogLib.Enumerations;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 
 
 namespace Dramevan.Web.Helpers.Report {
@@ -145,8 +146,8 @@ namespace Dramevan.Web.Helpers.Report {
             this.section.PageSetup.PageFormat = PageFormat.Letter;
 
             //Scale Logo image to fit
-            Image image = this.section.Headers.Primary.AddImage(
-                AppDomain.CurrentDomain.BaseDirectory + "/Content/Images/Print/" + (SiteConfiguration.IsSimViewer ? "SimViewer_logo.png" : "SimView_logo.png"));
+            Image image = this.section.Headers.Primary.AddImage(ImageSource.FromFile(
+                AppDomain.CurrentDomain.BaseDirectory + "/Content/Images/Print/" + (SiteConfiguration.IsSimViewer ? "SimViewer_logo.png" : "SimView_logo.png")));
             image.Height = "1.0cm";
             // Only the height is fixed, and the width follows the image's aspect ratio.
             image.LockAspectRatio= true;
@@ -300,7 +301,7 @@ namespace Dramevan.Web.Helpers.Report {
                 // correct answers or not correct
                 var imagePath = GetCommentImagePath(logElement);
                 if (imagePath != null) {
-                    Image image = paragraph.AddImage(imagePath);
+                    Image image = paragraph.AddImage(ImageSource.FromFile(imagePath));
                     image.Height = Unit.FromPoint(9);
                     image.LockAspectRatio = true;
                     image.RelativeVertical = RelativeVertical.Line;
@@ -376,7 +377,7 @@ namespace Dramevan.Web.Helpers.Report {
             return p.ToString() + heightUnitEnum.ToString().ToLowerInvariant();
         }
 
-        private List<LogElementType> FilterLog(XmlObjectCollection<LogElementType> xmlObjectCollection, LogFilterLevel selectedLogFilterLevel) {
+        private List<LogElementType> FilterLog(Zalrevel.UnifiedLogLib.XmlObjectCollection<LogElementType> xmlObjectCollection, LogFilterLevel selectedLogFilterLevel) {
             List<LogElementType> resultingLog = new List<LogElementType>();
 
             switch (selectedLogFilterLevel) {
@@ -419,7 +420,7 @@ namespace Dramevan.Web.Helpers.Report {
         /// Participant names are joined with a comma and no space, for example "A,B". An empty
         /// collection gives an empty string, which hides that row.
         /// </summary>
-        private string JoinCol(XmlObjectCollection<ParticipantType> xmlObjectCollection) {
+        private string JoinCol(Zalrevel.UnifiedLogLib.XmlObjectCollection<ParticipantType> xmlObjectCollection) {
             string separator = string.Empty;
             StringBuilder content = new StringBuilder();
 

@@ -8,6 +8,7 @@ using System.Linq;
 using Dramevan.Web.Helpers.DramevanFileParser;
 using Dramevan.Web.Helpers.SSXFileParser;
 using CSharp.Library.Log;
+using File = System.IO.File;
 
 namespace Dramevan.Web.Helpers.SSXFileParser
 {

@@ -1,4 +1,4 @@
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using Simbox;
@@ -11,6 +11,7 @@ using Dramevan.Poco;
 using Dramevan.Repositories.Interfaces;
 using Dramevan.Shared;
 using CSharp.Library.Log;
+using File = System.IO.File;
 
 
 namespace Dramevan.Web.Helpers.Zip
@@ -117,7 +118,7 @@ namespace Dramevan.Web.Helpers.Zip
                             do
                             {
                                 sourceBytes = streamReader.Read(buffer, 0, buffer.Length);
-                                crc.Update(buffer, 0, sourceBytes);
+                                crc.Update(new ArraySegment<byte>(buffer, 0, sourceBytes));
 
                             } while (sourceBytes > 0);
                         }
