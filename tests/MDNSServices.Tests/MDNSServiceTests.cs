@@ -62,15 +62,16 @@ public class MDNSServiceTests
     {
         var profile = new ServiceProfile("linkbox-t", "_simlink._tcp", 7558);
         var service = Browse("_simlink._tcp", profile, out ServiceDiscovery advertiser);
-        string removed = null;
-        service.RemovedService += (s, name) => removed = name;
+        const string Name = "linkbox-t._simlink._tcp.local";
+        var removed = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        service.RemovedService += (s, name) => removed.Enqueue(name);
         try
         {
-            Assert.True(WaitFor(() => service.ServiceList.Count == 1));
+            // Other tests on this machine may advertise the same type: only this service counts.
+            Assert.True(WaitFor(() => service.ServiceList.ContainsKey(Name)));
             advertiser.Unadvertise(profile);
-            Assert.True(WaitFor(() => removed != null));
-            Assert.Equal("linkbox-t._simlink._tcp.local", removed);
-            Assert.Empty(service.ServiceList);
+            Assert.True(WaitFor(() => removed.Contains(Name)));
+            Assert.False(service.ServiceList.ContainsKey(Name));
         }
         finally
         {
