@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using NetClientLib;
 using NetParamLibCS;
 using SapsCommonResources;
-using SapsCommonResources.Padlock;
+using Zalrevel.Startup;
 using ZalrevelUtil;
 
 namespace ElteNo
@@ -94,7 +94,7 @@ namespace ElteNo
             {
                 Label label = valueLabels[i];
                 ParameterDocValue<string> parameter = Parameter(VitalsList, Vitals[i].Item2);
-                EventHandler listener = (sender, e) => RunOnUI(() => label.Text = parameter.paramValue ?? "--");
+                EventHandler listener = (sender, e) => RunOnUI(() => label.Text = parameter.paramValue != "" ? parameter.paramValue : "--");
                 parameter.AddValueListener(listener);
                 listeners.Add(Tuple.Create(parameter, listener));
                 listener(parameter, EventArgs.Empty);
@@ -130,7 +130,7 @@ namespace ElteNo
         {
             var text = new StringBuilder();
             foreach (string lab in Labs)
-                text.AppendLine(Translate(lab) + ": " + (Parameter(LabsList, lab).paramValue ?? "--"));
+                text.AppendLine(Translate(lab) + ": " + (Parameter(LabsList, lab).paramValue != "" ? Parameter(LabsList, lab).paramValue : "--"));
             MessageBox.Show(owner, text.ToString(), Translator.gettextTranslate("Labs"), MessageBoxButtons.OK);
         }
 

@@ -23,6 +23,11 @@ namespace ElteNoPublic.Tools
             Write("INFO", message);
         }
 
+        public static void Info(string format, params object[] args)
+        {
+            Info(string.Format(format, args));
+        }
+
         public static void Error(string message)
         {
             Write("ERROR", message);

@@ -1,6 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ElteNoPublic.Tools;
+using NetCommonLib;
+using NetRpcLib;
 using SimulatorLink;
+using TransferDirection = NetFileLib.Wcf.Client.FileTransferClient.TransferDirection;
 
 namespace NetClientLib
 {
@@ -31,6 +37,9 @@ namespace NetClientLib
         private NetClient client;
         private readonly List<string> jobs = new List<string>();
         private readonly List<string> activeJobs = new List<string>();
+        private Action<TransferDirection, string, long, long> transferProgress;
+        private Action<string> modifyWindowProperties;
+        private Action<string> modifyWindowLayout;
 
         public static NetClientManager sGet()
         {
@@ -85,11 +94,22 @@ namespace NetClientLib
                     return;
                 client.Connection.StartReading((key, value) =>
                 {
-                    bool active;
-                    lock (this)
-                        active = activeJobs.Contains(key);
-                    if (active)
-                        ParameterMaker.sGet().setValue(key, value);
+                    try
+                    {
+                        if (key == "@windowProperties")
+                            modifyWindowProperties?.Invoke(value);
+                        else if (key == "@windowLayout")
+                            modifyWindowLayout?.Invoke(value);
+                        bool active;
+                        lock (this)
+                            active = activeJobs.Contains(key);
+                        if (active)
+                            ParameterMaker.sGet().setValue(key, value);
+                    }
+                    catch (Exception e)
+                    {
+                        Log.Error("Simulator value " + key + "=" + value + ": " + e);
+                    }
                 });
             }
         }
@@ -114,6 +134,154 @@ namespace NetClientLib
                 stopClient();
                 jobs.Clear();
             }
+        }
+    
+        private SimulatorConnection Connection
+        {
+            get
+            {
+                lock (this)
+                {
+                    if (client == null)
+                        throw new IOException("Not connected to the simulator");
+                    return client.Connection;
+                }
+            }
+        }
+
+        /// <summary>Sends a written parameter value, or (null) a triggered event, when connected; otherwise it stays here.</summary>
+        internal void sendParameter(string key, string text)
+        {
+            SimulatorConnection connection;
+            lock (this)
+                connection = client != null ? client.Connection : null;
+            if (connection == null)
+                return;
+            try
+            {
+                connection.Send(text == null ? key : key + "=" + text);
+            }
+            catch (IOException e)
+            {
+                Log.Error("Sending " + key + ": " + e.Message);
+            }
+        }
+
+        private void notice(string command, params object[] arguments)
+        {
+            Connection.Send("@" + command + "=" + string.Join("|", arguments));
+        }
+
+        private string request(string command, params object[] arguments)
+        {
+            return Connection.Request(command, string.Join("|", arguments));
+        }
+
+        /// <summary>True while the connection to the simulator holds.</summary>
+        public bool isServerConnectionOk()
+        {
+            return Client != null;
+        }
+
+        public void eventOccurred(EventValue eventValue)
+        {
+            notice("eventOccurred", eventValue.eventId);
+        }
+
+        /// <summary>Sends the event that ticks the node with that key of the event list.</summary>
+        public void eventChecked(int key, EventValue eventValue)
+        {
+            notice("eventChecked", key, eventValue.eventId);
+        }
+
+        public void drugEventOccurred(UnifiedDrugAdministration drug)
+        {
+            notice("drugEventOccurred", drug.drugEvent, drug.route, drug.isoDose, drug.doseAndUnitAsRegistered, drug.capTotalSeconds);
+        }
+
+        public void drugEventChecked(int key, UnifiedDrugAdministration drug)
+        {
+            notice("drugEventChecked", key, drug.drugEvent, drug.route, drug.isoDose, drug.doseAndUnitAsRegistered, drug.capTotalSeconds);
+        }
+
+        /// <summary>Marks this moment of the session's recording.</summary>
+        public void registerSessionBookmark()
+        {
+            notice("sessionBookmark");
+        }
+
+        /// <summary>Lets the simulator send on what it held back while no debriefing system was set.</summary>
+        public void processBufferedData()
+        {
+            notice("processBufferedData");
+        }
+
+        public void ReleaseDebriefingSystem(string sessionId)
+        {
+            notice("releaseDebriefingSystem", sessionId);
+        }
+
+        /// <summary>Makes the machine the session's debriefing system; true when the simulator takes it.</summary>
+        public bool SetDebriefingSystem(string machine, bool remote)
+        {
+            try
+            {
+                return request("setDebriefingSystem", machine, remote) == "true";
+            }
+            catch (IOException e)
+            {
+                Log.Error("SetDebriefingSystem " + machine + ": " + e.Message);
+                return false;
+            }
+        }
+
+        /// <summary>Downloads the file (a path in the simulator's session folder) to the local path, and returns when it is written.</summary>
+        public void downloadFileAndWait(string remote, string local)
+        {
+            byte[] data = Convert.FromBase64String(request("downloadFile", remote));
+            File.WriteAllBytes(local, data);
+            transferProgress?.Invoke(TransferDirection.DOWNLOAD, remote, data.Length, data.Length);
+        }
+
+        public bool isBleedingSession()
+        {
+            return request("isBleedingSession") == "true";
+        }
+
+        /// <summary>The clients connected to the simulator, by kind (the simulator names them with ';' between).</summary>
+        public IEnumerable<ClientInfo> getRegisteredClientInfos()
+        {
+            return request("registeredClients").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(t => { ClientType type; return new ClientInfo { ClientType = Enum.TryParse(t, out type) ? type : ClientType.OTHER }; }).ToList();
+        }
+
+        public ExecutionMode getExecutionMode()
+        {
+            ExecutionMode mode;
+            return Enum.TryParse(request("executionMode"), out mode) ? mode : ExecutionMode.NORMAL;
+        }
+
+        /// <summary>Asks the simulator (a request of the link) and returns its answer.</summary>
+        public string callServer(string command, string argument)
+        {
+            return request(command, argument);
+        }
+
+        public void SetTransferProgressCallback(Action<TransferDirection, string, long, long> callback)
+        {
+            transferProgress = callback;
+        }
+
+        /// <summary>The simulator's notice to change the panes' properties ("@windowProperties").</summary>
+        public void SetModifyWindowPropertiesCallback(Action<string> callback)
+        {
+            modifyWindowProperties = callback;
+        }
+
+        /// <summary>The simulator's notice to change the window layout ("@windowLayout").</summary>
+        public void SetModifyWindowLayoutCallback(Action<string> callback)
+        {
+            modifyWindowLayout = callback;
         }
     }
 }

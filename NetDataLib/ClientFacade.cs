@@ -17,5 +17,10 @@ namespace NetDataLib
         {
             ReceiveContentFilter = filter;
         }
+
+        public void SetReceiveContentFilter(uint filter)
+        {
+            SetReceiveContentFilter((int)filter);
+        }
     }
 }

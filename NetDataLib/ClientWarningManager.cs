@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using ElteNoPublic.Tools;
+using NetCommonLib.ExceptionData;
 
 namespace NetDataLib
 {
@@ -31,6 +34,32 @@ namespace NetDataLib
         public void reportException(Exception exception, string message)
         {
             Log.Error(message + ": " + exception);
+        }
+
+        public void reportException(Exception exception)
+        {
+            Log.Error(exception.ToString());
+        }
+
+        /// <summary>Writes a usage event with its properties and measures to the local log.</summary>
+        public void trackEvent(string name, Dictionary<string, string> properties, Dictionary<string, double> metrics, prio_enum priority)
+        {
+            IEnumerable<string> values = (properties ?? new Dictionary<string, string>()).Select(p => p.Key + "=" + p.Value)
+                .Concat((metrics ?? new Dictionary<string, double>()).Select(m => m.Key + "=" + m.Value));
+            Log.Info("Event " + priority + " " + name + ": " + string.Join("; ", values));
+        }
+
+        /// <summary>A technical alert: its text and when it came.</summary>
+        public class WarningEventArgs : EventArgs
+        {
+            public WarningEventArgs(string message)
+            {
+                Message = message;
+                Time = DateTime.Now;
+            }
+
+            public string Message { get; private set; }
+            public DateTime Time { get; private set; }
         }
     }
 }

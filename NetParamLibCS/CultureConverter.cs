@@ -13,5 +13,11 @@ namespace NetParamLibCS
     public static class CultureConverter
     {
         public static ITranslator ActiveTranslator { get; set; }
+
+        /// <summary>The text in the program's language; as it is when no translator is set.</summary>
+        public static string translate(string text)
+        {
+            return ActiveTranslator != null ? ActiveTranslator.Translate(text) : text;
+        }
     }
 }

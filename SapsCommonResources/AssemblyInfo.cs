@@ -8,7 +8,9 @@ namespace SapsCommonResources
     {
         AssemblyName,
         AssemblyFileVersion,
-        AssemblyBuildDate
+        AssemblyBuildDate,
+        ProductNameAndVersion,
+        executingAssembly
     }
 
     /// <summary>The program's name, version and build date, from its assembly's own attributes.</summary>
@@ -33,6 +35,10 @@ namespace SapsCommonResources
                 case AssemblyInfoEnum.AssemblyFileVersion:
                     var version = program.GetCustomAttribute<AssemblyFileVersionAttribute>();
                     return version != null ? version.Version : program.GetName().Version.ToString();
+                case AssemblyInfoEnum.ProductNameAndVersion:
+                    return GetAssemblyInfo(AssemblyInfoEnum.AssemblyName) + " " + GetAssemblyInfo(AssemblyInfoEnum.AssemblyFileVersion);
+                case AssemblyInfoEnum.executingAssembly:
+                    return program.GetName().Name;
                 default:
                     return File.GetLastWriteTime(program.Location).ToString("yyyy-MM-dd");
             }

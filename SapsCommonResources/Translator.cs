@@ -23,6 +23,34 @@ namespace SapsCommonResources
         /// <summary>The specific culture name of the program's language, such as "nb-NO".</summary>
         public static string SpecificLocale { get; private set; } = CultureInfo.CurrentUICulture.Name;
 
+        /// <summary>The two-letter code of the program's language, such as "nb".</summary>
+        public static string Locale
+        {
+            get { return CultureInfo.GetCultureInfo(SpecificLocale).TwoLetterISOLanguageName; }
+        }
+
+        /// <summary>The culture of the drug names (the drug aliases' language, else the program's).</summary>
+        public static CultureInfo DrugCulture { get; private set; } = CultureInfo.CurrentUICulture;
+
+        public static void SetDrugCulture(string language, string drugLanguage)
+        {
+            string name = !string.IsNullOrEmpty(drugLanguage) ? drugLanguage : language;
+            if (!string.IsNullOrEmpty(name))
+                DrugCulture = CultureInfo.GetCultureInfo(name);
+        }
+
+        /// <summary>A patient's name, in the program's language.</summary>
+        public static string patientNameTranslate(string name)
+        {
+            return gettextTranslate(name);
+        }
+
+        /// <summary>A patient's short description, in the program's language.</summary>
+        public static string patientShortDescriptionTranslate(string description)
+        {
+            return gettextTranslate(description);
+        }
+
         /// <summary>
         /// Takes the language from the start arguments, else from the language selected for the
         /// program in the registry, else keeps the current one; the thread's cultures follow it.

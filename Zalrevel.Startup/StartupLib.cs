@@ -6,20 +6,13 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using Microsoft.Win32;
+using ElteNoPublic.Startup;
 using ElteNoPublic.Tools;
 using NetClientLib;
 using NetParamLibCS;
 
 namespace Zalrevel.Startup
 {
-    /// <summary>What a reconnect handler makes of a restored connection.</summary>
-    public enum ConnectionRestoredResult
-    {
-        SUCCESS,
-        FAIL,
-        TRY_AGAIN
-    }
-
     /// <summary>
     /// The start of a client program: one copy at a time, the connection to the simulator (the
     /// auto-connect host, else this machine), the callbacks run once it is made, and the check
@@ -41,6 +34,34 @@ namespace Zalrevel.Startup
         private static Timer connectionCheck;
         private static bool reconnecting;
         private static string connectionHost;
+        private static Debriefing debriefingSystem;
+
+        /// <summary>The session configuration chosen on the simulator: "scenario:&lt;name&gt;", "patientcase:&lt;name&gt;" or "manual".</summary>
+        public static string Configuration { get; private set; }
+
+        /// <summary>True when the chosen configuration is a patient case.</summary>
+        public static bool IsPatientCaseMode
+        {
+            get { return Configuration != null && Configuration.StartsWith(SessionConfiguration.PatientCase); }
+        }
+
+        /// <summary>True once a session has been chosen and not yet taken to debriefing.</summary>
+        public static bool IsSessionChanged { get; private set; }
+
+        /// <summary>True when the session goes to a debriefing system.</summary>
+        public static bool DebriefingEnabled
+        {
+            get { return debriefingSystem != null; }
+        }
+
+        /// <summary>True when the debriefing system is this machine's own.</summary>
+        public static bool IsLocalDebriefing
+        {
+            get { return debriefingSystem != null && string.Equals(debriefingSystem.Name, Environment.MachineName, StringComparison.OrdinalIgnoreCase); }
+        }
+
+        /// <summary>When set, closing the configuration choice only closes it; otherwise it ends the start.</summary>
+        public static bool CloseMeansCloseDialog { get; set; }
 
         public static string AppName { get; private set; }
 
@@ -131,23 +152,120 @@ namespace Zalrevel.Startup
         }
 
         /// <summary>
-        /// Connects to the simulator and runs the after-startup delegate. False when no simulator
-        /// answers or the delegate fails. Silent mode only logs; forceConnect ignores the
-        /// auto-connect host and connects to this machine.
+        /// Connects to the simulator (the auto-connect host, else this machine) and runs the
+        /// after-startup delegate. False when no simulator answers or the delegate fails. After a
+        /// debriefing the session is no longer a changed one; a debriefing the instructor skipped
+        /// (ignoredDebrief) is logged.
         /// </summary>
-        public static bool Startup(bool silentMode, bool forceConnectEnabled)
+        public static bool Startup(bool isAfterDebriefing, bool ignoredDebrief)
         {
-            connectionHost = forceConnectEnabled ? DefaultHost : GetAutoConnectHost() ?? DefaultHost;
+            if (isAfterDebriefing)
+                IsSessionChanged = false;
+            if (ignoredDebrief)
+                Log.Info("A new session is started without going to debriefing");
+            connectionHost = GetAutoConnectHost() ?? DefaultHost;
             try
             {
                 NetClientManager.sGet().connect(connectionHost);
             }
             catch (Exception e)
             {
-                Log.Error((silentMode ? "" : "Failed connecting to Manikin: ") + connectionHost + ": " + e.Message);
+                Log.Error("Failed connecting to Manikin: " + connectionHost + ": " + e.Message);
                 return false;
             }
+            ElteNoPublic.Tools.Tools.IsAutoLocalConnect = connectionHost == DefaultHost || string.Equals(connectionHost, Environment.MachineName, StringComparison.OrdinalIgnoreCase);
             return afterStartup == null || afterStartup();
+        }
+
+        /// <summary>Ends the start begun by Startup: a later close of the configuration choice ends the start again.</summary>
+        public static void ClearOngoing()
+        {
+            CloseMeansCloseDialog = false;
+            Log.Info("Start of " + AppName + " complete");
+        }
+
+        /// <summary>Forgets the reconnect delegates, as a new main window sets its own.</summary>
+        public static void ClearReconnect()
+        {
+            connectionLost = null;
+            connectionRestored = null;
+        }
+
+        /// <summary>The start arguments that connect another client program (the patient monitor) to the same simulator.</summary>
+        public static string GetConnectionArguments()
+        {
+            return "Connect:" + GetConnectionHostName();
+        }
+
+        /// <summary>
+        /// The choice of the session on the simulator: a scenario, a patient case or manual mode. The
+        /// simulator's current configuration is offered first. True when a configuration is chosen
+        /// and the simulator takes it.
+        /// </summary>
+        public static bool SelectConfiguration()
+        {
+            string current;
+            try
+            {
+                current = NetClientManager.sGet().callServer("configuration", "");
+            }
+            catch (IOException e)
+            {
+                Log.Error("Reading the session configuration: " + e.Message);
+                return false;
+            }
+            string chosen = SessionConfiguration.Choose(current, CloseMeansCloseDialog);
+            if (chosen == null)
+            {
+                Log.Info("No session configuration chosen");
+                return false;
+            }
+            try
+            {
+                if (chosen != current && NetClientManager.sGet().callServer("configure", chosen) != "true")
+                {
+                    Log.Error("The simulator did not take the configuration " + chosen);
+                    return false;
+                }
+            }
+            catch (IOException e)
+            {
+                Log.Error("Configuring " + chosen + ": " + e.Message);
+                return false;
+            }
+            Configuration = chosen;
+            IsSessionChanged = true;
+            Log.Info("Session configuration: " + chosen);
+            return true;
+        }
+
+        /// <summary>The choice of the session again, as a new session starts without a new connection.</summary>
+        public static bool ReselectExecutionMode()
+        {
+            return SelectConfiguration();
+        }
+
+        public static Debriefing GetDebriefingSystem()
+        {
+            return debriefingSystem;
+        }
+
+        public static void SelectDebriefSystem(Debriefing debriefing)
+        {
+            debriefingSystem = debriefing;
+            Log.Info("Debriefing system: " + (debriefing != null ? debriefing.Name + " " + debriefing.Address : "none"));
+        }
+
+        /// <summary>Forgets the debriefing system, which is no longer there; the session goes on without one until another is selected.</summary>
+        public static void ReselectDebriefingSystem()
+        {
+            SelectDebriefSystem(null);
+        }
+
+        /// <summary>Runs the callback when the program ends, also when another copy of it makes it end.</summary>
+        public static void SetCleanupOnKillCallback(Action callback)
+        {
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => callback();
         }
 
         /// <summary>The host name the program connects to, as it was given.</summary>

@@ -28,12 +28,14 @@ namespace Zalrevel.Startup
         }
     }
 
-    /// <summary>How the wizard leaves a step.</summary>
+    /// <summary>How the wizard leaves a step: back, on, closed, cancelled, or because the step failed.</summary>
     public enum StopMethod
     {
         Back,
         Next,
-        Close
+        Close,
+        Cancel,
+        Failed
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using WindowsNetworkSettings;
 
 namespace ZalrevelUtil
 {
-    /// <summary>The firewall rule that lets the patient monitor program reach the simulator.</summary>
+    /// <summary>The firewall rule that lets the running program (the patient monitor, the instructor console) reach the simulator.</summary>
     public static class FirewallManager
     {
         private static string PatientMonitor
@@ -19,6 +19,16 @@ namespace ZalrevelUtil
         public static void RepairPMFirewall()
         {
             Firewall.AllowProgram(PatientMonitor);
+        }
+
+        public static bool CheckFirewall()
+        {
+            return CheckPMFirewall();
+        }
+
+        public static void RepairFirewall()
+        {
+            RepairPMFirewall();
         }
     }
 }

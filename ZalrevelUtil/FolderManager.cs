@@ -24,6 +24,20 @@ namespace ZalrevelUtil
             Directory.CreateDirectory(AppFolder);
         }
 
+        /// <summary>The language of the session's localized folders (two letters), once set.</summary>
+        public string SessionLanguage { get; private set; }
+
+        public void SetSessionLanguage(string language)
+        {
+            SessionLanguage = language;
+        }
+
+        /// <summary>The user's saved sessions, created when missing.</summary>
+        public string getLocalSavedSessionFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Zalrevel Simulation", "Saved Sessions")).FullName;
+        }
+
         /// <summary>
         /// The user's CTG files, created when missing: the default place of the CTG files in the
         /// file locations (UnifiedTools' FileLocationEnum.CtgFiles), under the user's profile.

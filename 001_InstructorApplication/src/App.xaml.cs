@@ -15,6 +15,7 @@ using Zalrevel.Startup;
 using System.Windows.Input;
 using ElteNoWPF;
 using System.Windows.Forms;
+using ZalrevelUtil;
 
 namespace InstructorApplication
 {
@@ -60,7 +61,8 @@ namespace InstructorApplication
                 }
             }
 
-            ConfigurationManager.AppSettings["lang"] = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
+            if (ConfigurationManager.AppSettings["lang"] != Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName)
+                ConfigurationManager.AppSettings["lang"] = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
 
             string language = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.InstructorApplication).GetProductRegistryEntry(Path.Combine("Languages", "Instructor Application"), "Selected");
             Translator.setCultureInfoFromStartArgs(e.Args, language);

@@ -2,7 +2,7 @@ using ElteNo;
 using System;
 using System.Windows;
 using System.Windows.Forms;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using ElteNoWPF;
 using ElteNoWPF.EventViews;
 using NetClientLib;

@@ -19,8 +19,8 @@ using System.Windows.Threading;
 using System.Windows.Forms;
 using InstructorApplication.Dialogs;
 using Zalrevel.ManikinCapabilitiesHelper;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using Zalrevel.Startup;
 using ElteNoPublic.Wizard;
 using Microsoft.Win32;
@@ -41,6 +41,7 @@ namespace InstructorApplication
 {
     using Event = InstructorApplication.EventEnum;
     using Translator = SapsCommonResources.Translator;
+    using Util = ZalrevelUtil.Util;
 
     internal class MainViewModel : ElteNoPublic.Tools.PropertyChangedBase, ILayoutManagerParent
     {
@@ -158,7 +159,8 @@ namespace InstructorApplication
                 StartupLib.HandleConfigurationErrorsException(err);
             }
 
-            ConfigurationManager.AppSettings["enableInstructorMonitor"] = "true";
+            if (ConfigurationManager.AppSettings["enableInstructorMonitor"] != "true")
+                ConfigurationManager.AppSettings["enableInstructorMonitor"] = "true";
 
             // Local address
             mLocalAddress = ConfigurationManager.AppSettings["localAddress"];
@@ -2382,7 +2384,7 @@ namespace InstructorApplication
                 return Translator.gettextTranslate("DisableScenarioRunner", false);
             }
         }
-        public bool HasDeviceId { get { return SimStoreManager.Instance.HasDeviceId; } }
+        public bool HasDeviceId { get { return SimStoreManager.Instance.HasDeviceId != 0; } }
         public bool HasDrugEvent { get { return hasDrugEvent.paramValue; } }
         public bool EnableSupportMaterial { get { return enableSupportMaterial; } }
         bool enableSupportMaterial = false;
@@ -2722,7 +2724,7 @@ namespace InstructorApplication
 		{
             ElteNoPublic.Tools.Log.Info("Event triggered: {0}", ev);
 			// File
-			if (ev == Event.NewSession)
+			if (ev == Event.StartNewSession)
 			{
                 OnStartSession(ev);
             }

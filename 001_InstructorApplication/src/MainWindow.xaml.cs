@@ -34,7 +34,7 @@ namespace InstructorApplication
 
         private void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            MainWindowLib.LoadSettings();
+            Global.MainWindowLib.LoadSettings();
             Util.MainWindow = this;
         }
 

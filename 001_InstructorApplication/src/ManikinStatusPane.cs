@@ -1,4 +1,4 @@
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using ElteNoWPF;
 using ElteNoWPF.Manikin_PC_Status;
 using NetClientLib;

@@ -3,7 +3,7 @@ using System.Windows.Media;
 using ElteNoPublic.Tools;
 using System.Linq.Expressions;
 using System.Collections.Generic;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 
 namespace InstructorApplication
 {

@@ -10,11 +10,11 @@ using System.Threading;
 using System.Collections.Generic;
 using ElteNo;
 using SapsCommonResources;
-using SapsCommonResources.Padlock;
 using PatientMonitorApplication.Properties;
 using UnifiedTools;
 using Zalrevel.Startup;
 using ElteNoWPF.Manikin_PC_Status;
+using ElteNoPublic.Startup;
 
 
 namespace PatientMonitorApplication

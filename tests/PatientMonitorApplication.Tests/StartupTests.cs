@@ -6,6 +6,7 @@ using System.Threading;
 using NetClientLib;
 using NetParamLibCS;
 using SimulatorLink;
+using ElteNoPublic.Startup;
 using Zalrevel.Startup;
 using Xunit;
 
