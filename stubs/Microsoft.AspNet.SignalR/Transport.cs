@@ -252,9 +252,16 @@ namespace System.Web.Routing
 
         public static RouteBase MapHubs(this RouteCollection routes, string path)
         {
-            var route = new Route(path.TrimStart('~', '/') + "/{*operation}", new Microsoft.AspNet.SignalR.Transport(path));
+            var route = new IncomingRoute(path.TrimStart('~', '/') + "/{*operation}", new Microsoft.AspNet.SignalR.Transport(path));
             routes.Add("signalr.hubs", route);
             return route;
+        }
+
+        /// <summary>Serves the hub address only: links to the site's pages are never made from it.</summary>
+        private class IncomingRoute : Route
+        {
+            public IncomingRoute(string url, IRouteHandler handler) : base(url, handler) { }
+            public override VirtualPathData GetVirtualPath(RequestContext requestContext, RouteValueDictionary values) => null;
         }
     }
 }

@@ -129,6 +129,8 @@ namespace Dramevan.Repositories.Migrations
             Sql("CREATE TABLE IF NOT EXISTS UsersInRoles (Username VARCHAR(255) NOT NULL, Rolename VARCHAR(255) NOT NULL, ApplicationName VARCHAR(255) NOT NULL, PRIMARY KEY (Username, Rolename, ApplicationName))");
             Sql("CREATE TABLE IF NOT EXISTS Profiles (pId CHAR(36) NOT NULL PRIMARY KEY, Username VARCHAR(255) NOT NULL, ApplicationName VARCHAR(255) NOT NULL, IsAnonymous BIT NULL, LastActivityDate DATETIME NULL, LastUpdatedDate DATETIME NULL, UNIQUE (Username, ApplicationName, IsAnonymous))");
             Sql("CREATE TABLE IF NOT EXISTS ProfileData (pId CHAR(36) NOT NULL PRIMARY KEY, Profile CHAR(36) NOT NULL, Name VARCHAR(255) NOT NULL, ValueString TEXT NULL, ValueBinary BLOB NULL)");
+            // The roles the site checks; users are given one of them when they are made.
+            Sql("INSERT OR IGNORE INTO Roles (Rolename, ApplicationName) VALUES ('Administrator', '/'), ('Instructor', '/'), ('User', '/')");
         }
 
         public override void Down()

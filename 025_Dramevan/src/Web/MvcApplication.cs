@@ -48,8 +48,8 @@ namespace Dramevan.Web
 
             new WebRoutes().Routes.AddTo(routes);
 
-            RouteTable.Routes.Add(new ServiceRoute("DramevanWebservice", new WebServiceHostFactory(), typeof(DramevanWebservice)));
-			RouteTable.Routes.Add(new ServiceRoute("DebriefViewerService", new WebServiceHostFactory(), typeof(DebriefViewerService)));
+            // The two WCF services are served from DramevanWebservice.svc and DebriefViewerService.svc
+            // (Mono has no ServiceRoute); the host maps their extension-less addresses onto them.
 		}
 
         protected void Application_Start()
@@ -83,6 +83,8 @@ namespace Dramevan.Web
             if (!Directory.Exists(SiteConfiguration.LogFilePath))
             {
                 var di = Directory.CreateDirectory(SiteConfiguration.LogFilePath);
+                // Mono does not support access control lists on files: the folder keeps its permissions there.
+                try {
                 var ds = di.GetAccessControl();
                 // Grants Everyone modify rights, inherited by subfolders and files, so any process
                 // identity can write logs here.
@@ -93,6 +95,7 @@ namespace Dramevan.Web
                     PropagationFlags.None,
                     AccessControlType.Allow));
                 di.SetAccessControl(ds);
+                } catch (PlatformNotSupportedException) { }
             }
 
             // set debug diagnostic output path

@@ -98,7 +98,7 @@ namespace Dramevan.Web.Helpers.LifetimeManagers
 
         public override object GetValue(Unity.Lifetime.ILifetimeContainer container = null)
         {
-            return this.Value;
+            return this.Value ?? NoValue; // Unity 5: nothing stored yet
         }
 
         public override void SetValue(object newValue, Unity.Lifetime.ILifetimeContainer container = null)

@@ -40,10 +40,20 @@ namespace Dramevan.Web.Service.ServiceBehaviors
 
         public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
         {
-            if (error is FaultException) return;
-            fault = Message.CreateMessage(version, "", error.Message, new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(string)));
+            // A web fault answers with its status and its detail; another fault is left to WCF.
+            object body = error.Message;
+            var status = HttpStatusCode.InternalServerError;
+            var type = error.GetType();
+            if (error is WebFaultException) status = ((WebFaultException)error).StatusCode;
+            else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(WebFaultException<>))
+            {
+                status = (HttpStatusCode)type.GetProperty("StatusCode").GetValue(error);
+                body = type.GetProperty("Detail").GetValue(error);
+            }
+            else if (error is FaultException) return;
+            fault = Message.CreateMessage(version, "", body, new System.Runtime.Serialization.Json.DataContractJsonSerializer(body?.GetType() ?? typeof(string)));
             fault.Properties.Add(WebBodyFormatMessageProperty.Name, new WebBodyFormatMessageProperty(WebContentFormat.Json));
-            fault.Properties.Add(HttpResponseMessageProperty.Name, new HttpResponseMessageProperty { StatusCode = HttpStatusCode.InternalServerError });
+            fault.Properties.Add(HttpResponseMessageProperty.Name, new HttpResponseMessageProperty { StatusCode = status });
         }
     }
 }

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Dramevan.Web.MvcApplication" Language="C#" %>

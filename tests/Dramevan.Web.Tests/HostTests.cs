@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+/// <summary>The site served by Dramevan.WebHost from a copy of its folder (the built bin linked in), on a free port.</summary>
+public class HostTests : IDisposable
+{
+    private readonly string _site = Path.Combine(Path.GetTempPath(), "dramevan-site-" + Guid.NewGuid().ToString("N"));
+    private readonly Process _host;
+    private readonly string _address;
+
+    public HostTests()
+    {
+        var source = AppDomain.CurrentDomain.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(source, "025_Dramevan"))) source = Path.GetDirectoryName(source.TrimEnd('/'));
+        source = Path.Combine(source, "025_Dramevan");
+        Directory.CreateDirectory(_site);
+        foreach (var file in new[] { "Web.config", "Global.asax", "DramevanWebservice.svc", "DebriefViewerService.svc" })
+            File.Copy(Path.Combine(source, file), Path.Combine(_site, file));
+        Process.Start("ln", "-s " + Path.Combine(source, "bin") + " " + Path.Combine(_site, "bin")).WaitForExit();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        _address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+        listener.Stop();
+        var start = new ProcessStartInfo("mono", Path.Combine(source, "bin", "Dramevan.WebHost.exe") + " " + _site + " " + _address) { UseShellExecute = false, RedirectStandardOutput = true };
+        start.EnvironmentVariables["ZALREVEL_SIMVIEWER"] = "0";
+        _host = Process.Start(start);
+        _host.StandardOutput.ReadLine(); // "Serving ..." once it listens
+    }
+
+    public void Dispose()
+    {
+        _host.Kill();
+        _host.WaitForExit();
+        Directory.Delete(_site, true);
+    }
+
+    private HttpWebResponse Send(string method, string path)
+    {
+        var request = (HttpWebRequest)WebRequest.Create(_address + path);
+        request.Method = method;
+        request.AllowAutoRedirect = false;
+        request.Timeout = 120000;
+        if (method == "POST") request.ContentLength = 0;
+        try { return (HttpWebResponse)request.GetResponse(); }
+        catch (WebException ex) when (ex.Response != null) { return (HttpWebResponse)ex.Response; }
+    }
+
+    [Fact]
+    public void ServesALicensedPageTheMigrationAndTheSessionService()
+    {
+        // The start page is behind the licence check: with no hardware id it goes to the licence pages.
+        using (var page = Send("GET", ""))
+        {
+            Assert.Equal(HttpStatusCode.Found, page.StatusCode);
+            Assert.Equal("/License/AddLicense", page.Headers["Location"]);
+        }
+
+        // The update-database page applies the migration to the new database in the site's App_Data.
+        using (var update = Send("POST", "UpdateDatabase/Update"))
+            Assert.Contains("\"Updated\":true", new StreamReader(update.GetResponseStream()).ReadToEnd());
+        Assert.True(File.Exists(Path.Combine(_site, "App_Data", "dramevan.db")));
+
+        // The REST service at its extension-less address answers with a new session id.
+        using (var session = Send("POST", "DramevanWebservice/session_create?caller_id=" + Guid.NewGuid() + "&clientTime=0&checkDiskSpace=false&hostname=h&username=u&command="))
+        {
+            Assert.Equal(HttpStatusCode.OK, session.StatusCode);
+            var text = new StreamReader(session.GetResponseStream()).ReadToEnd();
+            Assert.NotEqual(Guid.Empty, Guid.Parse(text.Split('>')[1].Split('<')[0]));
+        }
+    }
+}
