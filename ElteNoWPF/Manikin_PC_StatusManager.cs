@@ -1,4 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using ElteNoPublic.Tools;
+using NetClientLib;
+using NetCommonLib;
+using NetParamLibCS;
 
 namespace ElteNoWPF.Manikin_PC_Status
 {
@@ -14,18 +22,21 @@ namespace ElteNoWPF.Manikin_PC_Status
         public void SimEngineLostConnection()
         {
             SimEngineConnected = false;
+            StatusChanged?.Invoke();
             Log.Info("Lost connection with the simulator engine");
         }
 
         public void SimEngineReconnected()
         {
             SimEngineConnected = true;
+            StatusChanged?.Invoke();
             Log.Info("Connection with the simulator engine restored");
         }
 
         public void LostConnectionWithLinkboxOrManikin()
         {
             LinkboxAndManikinConnected = false;
+            StatusChanged?.Invoke();
             Log.Info("Lost connection with the link box or the manikin");
         }
 
@@ -33,16 +44,63 @@ namespace ElteNoWPF.Manikin_PC_Status
         public void TrackStatus()
         {
             LinkboxAndManikinConnected = true;
+            StatusChanged?.Invoke();
         }
 
-        /// <summary>The status parameters: the next step mirrors them (issue 20).</summary>
+        /// <summary>The kinds of the clients connected to the simulator, as last asked.</summary>
+        public IList<ClientType> Clients { get; private set; } = new List<ClientType>();
+
+        /// <summary>Raised when a status changes, on the thread that saw it.</summary>
+        public event Action StatusChanged;
+
+        /// <summary>Follows the link box and manikin parameters, and asks the simulator for its clients every PollSeconds.</summary>
         public void SetupParameters()
         {
+            foreach (string name in new[] { "MM linkboxConnected", "MM manikinConnected" })
+            {
+                var connected = (ParameterDocEventBool)ParameterMaker.sGet().createServerMirrorParameter("CL", name, ParameterType.SIMULATION, SendBehavior.SEND_AS_IS);
+                connected.AddValueListener((s, e) =>
+                {
+                    if (connected.paramValue)
+                        TrackStatus();
+                    else
+                        LostConnectionWithLinkboxOrManikin();
+                });
+            }
+            StopClientInfoPoll();
+            poll = new Timer(s => PollClients(), null, 0, PollSeconds * 1000);
+        }
+
+        public int PollSeconds { get; set; } = 10;
+
+        private Timer poll;
+
+        private void PollClients()
+        {
+            try
+            {
+                Clients = NetClientManager.sGet().getRegisteredClientInfos().Select(c => c.ClientType).ToList();
+                StatusChanged?.Invoke();
+            }
+            catch (IOException e)
+            {
+                Log.Info("Client status not known: " + e.Message);
+            }
         }
 
         /// <summary>Stops asking the simulator for its clients' status, as the program closes.</summary>
         public void StopClientInfoPoll()
         {
+            poll?.Dispose();
+            poll = null;
+        }
+
+        /// <summary>The status in words, for the status pane.</summary>
+        public string Describe()
+        {
+            return "Simulator engine: " + (SimEngineConnected ? "connected" : "lost") + Environment.NewLine
+                + "Link box and manikin: " + (LinkboxAndManikinConnected ? "connected" : "lost") + Environment.NewLine
+                + "Clients: " + string.Join(", ", Clients);
         }
     }
 }

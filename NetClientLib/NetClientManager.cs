@@ -41,6 +41,9 @@ namespace NetClientLib
         private Action<string> modifyWindowProperties;
         private Action<string> modifyWindowLayout;
 
+        /// <summary>The simulator's technical alerts ("@technicalAlert" notices), on the reader thread.</summary>
+        public event Action<string> TechnicalAlert;
+
         public static NetClientManager sGet()
         {
             return instance;
@@ -100,6 +103,8 @@ namespace NetClientLib
                             modifyWindowProperties?.Invoke(value);
                         else if (key == "@windowLayout")
                             modifyWindowLayout?.Invoke(value);
+                        else if (key == "@technicalAlert")
+                            TechnicalAlert?.Invoke(value);
                         bool active;
                         lock (this)
                             active = activeJobs.Contains(key);
@@ -202,6 +207,24 @@ namespace NetClientLib
         public void drugEventChecked(int key, UnifiedDrugAdministration drug)
         {
             notice("drugEventChecked", key, drug.drugEvent, drug.route, drug.isoDose, drug.doseAndUnitAsRegistered, drug.capTotalSeconds);
+        }
+
+        /// <summary>Sends a value event: the id and the value the instructor gave.</summary>
+        public void valueEventOccurred(string eventId, string value)
+        {
+            notice("valueEventOccurred", eventId, value);
+        }
+
+        /// <summary>Adds the instructor's comment, with its correctness, to the session log.</summary>
+        public void addComment(string comment, string correctness)
+        {
+            notice("comment", correctness, comment.Replace("\r", " ").Replace("\n", " "));
+        }
+
+        /// <summary>Uploads the local file to the path in the simulator's session folder, and returns when it is stored.</summary>
+        public void uploadFile(string local, string remote)
+        {
+            request("uploadFile", remote, Convert.ToBase64String(File.ReadAllBytes(local)));
         }
 
         /// <summary>Marks this moment of the session's recording.</summary>

@@ -49,6 +49,16 @@ namespace NetDataLib
             Log.Info("Event " + priority + " " + name + ": " + string.Join("; ", values));
         }
 
+        /// <summary>Raised for each technical alert, on the thread that reported it.</summary>
+        public event EventHandler<WarningEventArgs> WarningRaised;
+
+        /// <summary>A technical alert (e.g. from the simulator): logged, then handed to the alert windows.</summary>
+        public void reportWarning(string message)
+        {
+            Log.Info("Technical alert: " + message);
+            WarningRaised?.Invoke(this, new WarningEventArgs(message));
+        }
+
         /// <summary>A technical alert: its text and when it came.</summary>
         public class WarningEventArgs : EventArgs
         {

@@ -36,7 +36,7 @@ namespace InstructorApplication
             // 
             // moodImages
             // 
-            this.moodImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("moodImages.ImageStream")));
+            this.moodImages.Images.AddRange(new System.Drawing.Image[] { (System.Drawing.Image)resources.GetObject("moodImages.negative"), (System.Drawing.Image)resources.GetObject("moodImages.neutral"), (System.Drawing.Image)resources.GetObject("moodImages.positive") });
             this.moodImages.TransparentColor = System.Drawing.Color.Transparent;
             this.moodImages.Images.SetKeyName(0, "icon negative.png");
             this.moodImages.Images.SetKeyName(1, "icon neutral.png");

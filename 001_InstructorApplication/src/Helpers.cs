@@ -9,6 +9,8 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ElteNoPublic.Tools;
+using NetClientLib;
+using NetParamLibCS;
 using SapsCommonResources;
 
 namespace InstructorApplication
@@ -152,17 +154,43 @@ namespace InstructorApplication
         }
     }
 
+    /// <summary>
+    /// The drug deliveries in progress, as the simulator reports them ("CL/SAPS_DrugsInProgress":
+    /// drug|route|dose and unit so far|seconds left, one delivery per ';').
+    /// </summary>
     internal class DrugManager
     {
         private static readonly DrugManager instance = new DrugManager();
+
+        private sealed class Delivery : IDrugChanged
+        {
+            public string DrugId { get; set; }
+            public string RouteId { get; set; }
+            public string DoseAndUnitSoFar { get; set; }
+            public int SecondsRemaining { get; set; }
+        }
 
         public static DrugManager get()
         {
             return instance;
         }
 
+        public IList<IDrugChanged> Deliveries { get; private set; } = new List<IDrugChanged>();
+
+        public event Action DeliveriesChanged;
+
         public void SetupParameters()
         {
+            var doc = (ParameterDocValue<string>)ParameterMaker.sGet().createServerMirrorParameter("CL", "SAPS_DrugsInProgress", ParameterType.SIMULATION, SendBehavior.SEND_AS_IS);
+            doc.AddValueListener((s, e) => Read(doc.paramValue));
+        }
+
+        /// <summary>Takes the simulator's list; a delivery with fewer than four parts is left out.</summary>
+        public void Read(string text)
+        {
+            Deliveries = (text ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(d => d.Split('|')).Where(p => p.Length >= 4)
+                .Select(p => { int seconds; int.TryParse(p[3], out seconds); return (IDrugChanged)new Delivery { DrugId = p[0], RouteId = p[1], DoseAndUnitSoFar = p[2], SecondsRemaining = seconds }; }).ToList();
+            DeliveriesChanged?.Invoke();
         }
     }
 }

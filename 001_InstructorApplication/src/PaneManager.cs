@@ -76,6 +76,9 @@ namespace InstructorApplication
 
         public void Setup(Form owner)
         {
+            // The panes show their view models through ElteNoWPF's data templates.
+            if (System.Windows.Application.Current != null)
+                System.Windows.Application.Current.Resources.MergedDictionaries.Add(ElteNoWPF.WindowManager.Views);
             eventsView = new EventsViewPane();
             themeControl = new ThemeControlPane();
             panes.Add(eventsView);
