@@ -8,7 +8,7 @@
 // Classes:
 //	Simulation
 // *****************************************************************************
-using LiquidTechnologies.Runtime.Silverlight50;
+using LiquidTechnologies.Runtime.Net40;
 namespace Zalrevel.SimulationLib
 {
     #region Class Definitions

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using LiquidTechnologies.Runtime.Silverlight50;
+using LiquidTechnologies.Runtime.Net40;
 using System.Xml.Linq;
 
 
@@ -14,60 +14,60 @@ namespace Zalrevel.SimulationLib
     /// </summary>
     public static class ClassFactory
     {
-        public static LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase FromXml ( string xmlIn ) 
+        public static LiquidTechnologies.Runtime.Net40.XmlObjectBase FromXml ( string xmlIn ) 
         {
-            return FromXml ( xmlIn , LiquidTechnologies.Runtime.Silverlight50.XmlSerializationContext.Default ) ;
+            return FromXml ( xmlIn , LiquidTechnologies.Runtime.Net40.XmlSerializationContext.Default ) ;
         }
  
-        public static LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase FromXml ( string xmlIn , LiquidTechnologies.Runtime.Silverlight50.XmlSerializationContext context ) 
+        public static LiquidTechnologies.Runtime.Net40.XmlObjectBase FromXml ( string xmlIn , LiquidTechnologies.Runtime.Net40.XmlSerializationContext context ) 
         {
             // Root is the element passed on; an empty or malformed string fails inside
             // LoadXmlDocument before any class lookup.
-            XDocument xmlDoc = LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase.LoadXmlDocument ( xmlIn , context ) ;
+            XDocument xmlDoc = LiquidTechnologies.Runtime.Net40.XmlObjectBase.LoadXmlDocument ( xmlIn , context ) ;
             return FromXmlElement ( xmlDoc.Root , context ) ;
         }
         
-        public static LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase FromXmlStream ( Stream stream ) 
+        public static LiquidTechnologies.Runtime.Net40.XmlObjectBase FromXmlStream ( Stream stream ) 
         {
-            return FromXmlStream ( stream , LiquidTechnologies.Runtime.Silverlight50.XmlSerializationContext.Default ) ;
+            return FromXmlStream ( stream , LiquidTechnologies.Runtime.Net40.XmlSerializationContext.Default ) ;
         }
 
-        public static LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase FromXmlStream ( Stream stream , LiquidTechnologies.Runtime.Silverlight50.XmlSerializationContext context ) 
+        public static LiquidTechnologies.Runtime.Net40.XmlObjectBase FromXmlStream ( Stream stream , LiquidTechnologies.Runtime.Net40.XmlSerializationContext context ) 
         {
-            XDocument xmlDoc = LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase.LoadXmlDocument ( stream , context ) ;
+            XDocument xmlDoc = LiquidTechnologies.Runtime.Net40.XmlObjectBase.LoadXmlDocument ( stream , context ) ;
             return FromXmlElement ( xmlDoc.Root , context ) ;
         }
 
-        public static LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase FromXmlElement ( XElement xmlParent ) 
+        public static LiquidTechnologies.Runtime.Net40.XmlObjectBase FromXmlElement ( XElement xmlParent ) 
         {
-            return FromXmlElement ( xmlParent , LiquidTechnologies.Runtime.Silverlight50.XmlSerializationContext.Default ) ;
+            return FromXmlElement ( xmlParent , LiquidTechnologies.Runtime.Net40.XmlSerializationContext.Default ) ;
         }
         
-        public static LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase FromXmlElement ( XElement xmlParent , LiquidTechnologies.Runtime.Silverlight50.XmlSerializationContext context ) 
+        public static LiquidTechnologies.Runtime.Net40.XmlObjectBase FromXmlElement ( XElement xmlParent , LiquidTechnologies.Runtime.Net40.XmlSerializationContext context ) 
         {
-            LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase returnObject = null ;
+            LiquidTechnologies.Runtime.Net40.XmlObjectBase returnObject = null ;
             string elementName ;
             string elementNamespace ;
             // An xsi:type style override on the element wins over its tag name; with none, the
             // element's own local name and namespace pick the class.
-            if (LiquidTechnologies.Runtime.Silverlight50.ClassFactoryHelper.GetElementType(xmlParent) == "")
+            if (LiquidTechnologies.Runtime.Net40.ClassFactoryHelper.GetElementType(xmlParent) == "")
             {
                 elementName = xmlParent.Name.LocalName;
                 elementNamespace = xmlParent.Name.NamespaceName;
             }
             else
             {
-                elementName = LiquidTechnologies.Runtime.Silverlight50.ClassFactoryHelper.GetElementType(xmlParent);
-                elementNamespace = LiquidTechnologies.Runtime.Silverlight50.ClassFactoryHelper.GetElementTypeNamespaceUri(xmlParent);
+                elementName = LiquidTechnologies.Runtime.Net40.ClassFactoryHelper.GetElementType(xmlParent);
+                elementNamespace = LiquidTechnologies.Runtime.Net40.ClassFactoryHelper.GetElementTypeNamespaceUri(xmlParent);
             };
 
             // Lookup is by the empty namespace key only, so elements in any other namespace, or
             // with names not listed in the static constructor, yield null and the exception below.
-            returnObject = LiquidTechnologies.Runtime.Silverlight50.ClassFactoryHelper.CreateObject(_nsMap, elementName, elementNamespace, context);
+            returnObject = LiquidTechnologies.Runtime.Net40.ClassFactoryHelper.CreateObject(_nsMap, elementName, elementNamespace, context);
 
             if (returnObject is null)
             {
-                 throw new LiquidTechnologies.Runtime.Silverlight50.LtException(string.Format("Failed load the element {0}:{1}. No appropriate class exists to load the data into. Ensure that the XML document complies with the schema.", elementName, elementNamespace));
+                 throw new LiquidTechnologies.Runtime.Net40.LtException(string.Format("Failed load the element {0}:{1}. No appropriate class exists to load the data into. Ensure that the XML document complies with the schema.", elementName, elementNamespace));
             }
             
             // The created object populates itself, including children, so a malformed attribute
@@ -114,7 +114,7 @@ namespace Zalrevel.SimulationLib
                 case MediaType.Audio:
                     return "audio";
                 default:
-                    throw new LiquidTechnologies.Runtime.Silverlight50.LtInvalidValueException("Unknown enumeration value for Zalrevel.SimulationLib.Enumerations.MediaType [" + enumValue.ToString() + "]");
+                    throw new LiquidTechnologies.Runtime.Net40.LtInvalidValueException("Unknown enumeration value for Zalrevel.SimulationLib.Enumerations.MediaType [" + enumValue.ToString() + "]");
             }
         }
 
@@ -122,7 +122,7 @@ namespace Zalrevel.SimulationLib
          {
             // Whitespace is collapsed before matching, so " video " maps to Video, but matching is
             // case-sensitive, so "Video" throws.
-            switch (LiquidTechnologies.Runtime.Silverlight50.WhitespaceUtils.Collapse(enumValue))
+            switch (LiquidTechnologies.Runtime.Net40.WhitespaceUtils.Collapse(enumValue))
             {
                 case "video":
                     return MediaType.Video;
@@ -131,7 +131,7 @@ namespace Zalrevel.SimulationLib
                 default:
                     // The message shows the raw input, not the collapsed one, so surrounding
                     // spaces appear as received.
-                    throw new LiquidTechnologies.Runtime.Silverlight50.LtInvalidValueException("Unknown enumeration value for Zalrevel.SimulationLib.Enumerations.MediaType [" + enumValue + "]");
+                    throw new LiquidTechnologies.Runtime.Net40.LtInvalidValueException("Unknown enumeration value for Zalrevel.SimulationLib.Enumerations.MediaType [" + enumValue + "]");
            }
         }
 
@@ -182,13 +182,13 @@ namespace Zalrevel.SimulationLib
         {
             // Runs once per app domain through the static field initializer below, so the default
             // serialization context is set up before any generated object is loaded or saved.
-            LiquidTechnologies.Runtime.Silverlight50.XmlObjectBase.Register("Trial 16/07/2015", "Simulation.xsd", "LICENSE-KEY-PLACEHOLDER") ;
-	 LiquidTechnologies.Runtime.Silverlight50.XmlSerializationContext.Default.SchemaType = LiquidTechnologies.Runtime.Silverlight50.SchemaType.XSD;
+            LiquidTechnologies.Runtime.Net40.XmlObjectBase.Register("Trial 16/07/2015", "Simulation.xsd", "LICENSE-KEY-PLACEHOLDER") ;
+	 LiquidTechnologies.Runtime.Net40.XmlSerializationContext.Default.SchemaType = LiquidTechnologies.Runtime.Net40.SchemaType.XSD;
             // Guarded so that a second registration path, or an alias already added by the caller,
             // does not make Dictionary.Add throw on a duplicate key.
-            if (!LiquidTechnologies.Runtime.Silverlight50.XmlSerializationContext.Default.NamespaceAliases.ContainsKey("xs") ) 
+            if (!LiquidTechnologies.Runtime.Net40.XmlSerializationContext.Default.NamespaceAliases.ContainsKey("xs") ) 
             {
-                LiquidTechnologies.Runtime.Silverlight50.XmlSerializationContext.Default.NamespaceAliases.Add(  "xs" , "http://www.w3.org/2001/XMLSchema-instance" ) ;
+                LiquidTechnologies.Runtime.Net40.XmlSerializationContext.Default.NamespaceAliases.Add(  "xs" , "http://www.w3.org/2001/XMLSchema-instance" ) ;
             }
             return 1;
         }
@@ -325,7 +325,7 @@ namespace Zalrevel.SimulationLib
                 // it then throws instead of returning "".
                 if (!m_IsValidDeviceName) 
                 {
-                    throw new LiquidTechnologies.Runtime.Silverlight50.LtInvalidStateException("The Property DeviceName is not valid. Set DeviceNameValid = true");
+                    throw new LiquidTechnologies.Runtime.Net40.LtInvalidStateException("The Property DeviceName is not valid. Set DeviceNameValid = true");
                 }
                 return m_DeviceName;
             }
@@ -450,7 +450,7 @@ namespace Zalrevel.SimulationLib
             {
                 if (!m_IsValidId) 
                 {
-                    throw new LiquidTechnologies.Runtime.Silverlight50.LtInvalidStateException("The Property Id is not valid. Set IdValid = true");
+                    throw new LiquidTechnologies.Runtime.Net40.LtInvalidStateException("The Property Id is not valid. Set IdValid = true");
                 }
                 return m_Id;
             }
@@ -491,7 +491,7 @@ namespace Zalrevel.SimulationLib
             {
                 if (!m_IsValidStart) 
                 {
-                    throw new LiquidTechnologies.Runtime.Silverlight50.LtInvalidStateException("The Property Start is not valid. Set StartValid = true");
+                    throw new LiquidTechnologies.Runtime.Net40.LtInvalidStateException("The Property Start is not valid. Set StartValid = true");
                 }
                 return m_Start;
             }
@@ -529,7 +529,7 @@ namespace Zalrevel.SimulationLib
             {
                 if (!m_IsValidEnd) 
                 {
-                    throw new LiquidTechnologies.Runtime.Silverlight50.LtInvalidStateException("The Property End is not valid. Set EndValid = true");
+                    throw new LiquidTechnologies.Runtime.Net40.LtInvalidStateException("The Property End is not valid. Set EndValid = true");
                 }
                 return m_End;
             }

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using LiquidTechnologies.Runtime.Silverlight50;
+using LiquidTechnologies.Runtime.Net40;
 using Xunit;
 using Zalrevel.SimulationLib;
 

@@ -15,7 +15,7 @@ namespace ManikinCapabilities
         {
             this.Startup += this.Application_Startup;
             this.Exit += this.Application_Exit;
-            this.UnhandledException += this.Application_UnhandledException;
+            this.DispatcherUnhandledException += (s, e) => { var args = new ApplicationUnhandledExceptionEventArgs(e.Exception, false); this.Application_UnhandledException(s, args); e.Handled = args.Handled; };
 
             InitializeComponent();
         }
@@ -50,7 +50,7 @@ namespace ManikinCapabilities
                 e.Handled = true;
                 // Deferred through the dispatcher so the page is reached after this handler has
                 // returned.
-                Deployment.Current.Dispatcher.BeginInvoke(delegate { ReportErrorToDOM(e); });
+                Deployment.Current.Dispatcher.BeginInvoke(delegate () { ReportErrorToDOM(e); });
             }
         }
 

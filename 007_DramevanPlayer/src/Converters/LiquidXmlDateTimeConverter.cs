@@ -3,7 +3,7 @@ namespace DramevanPlayer.Converters
     using System;
     using System.Windows;
     using System.Windows.Data;
-    using LiquidTechnologies.Runtime.Silverlight50;
+    using LiquidTechnologies.Runtime.Net40;
 
     /// <summary>
     /// Same as DateTimeFormatterConverter but for a Liquid XML XmlDateTime, which is taken as UTC

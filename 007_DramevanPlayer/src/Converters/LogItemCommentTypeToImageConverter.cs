@@ -5,7 +5,7 @@ namespace DramevanPlayer.Converters
     using System.Windows.Data;
     using DramevanPlayer.Model;
     using Zalrevel.UnifiedLogLib;
-    using Zalrevel.UnifiedLogLib.Enumerations;
+    using static Zalrevel.UnifiedLogLib.Enumerations;
 
     /// <summary>
     /// Picks the mark for a comment: bookmark first, then the correctness flag, and the numeric

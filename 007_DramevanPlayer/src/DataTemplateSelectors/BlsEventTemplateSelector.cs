@@ -4,7 +4,7 @@ using Telerik.Charting;
 using Telerik.Windows.Controls.ChartView;
 using System.Windows;
 using DramevanPlayer.Model;
-using DramevanPlayer.Model.BLSEvent;
+using static DramevanPlayer.Model.BLSEvent;
 
 namespace DramevanPlayer.DataTemplateSelectors
 {

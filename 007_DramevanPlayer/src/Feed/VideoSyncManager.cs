@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text;
 using Dramevan.Shared;
 using DramevanPlayer.Model;
-using DramevanPlayer.Utilities.Globals;
+using static DramevanPlayer.Utilities.Globals;
 using DramevanPlayer.ViewModels.Interfaces;
 using DramevanPlayer.Helpers;
 using Caliburn.Micro;

@@ -11,7 +11,7 @@ namespace DramevanPlayer.Helpers
     /// Collects timestamped trace lines in memory and hands them to the hosting page's script in
     /// one batch.
     /// </summary>
-    public class DiagnosticsTracer : IDiagnosticsTracer
+    public partial class DiagnosticsTracer : IDiagnosticsTracer
     {
         private StringBuilder _builder;
         private object _lock = new object();

@@ -1,8 +1,8 @@
 using Dramevan.Shared;
 using DramevanPlayer.Model;
 using Caliburn.Micro;
-using LiquidTechnologies.Runtime.Silverlight50;
-using LiquidTechnologies.Runtime.Silverlight50.XmlTypes;
+using LiquidTechnologies.Runtime.Net40;
+using LiquidTechnologies.Runtime.Net40.XmlTypes;
 using Zalrevel.ScenarioFileLib;
 using Zalrevel.UnifiedLogLib;
 using System;

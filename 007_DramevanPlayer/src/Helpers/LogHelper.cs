@@ -7,8 +7,8 @@ namespace DramevanPlayer.Helpers
 	using Dramevan.Poco;
 	using Dramevan.Shared;
 	using Zalrevel.UnifiedLogLib;
-	using Zalrevel.UnifiedLogLib.Enumerations;
-	using LiquidTechnologies.Runtime.Silverlight50;
+	using static Zalrevel.UnifiedLogLib.Enumerations;
+	using LiquidTechnologies.Runtime.Net40;
 
 
     public static class LogHelper

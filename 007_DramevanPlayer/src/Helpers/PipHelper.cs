@@ -47,7 +47,7 @@ namespace DramevanPlayer.Helpers
 
             // Minimized tiles are stacked top-down in their current on-screen order. The first one
             // gets a 40 px top margin and the rest get 10 px.
-            foreach (CustomTileViewItem item in tileView.Items.Where(x => ((CustomTileViewItem)x).TileState == Telerik.Windows.Controls.TileViewItemState.Minimized).OrderBy(x => ((CustomTileViewItem)x).TryGetUIPosition().Y).ToList())
+            foreach (CustomTileViewItem item in tileView.Items.Cast<object>().Where(x => ((CustomTileViewItem)x).TileState == Telerik.Windows.Controls.TileViewItemState.Minimized).OrderBy(x => ((CustomTileViewItem)x).TryGetUIPosition().Y).ToList())
             {
                 //top margin
                 int topMargin = 0;

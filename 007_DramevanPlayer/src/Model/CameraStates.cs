@@ -16,6 +16,8 @@ namespace DramevanPlayer.Model {
     /// <summary>
     /// Video streaming is in pause state.
     /// </summary>
-    Paused
+    Paused,
+
+    Stopped
   }
 }

@@ -7,7 +7,7 @@ using Dramevan.Shared;
 using DrugLib;
 using DrugEnumerations = Zalrevel.DrugFileLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using LiquidTechnologies.Runtime.Silverlight50;
+using LiquidTechnologies.Runtime.Net40;
 using SimDesigner.DataModels;
 
 namespace DramevanPlayer.Model
@@ -196,7 +196,7 @@ namespace DramevanPlayer.Model
     {
       if (drugEvent != null)
       {
-        var demoWeight = new UnitValue(1d, new Unit(new UnitElement(DrugEnumerations.UnitEnum.Kilogram, DrugEnumerations.UnitPrefixEnum.Kilo, 1)));
+        var demoWeight = new UnitValue(1d, new Unit(new UnitElement(DrugLib.Enumerations.UnitEnum.UnitEnum_Kilogram, DrugLib.Enumerations.UnitPrefixEnum.UnitPrefixEnum_Kilo, 1)));
 
         var drug = FindDrug(drugEvent.Id);
         if (drug != null)
@@ -207,14 +207,14 @@ namespace DramevanPlayer.Model
           foreach (var route in Routes)
           {
             //find the existing if it exists
-            DrugAdminType admin = drugEvent.DrugAdminCol.AsEnumerable().FirstOrDefault(da => da.RouteEnumId == DrugEnumerations.AdminTypeEnumToString(route));
+            DrugAdminType admin = drugEvent.DrugAdminCol.AsEnumerable().FirstOrDefault(da => da.RouteEnumId == DrugLib.Enumerations.EnumerationExtensions.AdminTypeEnumToString(route));
             if (admin == null)
             {
               admin = new DrugAdminType();
               if ((int)route < 0)
                 admin.RouteEnumId = "";
               else
-                admin.RouteEnumId = DrugEnumerations.AdminTypeEnumToString(route);
+                admin.RouteEnumId = DrugLib.Enumerations.EnumerationExtensions.AdminTypeEnumToString(route);
               // Only the route of the drug's default concentration is shown and preselected at
               // first.
               admin.IncludeInView = admin.PreselectInView = drug.getDefaultConcentration().getRoute() == route;
@@ -223,7 +223,7 @@ namespace DramevanPlayer.Model
               // preselected and marked as a stop, whatever the default concentration route is.
               if (IdPrefix.IsDrugInfusionStopEvent(drugEvent.Id))
               {
-                if (route != DrugEnumerations.AdminTypeEnum.IV)
+                if (route != DrugLib.Enumerations.AdminTypeEnum.AdminTypeEnum_Intravenous)
                   continue;
                 admin.IncludeInView = admin.PreselectInView = true;
                 admin.StopAdmin = true;
@@ -231,7 +231,7 @@ namespace DramevanPlayer.Model
 
               // A concentration matching this route is preferred; failing that the drug's default
               // concentration is used. With neither, the route gets no admin.
-              var conc = drug.getConcentrations().FirstOrDefault(co => co.getRoute() == DrugEnumerations.AdminTypeEnumFromString(admin.RouteEnumId));
+              var conc = drug.getConcentrations().FirstOrDefault(co => co.getRoute() == DrugLib.Enumerations.EnumerationExtensions.AdminTypeEnumFromString(admin.RouteEnumId));
               if (conc == null) // try again with the default concentration
               {
                 conc = drug.getDefaultConcentration();

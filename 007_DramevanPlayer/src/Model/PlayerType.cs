@@ -11,6 +11,8 @@ namespace DramevanPlayer.Model
         Video,
 
         /// <summary>Represents a patient monitor player.</summary>
-        PatientMonitor
+        PatientMonitor,
+
+        DebriefPlayer
     }
 }

@@ -3,7 +3,7 @@ using DramevanPlayer.Converters;
 using DramevanPlayer.Helpers;
 using DramevanPlayer.Model;
 using Zalrevel.UnifiedLogLib;
-using Zalrevel.UnifiedLogLib.Enumerations;
+using static Zalrevel.UnifiedLogLib.Enumerations;
 using Zalrevel.SimulationLib;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ namespace DramevanPlayer.ViewModels
     using System.Linq;
     using Dramevan.Shared;
     using Zalrevel.UnifiedLogLib;
-    using Zalrevel.UnifiedLogLib.Enumerations;
+    using static Zalrevel.UnifiedLogLib.Enumerations;
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
     using System.IO;

@@ -53,14 +53,14 @@ namespace DramevanPlayer.ViewModels
             if (_completedAction != null)
                 _completedAction(CameraPositionName);
 
-            TryClose();
+            this.TryClose();
 
 
         }
 
         public void Cancel()
         {
-            TryClose();
+            this.TryClose();
         }
 
         #region Validation

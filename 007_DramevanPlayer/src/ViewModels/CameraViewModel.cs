@@ -105,7 +105,7 @@ namespace DramevanPlayer.ViewModels
    
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override System.Threading.Tasks.Task OnDeactivateAsync(bool close, System.Threading.CancellationToken cancellationToken)
         {
             if (_events != null)
                 _events.Unsubscribe(this);
@@ -113,7 +113,7 @@ namespace DramevanPlayer.ViewModels
             if (Player != null)
                 Player.OnPlayerLoaded -= (a, b) => GetPTZPositions();
             Player = null;
-            base.OnDeactivate(close);
+            return base.OnDeactivateAsync(close, cancellationToken);
         }
 
         public string[] PTZBlackList
@@ -320,7 +320,7 @@ namespace DramevanPlayer.ViewModels
                 DramevanPlayer.Utilities.Globals.WindowManager.ShowDialog(
                     new DialogViewModel(AppResources.CameraPositionsMaximumAmountMessageTitle,
                         string.Format(AppResources.CameraPositionsMaximumAmountMessageText, MAXIMUM_AMOUNT_OF_CAMERA_POSITIONS_SUPPORTED.ToString()),
-                        AppResources.DialogViewOKButtonText, String.Empty));
+                        AppResources.DialogViewOKButtonText, String.Empty, null));
                 return;
             }
             
@@ -406,6 +406,7 @@ namespace DramevanPlayer.ViewModels
         #endregion
 
 
+        public System.Threading.Tasks.Task HandleAsync(CameraStatusMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(CameraStatusMessage message)
         {
             // Status is applied to this camera for every message, with no device id check, unlike
@@ -413,6 +414,7 @@ namespace DramevanPlayer.ViewModels
             Camera.Status = message.Status;
         }
 
+        public System.Threading.Tasks.Task HandleAsync(DeviceErrorMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(DeviceErrorMessage message)
         {
             if (message.DeviceId == Camera.Id)

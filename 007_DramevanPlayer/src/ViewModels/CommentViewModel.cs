@@ -4,7 +4,7 @@ using System.Diagnostics.Contracts;
 using Dramevan.Shared;
 using Caliburn.Micro;
 using Zalrevel.UnifiedLogLib;
-using Zalrevel.UnifiedLogLib.Enumerations;
+using static Zalrevel.UnifiedLogLib.Enumerations;
 
 
 namespace DramevanPlayer.ViewModels

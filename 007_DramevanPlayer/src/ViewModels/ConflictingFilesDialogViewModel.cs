@@ -48,7 +48,7 @@ namespace DramevanPlayer.ViewModels
             if (_overwriteAction != null)
                 _overwriteAction();
 
-            TryClose();
+            this.TryClose();
         }
 
         public void Discard()
@@ -56,13 +56,13 @@ namespace DramevanPlayer.ViewModels
             if (_discardAction != null)
                 _discardAction();
 
-            TryClose();
+            this.TryClose();
         }
 
         public void Cancel()
         {
             // Cancel runs neither action.
-            TryClose();
+            this.TryClose();
         }
     }
 }

@@ -162,7 +162,7 @@ namespace DramevanPlayer.ViewModels
                 KeepViewAspect = true;
             }
 
-            _media = new MediaElement();
+            _media = new DramevanPlayer.MediaElement();
             _media.Visibility = Visibility.Visible;
             _media.AutoPlay = _autoPlay;
             // A zero buffering time starts playback as soon as samples arrive.
@@ -293,7 +293,7 @@ namespace DramevanPlayer.ViewModels
             }
         }
 
-        public MediaElement Media { get { return _media; } }
+        public DramevanPlayer.MediaElement Media { get { return _media; } }
         public MediaElementState MediaState { get { return _media != null ? _media.CurrentState : MediaElementState.Closed; } }
         public PlayerType Type { get { return _type; } }
 
@@ -792,7 +792,7 @@ namespace DramevanPlayer.ViewModels
 
         private DispatcherTimer _timer;
         private FrameworkElement _view;
-        private MediaElement _media;
+        private DramevanPlayer.MediaElement _media;
         private HttpMediaStreamSource _streamSource;
         private double _averageRenderedFramesPerSecond;
         private IEnumerable<File> _files;

@@ -416,6 +416,7 @@ namespace DramevanPlayer.ViewModels
             NotifyOfPropertyChange(() => IsFullScreen);
         }
 
+        public System.Threading.Tasks.Task HandleAsync(PlayerInstructionMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(PlayerInstructionMessage message)
         {
             // Drops exactly one incoming instruction after TogglePlay, including a Seek or Pause
@@ -443,6 +444,7 @@ namespace DramevanPlayer.ViewModels
             }
         }
 
+        public System.Threading.Tasks.Task HandleAsync(ScxDetectedMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(ScxDetectedMessage message)
         {
             _scxDetected = message.ScxDetected;

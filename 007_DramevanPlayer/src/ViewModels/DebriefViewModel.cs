@@ -29,7 +29,7 @@ using System.Xml.Linq;
 using System.Globalization;
 using System.Threading.Tasks;
 using System.Threading;
-using LiquidTechnologies.Runtime.Silverlight50;
+using LiquidTechnologies.Runtime.Net40;
 using DramevanPlayer.Model;
 
 
@@ -548,13 +548,14 @@ namespace DramevanPlayer.ViewModels
         private void SetupTemplate(BaseTemplateViewModel chosentemplate)
         {
             ChoosenTemplate = chosentemplate;
-            ChangeActiveItem(ChoosenTemplate, true);
+            this.ChangeActiveItem(ChoosenTemplate, true);
             ChoosenTemplate.PrepareCameras(CameraViews);
         }
 
         //
         //------------------------------------------------
         //
+        public System.Threading.Tasks.Task HandleAsync(ChangeViewerLayoutMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(ChangeViewerLayoutMessage message)
         {
             //default the loginview to be visible until a template is set that says not to show the log view
@@ -606,6 +607,7 @@ namespace DramevanPlayer.ViewModels
             }
         }
 
+        public System.Threading.Tasks.Task HandleAsync(ImportCPRCardDataMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(ImportCPRCardDataMessage message)
         {
             _service.ImportCPRCardData((result) =>
@@ -628,6 +630,7 @@ namespace DramevanPlayer.ViewModels
             });
         }
 
+        public System.Threading.Tasks.Task HandleAsync(VideoMaximizedStatusMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(VideoMaximizedStatusMessage message)
         {
             if (message.IsMaximized)
@@ -649,22 +652,26 @@ namespace DramevanPlayer.ViewModels
             LogViewIsVisible = true;
         }
 
+        public System.Threading.Tasks.Task HandleAsync(VideoVisibleMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(VideoVisibleMessage message)
         {
             VideoViewVisible = message.IsVisible;
         }
 
 
+        public System.Threading.Tasks.Task HandleAsync(SetVolumeMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(SetVolumeMessage message)
         {
             if (SoundPlayer != null && SoundPlayer.Media != null)
                 SoundPlayer.Media.Volume = message.Volume;
         }
+        public System.Threading.Tasks.Task HandleAsync(SetVolumeMutedMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(SetVolumeMutedMessage message)
         {
             if (SoundPlayer != null && SoundPlayer.Media != null)
                 SoundPlayer.Media.IsMuted = message.IsMuted;
         }
+        public System.Threading.Tasks.Task HandleAsync(DeleteSimulationMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(DeleteSimulationMessage message)
         {
             var deletefunc = HtmlPage.Window.GetProperty("deleteSimulationFromSilverlight");
@@ -672,6 +679,7 @@ namespace DramevanPlayer.ViewModels
                 HtmlPage.Window.Invoke("deleteSimulationFromSilverlight", new object[] { SessionId, HtmlPage.Document.DocumentUri });
         }
 
+        public System.Threading.Tasks.Task HandleAsync(PrintMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(PrintMessage message)
         {
             if (IsDirty)
@@ -692,6 +700,7 @@ namespace DramevanPlayer.ViewModels
         /// upload waits on that signal in the background, so it starts only after the save has
         /// finished or been cancelled.
         /// </summary>
+        public System.Threading.Tasks.Task HandleAsync(SaveFileMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(SaveFileMessage message)
         {
             if (message.Upload)
@@ -1950,7 +1959,7 @@ namespace DramevanPlayer.ViewModels
             Deployment.Current.Dispatcher.BeginInvoke(() =>
             {
                 BitmapImage img = new BitmapImage();
-                var resInfo = Application.GetResourceStream(new Uri("DramevanPlayer;component/Images/PatientDummyProfile.png ", UriKind.Relative));
+                var resInfo = System.Windows.Application.GetResourceStream(new Uri("DramevanPlayer;component/Images/PatientDummyProfile.png", UriKind.Relative));
                 img.SetSource(resInfo.Stream);
                 LogView.ScenarioPatientImage = img;
             });
@@ -1983,7 +1992,7 @@ namespace DramevanPlayer.ViewModels
                 if (_documents.EventLog.SerializationSuccess)
                 {
                     Log convertedFile = _documents.EventLog.Xml ;
-                    LogHelper.UpdateMissingTimestamps(convertedFile);
+                    LogHelper.UpdateMissingTimestamps(convertedFile, null);
                     TimelineEventlogHelper.Initialize(convertedFile);
                     string culture = _currentCulture.Name;
                     ResourcesManager.LogFileInstance.SetTranslatorLanguageToUse(culture);
@@ -2226,8 +2235,8 @@ namespace DramevanPlayer.ViewModels
         {
             // These comments sit at fixed offsets of 1 s and 2 s and get their timestamps from
             // logMinTime.
-            var logItemCreated = LogHelper.CreateCommentLogItem("DEBRIEFVIEWER", AppResources.LogFileCreatedCommentText, 1000);
-            var logItemInstructions = LogHelper.CreateCommentLogItem("DEBRIEFVIEWER", AppResources.LogFileInstructionCommentText, 2000);
+            var logItemCreated = LogHelper.CreateCommentLogItem("DEBRIEFVIEWER", AppResources.LogFileCreatedCommentText, 1000, Zalrevel.UnifiedLogLib.Enumerations.CorrectnessEnum.NOT_APPLICABLE);
+            var logItemInstructions = LogHelper.CreateCommentLogItem("DEBRIEFVIEWER", AppResources.LogFileInstructionCommentText, 2000, Zalrevel.UnifiedLogLib.Enumerations.CorrectnessEnum.NOT_APPLICABLE);
             logfile.LogElements.LogElementCol.Add(logItemCreated);
             logfile.LogElements.LogElementCol.Add(logItemInstructions);
             LogHelper.UpdateMissingTimestamps(logfile, logMinTime);

@@ -101,7 +101,7 @@ namespace DramevanPlayer.ViewModels
         /// </summary>
         public void Yes()
         {
-            CanClose(t =>
+            this.CanClose(t =>
                          {
                              if (t)
                              {
@@ -120,7 +120,7 @@ namespace DramevanPlayer.ViewModels
                                      _yesAction();
                                  }
 
-                                 TryClose();
+                                 this.TryClose();
                              }
                          });
             
@@ -132,7 +132,7 @@ namespace DramevanPlayer.ViewModels
         /// </summary>
         public void No()
         {
-            CanClose(t =>
+            this.CanClose(t =>
                          {
                              if (t)
                              {
@@ -143,7 +143,7 @@ namespace DramevanPlayer.ViewModels
 
                                  _closing = true;
 
-                                 TryClose();    
+                                 this.TryClose();    
                              }
                          });
         }

@@ -128,7 +128,7 @@ namespace DramevanPlayer.ViewModels
             if (_selectionAction != null)
                 _selectionAction(selectedevent);
 
-            TryClose();
+            this.TryClose();
         }
 
         #endregion Public Methods

@@ -6,7 +6,7 @@ using Dramevan.Shared;
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
 using Zalrevel.UnifiedLogLib;
-using Zalrevel.UnifiedLogLib.Enumerations;
+using static Zalrevel.UnifiedLogLib.Enumerations;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -15,7 +15,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
-using LiquidTechnologies.Runtime.Silverlight50;
+using LiquidTechnologies.Runtime.Net40;
 using Telerik.Windows.Controls;
 
 
@@ -86,7 +86,7 @@ namespace DramevanPlayer.ViewModels
             {
                 if (CurrentLogItem.DebriefComment == null)
                 {
-                    CurrentLogItem.DebriefComment = new TranslatableStringType
+                    CurrentLogItem.DebriefComment = new Zalrevel.UnifiedLogLib.TranslatableStringType
                     {
                         Lang = ResourcesManager.Instance.CurrentLang.TwoLetterISOLanguageName
                     };
@@ -364,7 +364,7 @@ namespace DramevanPlayer.ViewModels
             {
                 IsEventSelected = false;
             }
-            ActivateItem(viewmodel);
+            this.ActivateItem(viewmodel);
         }
 
         private void IdentifyEventTypeAndActivateView(string eventid, ScenarioFile scenarioFile)
@@ -615,10 +615,10 @@ namespace DramevanPlayer.ViewModels
                 }
 
                 // Current model has to be valid correct
-                var innerModelValid = Validator.TryValidateObject(this.ActiveItem, new ValidationContext(this.ActiveItem, null, null), new List<ValidationResult>(), true) && _fieldBindingErrors == 0;
+                var innerModelValid = Validator.TryValidateObject(this.ActiveItem, new ValidationContext(this.ActiveItem, null, null), new List<System.ComponentModel.DataAnnotations.ValidationResult>(), true) && _fieldBindingErrors == 0;
 
                 // And the debriefmodel has to be valid
-                var debrModelValid = Validator.TryValidateObject(this.CurrentLogItem, new ValidationContext(this.CurrentLogItem, null, null), new List<ValidationResult>(), true) && _fieldBindingErrors == 0;
+                var debrModelValid = Validator.TryValidateObject(this.CurrentLogItem, new ValidationContext(this.CurrentLogItem, null, null), new List<System.ComponentModel.DataAnnotations.ValidationResult>(), true) && _fieldBindingErrors == 0;
 
                 if (debrModelValid)
                 {

@@ -25,7 +25,7 @@ using Zalrevel.CPRCardDataLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 using Zalrevel.SimulationLib;
 using Zalrevel.UnifiedLogLib;
-using LiquidTechnologies.Runtime.Silverlight50;
+using LiquidTechnologies.Runtime.Net40;
 using Telerik.Windows.Controls;
 
 namespace DramevanPlayer.ViewModels
@@ -501,7 +501,7 @@ namespace DramevanPlayer.ViewModels
             }
         }
 
-        private List<LogElementType> FilterLogItems(XmlObjectCollection<LogElementType> xmlObjectCollection)
+        private List<LogElementType> FilterLogItems(Zalrevel.UnifiedLogLib.XmlObjectCollection<LogElementType> xmlObjectCollection)
         {
             var filteredLogElements = new List<LogElementType>();
             switch (SelectedLogFilterLevel)
@@ -551,6 +551,7 @@ namespace DramevanPlayer.ViewModels
             return filteredLogElements.OrderBy(x => x.When_msec).ToList();
         }
 
+        public System.Threading.Tasks.Task HandleAsync(LogTimeChangeMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(LogTimeChangeMessage message)
         {
             FindLogEntriesNearTime(message);
@@ -1253,6 +1254,7 @@ namespace DramevanPlayer.ViewModels
             }
         }
 
+        public System.Threading.Tasks.Task HandleAsync(PrintMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(PrintMessage message)
         {
             // Printing is skipped while the BLS Result tab is selected. ParentModel is null when

@@ -743,6 +743,7 @@ namespace DramevanPlayer.ViewModels
     /// <summary>
     /// The latest camera state is used only to pick the message shown for patient-monitor errors.
     /// </summary>
+    public System.Threading.Tasks.Task HandleAsync(CameraStatusMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
     public void Handle(CameraStatusMessage message)
     {
       _cameraState = message.Status;

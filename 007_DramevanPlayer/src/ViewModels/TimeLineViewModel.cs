@@ -10,7 +10,7 @@ using DramevanPlayer.Model.Vitals;
 using DramevanPlayer.Utilities;
 using Caliburn.Micro;
 using Zalrevel.UnifiedLogLib;
-using Zalrevel.UnifiedLogLib.Enumerations;
+using static Zalrevel.UnifiedLogLib.Enumerations;
 
 namespace DramevanPlayer.ViewModels
 {
@@ -130,21 +130,21 @@ namespace DramevanPlayer.ViewModels
                 SpO2Vitals = VitalsParser.ParseSPO2Vitals(LogFile, _videoSyncManager.Mapper, TimeLineMaximum).ToList();
 
                 HeartRateVitals =
-                    VitalsParser.ParseHeartRateVitals(LogFile, out _minHeartRateRange, out _maxHeartRateRange,
+                    VitalsParser.ParseHeartRateVitals(LogFile, ref _minHeartRateRange, ref _maxHeartRateRange,
                                                       _videoSyncManager.Mapper, TimeLineMaximum).ToList();
 
                 BloodPressureVitals =
-                    VitalsParser.ParseBloodPressureVitals(LogFile, out _minBloodPressureRange, out _maxBloodPressureRange,
+                    VitalsParser.ParseBloodPressureVitals(LogFile, ref _minBloodPressureRange, ref _maxBloodPressureRange,
                                                           _videoSyncManager.Mapper, TimeLineMaximum).ToList();
 
                 selectedRespiratoryRates =
                     VitalsParser.ParseRespiratoryRateVitals(LogFile, ".awRR_BreathsPerMinute",
-                                                            out _minRespiratoryRateRange, out _maxRespiratoryRateRange,
+                                                            ref _minRespiratoryRateRange, ref _maxRespiratoryRateRange,
                                                             _videoSyncManager.Mapper, TimeLineMaximum).ToList();
 
                 respiratoryRates =
-                    VitalsParser.ParseRespiratoryRateVitals(LogFile, ".RR_BreathsPerMinute", out _minRespiratoryRateRange,
-                                                            out _maxRespiratoryRateRange, _videoSyncManager.Mapper,
+                    VitalsParser.ParseRespiratoryRateVitals(LogFile, ".RR_BreathsPerMinute", ref _minRespiratoryRateRange,
+                                                            ref _maxRespiratoryRateRange, _videoSyncManager.Mapper,
                                                             TimeLineMaximum).ToList();
             }
             else // VitalSigns were supplied externally
@@ -157,21 +157,21 @@ namespace DramevanPlayer.ViewModels
                 SpO2Vitals = VitalsParser.ParseSPO2Vitals(VitalSigns, startTime, endTime).ToList();
 
                 HeartRateVitals =
-                    VitalsParser.ParseHeartRateVitals(VitalSigns, out _minHeartRateRange, out _maxHeartRateRange,
+                    VitalsParser.ParseHeartRateVitals(VitalSigns, ref _minHeartRateRange, ref _maxHeartRateRange,
                                                       startTime, endTime).ToList();
 
                 BloodPressureVitals =
-                    VitalsParser.ParseBloodPressureVitals(VitalSigns, out _minBloodPressureRange, out _maxBloodPressureRange,
+                    VitalsParser.ParseBloodPressureVitals(VitalSigns, ref _minBloodPressureRange, ref _maxBloodPressureRange,
                                                           startTime,endTime).ToList();
 
                 selectedRespiratoryRates =
                     VitalsParser.ParseRespiratoryRateVitals(VitalSigns, ".awRR_BreathsPerMinute",
-                                                            out _minRespiratoryRateRange, out _maxRespiratoryRateRange,
+                                                            ref _minRespiratoryRateRange, ref _maxRespiratoryRateRange,
                                                             startTime, endTime).ToList();
 
                 respiratoryRates =
-                    VitalsParser.ParseRespiratoryRateVitals(VitalSigns, ".RR_BreathsPerMinute", out _minRespiratoryRateRange,
-                                                            out _maxRespiratoryRateRange, startTime, endTime).ToList();
+                    VitalsParser.ParseRespiratoryRateVitals(VitalSigns, ".RR_BreathsPerMinute", ref _minRespiratoryRateRange,
+                                                            ref _maxRespiratoryRateRange, startTime, endTime).ToList();
             }
 
             // The ".awRR_BreathsPerMinute" series is preferred, and ".RR_BreathsPerMinute" is used
@@ -328,7 +328,7 @@ namespace DramevanPlayer.ViewModels
             long time = TimeLineMinimum + TimeHelper.ConvertToTimeLineTimeStamp(item.When_msec);
             if (VitalSigns == null)
             {
-                time = _videoSyncManager.Mapper.MapTimeExcludePauses(time, indexOffset: 1);
+                time = _videoSyncManager.Mapper.MapTimeExcludePauses(time, modifier: 1);
             }
             ChartEventMarker newEventMarker = new ChartEventMarker
                                               {
@@ -357,7 +357,7 @@ namespace DramevanPlayer.ViewModels
                         var time = TimeHelper.GetLogElementTypeTimeStamp(item, _logFile, true);
                         if (VitalSigns == null)
                         {
-                            time = _videoSyncManager.Mapper.MapTimeExcludePauses(time, indexOffset: 1);
+                            time = _videoSyncManager.Mapper.MapTimeExcludePauses(time, modifier: 1);
                         }
                         
                         // Filter out fastforward markers outside of range
@@ -395,7 +395,7 @@ namespace DramevanPlayer.ViewModels
                 {
                     returnList.Add(new ChartPauseMarker
                     {
-                        Time = _videoSyncManager.Mapper.MapTimeExcludePauses(currentTime.StartTime, indexOffset: 1),
+                        Time = _videoSyncManager.Mapper.MapTimeExcludePauses(currentTime.StartTime, modifier: 1),
                         ChartValue = 0
                     });
                 }
@@ -792,12 +792,12 @@ namespace DramevanPlayer.ViewModels
                     });
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override System.Threading.Tasks.Task OnDeactivateAsync(bool close, System.Threading.CancellationToken cancellationToken)
         {
             // This detaches from the long-lived sync manager so the view model no longer receives
             // position updates once it is deactivated.
             _videoSyncManager.OnMediaPositionChangedEvent -= _videoSyncManager_OnMediaPositionChangedEvent;
-            base.OnDeactivate(close);
+            return base.OnDeactivateAsync(close, cancellationToken);
         }
 
         private long _seekTime;
@@ -878,6 +878,7 @@ namespace DramevanPlayer.ViewModels
             return TimeHelper.ConvertFromTimeLineTimeStamp(resultUtcTimeIncludingPauses);
         }
 
+        public System.Threading.Tasks.Task HandleAsync(TimeLineTimeChangeMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(TimeLineTimeChangeMessage message)
         {
             // This makes the next Seek skip its LogTimeChangeMessage. The time change came in as a
@@ -902,6 +903,7 @@ namespace DramevanPlayer.ViewModels
             NotifyOfPropertyChange(() => SelectedTimeValue);
         }
 
+        public System.Threading.Tasks.Task HandleAsync(UpdateUIMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(UpdateUIMessage message)
         {
             // The range is recomputed before the marker lists refresh, because every marker getter
@@ -913,6 +915,7 @@ namespace DramevanPlayer.ViewModels
             NotifyOfPropertyChange(() => PauseMarkers);
         }
 
+        public System.Threading.Tasks.Task HandleAsync(PlayerInstructionMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(PlayerInstructionMessage message)
         {
             switch (message.Command)

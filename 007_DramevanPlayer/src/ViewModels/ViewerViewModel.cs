@@ -54,7 +54,7 @@ namespace DramevanPlayer.ViewModels
             LiveToolbar = new LiveToolbarViewModel(_events, _service, _liveServiceAgent);
 
             // This placeholder stays until the first camera list arrives.
-            ChangeActiveItem(new InfoViewModel(AppResources.CamerasInitializingInfoMessage), true);
+            this.ChangeActiveItem(new InfoViewModel(AppResources.CamerasInitializingInfoMessage), true);
         }
 
         protected override void OnViewAttached(object view, object context)
@@ -170,7 +170,7 @@ namespace DramevanPlayer.ViewModels
             else
             {
                 // With no video devices, an info screen replaces any layout that was showing.
-                ChangeActiveItem(new InfoViewModel(AppResources.NoCamerasActiveInfoMessage), true);
+                this.ChangeActiveItem(new InfoViewModel(AppResources.NoCamerasActiveInfoMessage), true);
                 LiveToolbar.ActiveCameras = 0;
             }
         }
@@ -322,9 +322,10 @@ namespace DramevanPlayer.ViewModels
             // Cameras are placed into the template before it becomes the active item, so the
             // screen shows filled slots.
             ChoosenTemplate.PrepareCameras(CameraViews);
-            ChangeActiveItem(ChoosenTemplate, true);       
+            this.ChangeActiveItem(ChoosenTemplate, true);       
         }
 
+        public System.Threading.Tasks.Task HandleAsync(ChangeViewerLayoutMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(ChangeViewerLayoutMessage message)
         {
             // Names are matched exactly, and any unknown layout name falls back to the single live
@@ -376,6 +377,7 @@ namespace DramevanPlayer.ViewModels
             }
         }
 
+        public System.Threading.Tasks.Task HandleAsync(SetVolumeMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(SetVolumeMessage message)
         {
             // Volume is dropped when there is no sound player or its media has not been created
@@ -386,6 +388,7 @@ namespace DramevanPlayer.ViewModels
             }
         }
 
+        public System.Threading.Tasks.Task HandleAsync(SetVolumeMutedMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(SetVolumeMutedMessage message)
         {
             // Mute is dropped under the same conditions as volume.
@@ -395,6 +398,7 @@ namespace DramevanPlayer.ViewModels
             }
         }
 
+        public System.Threading.Tasks.Task HandleAsync(CameraStatusMessage message, System.Threading.CancellationToken cancellationToken) { Handle(message); return System.Threading.Tasks.Task.CompletedTask; }
         public void Handle(CameraStatusMessage message)
         {
             // Only a change to Recording or Stopped asks the page to reload its device list.

@@ -112,7 +112,8 @@ namespace DramevanPlayer.Views
 
             // A snapshot of the tile view is used as the drag image, so the picture follows the
             // cursor while the real view stays behind.
-            var dragVisual = new WriteableBitmap(sourceItem, null);
+            var dragVisual = new RenderTargetBitmap((int)sourceItem.ActualWidth, (int)sourceItem.ActualHeight, 96, 96, PixelFormats.Pbgra32);
+            dragVisual.Render(sourceItem);
             var image = new Image
                         {
                             Source = dragVisual,
@@ -151,7 +152,7 @@ namespace DramevanPlayer.Views
                 if (e.IsFullscreen)
                 {
                     // Go non linear fullscreen.
-                    foreach (CustomTileViewItem item in tileView.Items.Where(x => ((CustomTileViewItem)x).Visibility == Visibility.Visible).ToList())
+                    foreach (CustomTileViewItem item in tileView.Items.Cast<object>().Where(x => ((CustomTileViewItem)x).Visibility == Visibility.Visible).ToList())
                     {
                         item.HorizontalAlignment = HorizontalAlignment.Stretch;
                         item.VerticalAlignment = VerticalAlignment.Stretch;
@@ -163,7 +164,7 @@ namespace DramevanPlayer.Views
                 }
                 else
                 {
-                    foreach (CustomTileViewItem item in tileView.Items.Where(x => ((CustomTileViewItem)x).Visibility == Visibility.Visible).ToList())
+                    foreach (CustomTileViewItem item in tileView.Items.Cast<object>().Where(x => ((CustomTileViewItem)x).Visibility == Visibility.Visible).ToList())
                     {
                         item.HorizontalAlignment = HorizontalAlignment.Left;
                         item.VerticalAlignment = VerticalAlignment.Top;
@@ -231,7 +232,7 @@ namespace DramevanPlayer.Views
 
                 AdjustPipPlacement(tileViewBottom);
 
-                PipHelper.AdjustTileSizesAndPosition(this.tileViewBottom, adjustTimelineShowing:true);
+                PipHelper.AdjustTileSizesAndPosition(this.tileViewBottom, debriefView: true);
 
                 return;
             }
@@ -313,8 +314,8 @@ namespace DramevanPlayer.Views
 
         private void AdjustTilePositions()
         {
-            PipHelper.AdjustTileSizesAndPosition(this.tileViewTop, adjustTimelineShowing: true);
-            PipHelper.AdjustTileSizesAndPosition(this.tileViewBottom, adjustTimelineShowing: true);
+            PipHelper.AdjustTileSizesAndPosition(this.tileViewTop, debriefView: true);
+            PipHelper.AdjustTileSizesAndPosition(this.tileViewBottom, debriefView: true);
         }
     }
 }

@@ -70,7 +70,7 @@ namespace DramevanPlayer.Views
 
                 // ToList takes a snapshot, so changing the alignment cannot disturb the
                 // enumeration. Every item must be a CustomTileViewItem, or the cast throws.
-                foreach (var item in this.tileView.Items.Where(x => ((CustomTileViewItem)x).TileState == TileViewItemState.Minimized).OrderBy(x => ((CustomTileViewItem)x).TryGetUIPosition().X).ToList())
+                foreach (var item in this.tileView.Items.Cast<object>().Where(x => ((CustomTileViewItem)x).TileState == TileViewItemState.Minimized).OrderBy(x => ((CustomTileViewItem)x).TryGetUIPosition().X).ToList())
                 {
                     if (!first)
                     {

@@ -63,7 +63,7 @@ namespace DramevanPlayer.Views
 
                 // ToList snapshots the items before their alignment is changed. Each item must be
                 // a CustomTileViewItem.
-                foreach (var item in this.tileview.Items.Where(x => ((CustomTileViewItem)x).TileState == TileViewItemState.Minimized).OrderBy(x => ((CustomTileViewItem)x).TryGetUIPosition().Y).ToList())
+                foreach (var item in this.tileview.Items.Cast<object>().Where(x => ((CustomTileViewItem)x).TileState == TileViewItemState.Minimized).OrderBy(x => ((CustomTileViewItem)x).TryGetUIPosition().Y).ToList())
                 {
                     if (!first)
                     {

@@ -59,7 +59,7 @@ namespace DramevanPlayer.Views
                 bool first = false;
 
                 // Snapshot taken before mutating; every item is cast to CustomTileViewItem.
-                foreach (var item in this.tileView.Items.Where(x => ((CustomTileViewItem)x).TileState == TileViewItemState.Minimized).OrderBy(x => ((CustomTileViewItem)x).TryGetUIPosition().Y).ToList())
+                foreach (var item in this.tileView.Items.Cast<object>().Where(x => ((CustomTileViewItem)x).TileState == TileViewItemState.Minimized).OrderBy(x => ((CustomTileViewItem)x).TryGetUIPosition().Y).ToList())
                 {
                     if (!first)
                     {

@@ -10,5 +10,6 @@ namespace dramevanWorkerManager.Media
         public static readonly Guid guidMediaSubType_VideoMJPEG = new Guid("47504A4D-0000-0010-8000-00AA00389B71"); // "MJPG"
         public static readonly Guid guidMediaSubType_PCMAudio = new Guid("00000001-0000-0010-8000-00AA00389B71");   // WAVE_FORMAT_PCM
         public static readonly Guid guidMediaSubType_H264 = new Guid("34363248-0000-0010-8000-00AA00389B71");      // "H264"
+        public static readonly Guid guidKSDataFormatSubtypeIeeeFloat = new Guid("00000003-0000-0010-8000-00AA00389B71"); // KSDATAFORMAT_SUBTYPE_IEEE_FLOAT
     }
 }

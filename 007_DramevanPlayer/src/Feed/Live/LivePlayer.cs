@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Collections.Generic;

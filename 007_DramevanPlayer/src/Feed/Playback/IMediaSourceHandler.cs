@@ -1,3 +1,4 @@
+using System.Windows.Media;
 namespace DramevanPlayer.Feed.Playback
 {
     using System;

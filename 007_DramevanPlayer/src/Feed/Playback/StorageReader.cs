@@ -1,6 +1,7 @@
 #define TRACE
 
 using System;
+using System.Diagnostics;
 using System.Collections.Generic;
 using System.Text;
 
@@ -450,7 +451,7 @@ namespace DramevanPlayer.Feed.Playback
         private void _HandleIndexPage(Message message)
         {
             this._position.CurrentIndexPage = new IndexPage(message.Payload, PageHeader.Length);
-            this._position.PageSize = this._position.CurrentIndexPage.FileDescription.PageSize;
+            this._position.PageSize = (uint)this._position.CurrentIndexPage.FileDescription.PageSize;
 
             this._tracer.Debug(this._parentId, (int)TraceLevel.Verbose, "_HandleIndexPage", "Calling _ProcessCurrentIndexPage");
             _ProcessCurrentIndexPage();

@@ -10,7 +10,7 @@ using Zalrevel.ScenarioFileLib;
 using Zalrevel.UnifiedLogLib;
 using Caliburn.Micro;
 using DramevanPlayer.Model;
-using LiquidTechnologies.Runtime.Silverlight50;
+using LiquidTechnologies.Runtime.Net40;
 
 
 namespace DramevanPlayer.ViewModels.Events
@@ -354,7 +354,7 @@ namespace DramevanPlayer.ViewModels.Events
 
         private void SetupNewDrugEvent()
         {
-            LogItem.DrugEvent = new DrugEventType();
+            LogItem.DrugEvent = new Zalrevel.UnifiedLogLib.DrugEventType();
             LogItem.DrugEvent.DrugId = SourceEvent.DrugEvent.Id;
             LogItem.DrugEvent.Reporter = "DEBRIEFVIEWER";
             LogItem.DrugEvent.Role = string.Empty;

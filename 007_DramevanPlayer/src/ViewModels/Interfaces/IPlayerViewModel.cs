@@ -14,7 +14,7 @@ namespace DramevanPlayer.ViewModels.Interfaces
   public interface IPlayerViewModel
   {
     /// <summary>Gets the media player itself.</summary>
-    System.Windows.Controls.MediaElement Media { get; }
+    DramevanPlayer.MediaElement Media { get; }
 
     /// <summary>Sets the default vstretch for the markermap.</summary>
     /// <param name="stretch">The default stretch.</param>

@@ -22,7 +22,7 @@ namespace DramevanPlayer.ViewModels.Interfaces
     /// <summary>
     /// The media element that the sync manager controls.
     /// </summary>
-    MediaElement Media { get; }
+    DramevanPlayer.MediaElement Media { get; }
 
     /// <summary>
     /// Signalled once the media source is ready to play.

@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Media;
 using System.IO;
 using System.Collections.Generic;
 

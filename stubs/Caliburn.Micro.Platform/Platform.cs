@@ -1,0 +1,186 @@
+// Stand-in for Caliburn.Micro's platform part (Caliburn.Micro.Platform), in its 1.x shape as the
+// Silverlight program calls it: the bootstrapper that shows the root view model, the window manager's
+// dialogs, the view locator (view model name -> view name) and the binder's x:Name conventions.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+
+namespace Caliburn.Micro
+{
+    public static class AssemblySource
+    {
+        public static readonly IObservableCollection<Assembly> Instance = new BindableCollection<Assembly>();
+    }
+
+    /// <summary>Finds the view of a view model by name: ...ViewModels.XViewModel -> ...Views.XView (or XView beside it).</summary>
+    public static class ViewLocator
+    {
+        public static Type LocateTypeForModelType(Type modelType)
+        {
+            string name = modelType.FullName;
+            if (name.EndsWith("ViewModel")) name = name.Substring(0, name.Length - "Model".Length);
+            var candidates = new[] { name.Replace(".ViewModels.", ".Views."), name };
+            return candidates.SelectMany(c => AssemblySource.Instance.Concat(new[] { modelType.Assembly }).Select(a => a.GetType(c))).FirstOrDefault(t => t != null);
+        }
+
+        public static UIElement LocateForModel(object model)
+        {
+            var viewType = LocateTypeForModelType(model.GetType());
+            return viewType != null ? (UIElement)Activator.CreateInstance(viewType) : new TextBlock { Text = "Cannot find view for " + model.GetType() + "." };
+        }
+    }
+
+    /// <summary>Binds a view to its model: DataContext, named buttons to methods, named elements to properties.</summary>
+    public static class ViewModelBinder
+    {
+        public static void Bind(object viewModel, DependencyObject view)
+        {
+            if (view is FrameworkElement fe)
+            {
+                fe.DataContext = viewModel;
+                foreach (var field in view.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                {
+                    if (!(field.GetValue(view) is FrameworkElement element) || element.Name != field.Name) continue;
+                    var method = viewModel.GetType().GetMethods().FirstOrDefault(m => string.Equals(m.Name, element.Name, StringComparison.OrdinalIgnoreCase) && m.GetParameters().Length == 0);
+                    if (method != null && element is ButtonBase button)
+                        button.Click += (s, e) => method.Invoke(viewModel, null);
+                    else if (element is ContentControl host && typeof(INotifyPropertyChangedEx).IsAssignableFrom(viewModel.GetType().GetProperty(element.Name)?.PropertyType ?? typeof(object)))
+                        Compose(viewModel, host);
+                    else if (viewModel.GetType().GetProperty(element.Name) != null)
+                        BindProperty(element, element.Name);
+                }
+            }
+            (viewModel as IViewAware)?.AttachView(view);
+        }
+
+        /// <summary>A content control named after a property holding a view model shows that model's view, kept up to date.</summary>
+        private static void Compose(object viewModel, ContentControl host)
+        {
+            var property = viewModel.GetType().GetProperty(host.Name);
+            Action show = () =>
+            {
+                var model = property.GetValue(viewModel);
+                if (model == null) { host.Content = null; return; }
+                var view = ViewLocator.LocateForModel(model);
+                Bind(model, view);
+                host.Content = view;
+            };
+            show();
+            if (viewModel is System.ComponentModel.INotifyPropertyChanged notifying)
+                notifying.PropertyChanged += (s, e) => { if (e.PropertyName == host.Name || string.IsNullOrEmpty(e.PropertyName)) show(); };
+        }
+
+        private static void BindProperty(FrameworkElement element, string path)
+        {
+            var property = element is TextBox ? TextBox.TextProperty : element is TextBlock ? TextBlock.TextProperty
+                : element is ItemsControl ? ItemsControl.ItemsSourceProperty : element is ContentControl ? ContentControl.ContentProperty : null;
+            if (property != null) element.SetBinding(property, new Binding(path));
+        }
+    }
+
+    public interface IWindowManager
+    {
+        void ShowDialog(object rootModel, object context = null, IDictionary<string, object> settings = null);
+        void ShowWindow(object rootModel, object context = null, IDictionary<string, object> settings = null);
+    }
+
+    public class WindowManager : IWindowManager
+    {
+        public void ShowDialog(object rootModel, object context = null, IDictionary<string, object> settings = null)
+        {
+            CreateWindow(rootModel, settings).ShowDialog();
+        }
+
+        public void ShowWindow(object rootModel, object context = null, IDictionary<string, object> settings = null)
+        {
+            CreateWindow(rootModel, settings).Show();
+        }
+
+        protected virtual Window CreateWindow(object rootModel, IDictionary<string, object> settings)
+        {
+            var view = ViewLocator.LocateForModel(rootModel);
+            var window = view as Window ?? new Window { Content = view, SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+            if (window != Application.Current?.MainWindow) window.Owner = Application.Current?.MainWindow;
+            ViewModelBinder.Bind(rootModel, view);
+            if (rootModel is IHaveDisplayName named) window.Title = named.DisplayName ?? "";
+            foreach (var setting in settings ?? new Dictionary<string, object>())
+                window.GetType().GetProperty(setting.Key)?.SetValue(window, setting.Value);
+            if (rootModel is IActivate) ScreenExtensions.TryActivateAsync(rootModel);
+            window.Closed += (s, e) => { if (rootModel is IDeactivate) ScreenExtensions.TryDeactivateAsync(rootModel, true); };
+            return window;
+        }
+    }
+
+    /// <summary>Closes the window that shows a view model when the view model asks to close.</summary>
+    public class XamlPlatformProvider : DefaultPlatformProvider
+    {
+        public override Func<CancellationToken, Task> GetViewCloseAction(object viewModel, ICollection<object> views, bool? dialogResult)
+        {
+            return ct =>
+            {
+                foreach (var view in views.OfType<DependencyObject>())
+                {
+                    var window = view as Window ?? Window.GetWindow(view);
+                    if (window == null) continue;
+                    if (dialogResult != null && window.IsLoaded) try { window.DialogResult = dialogResult; } catch (InvalidOperationException) { }
+                    window.Close();
+                    break;
+                }
+                return Task.CompletedTask;
+            };
+        }
+    }
+
+    /// <summary>1.x bootstrapper: hooks the application's start, exit and unhandled errors, and shows TRootModel.</summary>
+    public class Bootstrapper<TRootModel>
+    {
+        public Bootstrapper(bool useApplication = true)
+        {
+            if (Execute.InDesignMode) return;
+            PlatformProvider.Current = new XamlPlatformProvider();
+            AssemblySource.Instance.AddRange(SelectAssemblies());
+            IoC.GetInstance = GetInstance;
+            IoC.GetAllInstances = GetAllInstances;
+            IoC.BuildUp = BuildUp;
+            if (useApplication && Application.Current != null)
+            {
+                var app = Application.Current;
+                app.Startup += OnStartup;
+                app.Exit += OnExit;
+                app.DispatcherUnhandledException += (s, e) =>
+                {
+                    var args = new ApplicationUnhandledExceptionEventArgs(e.Exception, false);
+                    OnUnhandledException(s, args);
+                    e.Handled = args.Handled;
+                };
+            }
+            Configure();
+        }
+
+        protected virtual IEnumerable<Assembly> SelectAssemblies() { return new[] { Assembly.GetEntryAssembly() ?? GetType().Assembly }; }
+        protected virtual void Configure() { }
+        protected virtual object GetInstance(Type service, string key) { return Activator.CreateInstance(service); }
+        protected virtual IEnumerable<object> GetAllInstances(Type service) { return new[] { Activator.CreateInstance(service) }; }
+        protected virtual void BuildUp(object instance) { }
+
+        protected virtual void OnStartup(object sender, StartupEventArgs e) { DisplayRootView(); }
+        protected virtual void OnExit(object sender, EventArgs e) { }
+        protected virtual void OnUnhandledException(object sender, ApplicationUnhandledExceptionEventArgs e) { }
+
+        protected void DisplayRootView()
+        {
+            var model = IoC.GetInstance(typeof(TRootModel), null);
+            var view = ViewLocator.LocateForModel(model);
+            ViewModelBinder.Bind(model, view);
+            if (model is IActivate) ScreenExtensions.TryActivateAsync(model);
+            Application.Current.RootVisual = view;
+        }
+    }
+}

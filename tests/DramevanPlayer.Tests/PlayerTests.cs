@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml.Linq;
+using DramevanPlayer.Feed;
+using DramevanPlayer.Feed.Audio;
+using DramevanPlayer.Model;
+using DramevanPlayer.Utilities;
+using DramevanPlayer.ViewModels;
+using LiquidTechnologies.Runtime.Net40;
+using Xunit;
+using Zalrevel.CPRCardDataLib;
+using Zalrevel.UnifiedLogLib;
+
+public class PlayerTests
+{
+    [Fact]
+    public void CprCardDocumentReadsSessionsAndItsChecksumFollowsTheContent()
+    {
+        var data = new CPRCardData();
+        data.FromXml("<CPRCardData><Session><CardNo>C7</CardNo><TimeStamp>2020-03-04T10:11:12</TimeStamp><SessionType>Real</SessionType>"
+            + "<Cycles>3</Cycles><Compressions>90</Compressions><Duration_Seconds>60</Duration_Seconds><AverageDepth_mm>52</AverageDepth_mm>"
+            + "<AverageRate_perMinute>110</AverageRate_perMinute><AdequateDepth_Percent>80</AdequateDepth_Percent><AdequateRate_Percent>70</AdequateRate_Percent>"
+            + "<HandsOnTime_Seconds>50</HandsOnTime_Seconds><Depth_mm>1</Depth_mm><Depth_mm>5</Depth_mm></Session></CPRCardData>");
+
+        var session = data.SessionCol[0];
+        Assert.Equal("C7", session.CardNo);
+        Assert.True(session.IsValidSessionType);
+        Assert.Equal(Zalrevel.CPRCardDataLib.Enumerations.SessionTypeType.Real, session.SessionTypeA);
+        Assert.False(session.IsValidPatient);
+        Assert.Equal(new[] { 1, 5 }, session.Depth_mmCol.ToArray());
+
+        string saved = data.ToXml(true, SaveOptions.None, EOLType.WindowsCRLF);
+        Assert.Contains("\r\n", saved);
+        Assert.DoesNotContain("\r\r", saved);
+        string hash = data.GetMD5Hash(XmlSerializationContext.Default);
+        session.Cycles = 4;
+        Assert.NotEqual(hash, data.GetMD5Hash(XmlSerializationContext.Default));
+    }
+
+    [Fact]
+    public void FallbackGuidelinesTakeValuesFromElementsOfTheSameNameAnywhere()
+    {
+        var xml = "<SimPad><Cpr><CompressionRateMin value='100'/><CompressionRateMax>120</CompressionRateMax></Cpr></SimPad>";
+        var settings = DramevanPlayer.Helpers.BlsGuidelinesFallbackXmlParser.Create(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+
+        Assert.Equal("100", settings.CompressionRateMin.Value);
+        Assert.Equal("120", settings.CompressionRateMax.Value);
+    }
+
+    [Fact]
+    public void TimelineTimesSkipTheGapsBetweenRecordingsOfTheFirstDevice()
+    {
+        var mapper = new VideoMapper
+        {
+            Recordings = new List<DeviceRecording>
+            {
+                new DeviceRecording { DeviceId = 1, StartTime = 100, EndTime = 160 },
+                new DeviceRecording { DeviceId = 1, StartTime = 200, EndTime = 230 },
+                new DeviceRecording { DeviceId = 2, StartTime = 90, EndTime = 240 },
+            }
+        };
+
+        Assert.Equal(1, mapper.NumberOfPauses);
+        Assert.Equal(70 + 40, mapper.Length);      // the first recording stretched back to 90, the last on to 240
+        Assert.Equal(210 - 40, mapper.MapTimeExcludePauses(210));
+        Assert.Equal(150, mapper.MapTimeExcludePauses(150));
+        Assert.Equal(170 + 40, mapper.MapTimeIncludePauses(170));
+    }
+
+    [Fact]
+    public void BlsResultsSplitCompressionsFromMarkersAndShocksFromOtherAedEvents()
+    {
+        var list = new EventList();
+        list.EvtCol.Add(Event(Enumerations.TYPEEvent.Compression, 1000,
+            Param(Enumerations.TYPEEventParam.CompressionMeanRate, "110"), Param(Enumerations.TYPEEventParam.CompDepth, "52.5"),
+            Param(Enumerations.TYPEEventParam.TimeSessionEnd, "1300"), Param(Enumerations.TYPEEventParam.TimeEnd, "1400"),
+            Param(Enumerations.TYPEEventParam.HandsPositionError, "2")));
+        list.EvtCol.Add(Event(Enumerations.TYPEEvent.AEDEvent, 2000, Param(Enumerations.TYPEEventParam.AED_Event, "Zalrevel.Event.Deliver shock")));
+        list.EvtCol.Add(Event(Enumerations.TYPEEvent.AEDEvent, 3000, Param(Enumerations.TYPEEventParam.AED_Event, "Zalrevel.Event.Analyse")));
+
+        var result = new BLSResultViewModel();
+        BLSResultParser.Parse(result, list);
+
+        var compression = result.Compressions[0];
+        Assert.Equal(CompressionType.Compression, compression.Type);
+        Assert.Equal(110, compression.CompMeanRate);
+        Assert.Equal(52.5, compression.CompDepth);
+        Assert.Equal(1400, compression.EndTime);
+        Assert.True(compression.CompHandposError);
+        Assert.Equal(3, result.Compressions.Count);
+        Assert.All(result.Compressions.Skip(1), c => Assert.Equal(CompressionType.Marker, c.Type));
+        Assert.Equal(2000, result.Shocks.Single().Msecs);
+        Assert.Equal(new[] { "Zalrevel.Event.Analyse" }, result.Events.Select(e => e.EventId));
+    }
+
+    private static Evt Event(Enumerations.TYPEEvent type, long msecs, params Param[] parameters)
+    {
+        var evt = new Evt { Type = type, Msecs = msecs };
+        foreach (var p in parameters) evt.ParamCol.Add(p);
+        return evt;
+    }
+
+    private static Param Param(Enumerations.TYPEEventParam type, string value) { return new Param { Type = type, Value = value }; }
+}
+
+public class WaveFormatTests
+{
+    [Fact]
+    public void AudioFormatIsReadCheckedAndWrittenAsCodecData()
+    {
+        var bytes = new byte[] { 1, 0, 2, 0, 0x44, 0xAC, 0, 0, 0x10, 0xB1, 2, 0, 4, 0, 16, 0 };  // PCM, 2 ch, 44100 Hz, 16 bit
+        var format = new WaveFormatEx();
+        format.SetFromByteArray(bytes);
+
+        format.ValidateWaveFormat();
+        Assert.Equal("0100020044AC000010B10200040010000000", format.ToHexString());
+        format.BlockAlign = 2;
+        Assert.Throws<ArgumentException>(() => format.ValidateWaveFormat());
+    }
+}
