@@ -54,14 +54,34 @@ namespace Microsoft.Web.Optimization
         }
     }
 
+    /// <summary>Adding a bundle maps its path to BundleHandler ahead of the application's routes.</summary>
     public class BundleCollection : List<Bundle>
     {
+        public new void Add(Bundle bundle)
+        {
+            base.Add(bundle);
+            System.Web.Routing.RouteTable.Routes.Insert(0, new System.Web.Routing.Route(bundle.Path.TrimStart('~', '/'), null,
+                new System.Web.Routing.RouteValueDictionary { { "incoming", new IncomingOnly() } }, new BundleRouteHandler()));
+        }
+
         public Bundle GetBundleFor(string virtualPath) => Find(b => string.Equals(b.Path, virtualPath, StringComparison.OrdinalIgnoreCase));
     }
 
     public static class BundleTable
     {
         public static BundleCollection Bundles { get; } = new BundleCollection();
+    }
+
+    /// <summary>A bundle's route serves requests and never makes the links of other pages.</summary>
+    public class IncomingOnly : System.Web.Routing.IRouteConstraint
+    {
+        public bool Match(HttpContextBase httpContext, System.Web.Routing.Route route, string parameterName, System.Web.Routing.RouteValueDictionary values, System.Web.Routing.RouteDirection routeDirection)
+            => routeDirection == System.Web.Routing.RouteDirection.IncomingRequest;
+    }
+
+    public class BundleRouteHandler : System.Web.Routing.IRouteHandler
+    {
+        public IHttpHandler GetHttpHandler(System.Web.Routing.RequestContext requestContext) => new BundleHandler();
     }
 
     /// <summary>Serves a bundle at its path (register for "js" and "css" paths, or route them here).</summary>

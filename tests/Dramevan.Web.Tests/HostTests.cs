@@ -21,7 +21,8 @@ public class HostTests : IDisposable
         Directory.CreateDirectory(_site);
         foreach (var file in new[] { "Web.config", "Global.asax", "DramevanWebservice.svc", "DebriefViewerService.svc" })
             File.Copy(Path.Combine(source, file), Path.Combine(_site, file));
-        Process.Start("ln", "-s " + Path.Combine(source, "bin") + " " + Path.Combine(_site, "bin")).WaitForExit();
+        foreach (var folder in new[] { "bin", "Views", "Content", "Scripts" })
+            Process.Start("ln", "-s " + Path.Combine(source, folder) + " " + Path.Combine(_site, folder)).WaitForExit();
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         _address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
@@ -36,16 +37,24 @@ public class HostTests : IDisposable
     {
         _host.Kill();
         _host.WaitForExit();
-        Directory.Delete(_site, true);
+        Process.Start("rm", "-r " + _site).WaitForExit(); // the links only, not the folders they point at
     }
 
-    private HttpWebResponse Send(string method, string path)
+    private readonly CookieContainer _cookies = new CookieContainer();
+
+    private HttpWebResponse Send(string method, string path, string form = null)
     {
         var request = (HttpWebRequest)WebRequest.Create(_address + path);
         request.Method = method;
         request.AllowAutoRedirect = false;
         request.Timeout = 120000;
-        if (method == "POST") request.ContentLength = 0;
+        request.CookieContainer = _cookies;
+        if (form != null)
+        {
+            request.ContentType = "application/x-www-form-urlencoded";
+            using (var body = new StreamWriter(request.GetRequestStream())) body.Write(form);
+        }
+        else if (method == "POST") request.ContentLength = 0;
         try { return (HttpWebResponse)request.GetResponse(); }
         catch (WebException ex) when (ex.Response != null) { return (HttpWebResponse)ex.Response; }
     }
@@ -72,5 +81,34 @@ public class HostTests : IDisposable
             var text = new StreamReader(session.GetResponseStream()).ReadToEnd();
             Assert.NotEqual(Guid.Empty, Guid.Parse(text.Split('>')[1].Split('<')[0]));
         }
+    }
+
+    private string Text(string method, string path, string form = null)
+    {
+        using (var response = Send(method, path, form)) return new StreamReader(response.GetResponseStream()).ReadToEnd();
+    }
+
+    [Fact]
+    public void ANewUserMeetsTheLicencePagesCreatesAUserLogsOnAndSearchesTheArchive()
+    {
+        // The licence pages show, and a key is refused: this machine has no hardware id.
+        Assert.Contains("name=\"LicenseKey\"", Text("GET", "License/AddLicense"));
+        Assert.Contains("validation-summary-errors", Text("POST", "License/AddLicense", "LicenseKey=ABCD-EFGH"));
+        Assert.Contains("Pending: <span id=\"pending\">1", Text("GET", "UpdateDatabase"));
+        Text("POST", "UpdateDatabase/Update");
+        Assert.Contains("jQuery", Text("GET", "js"));
+
+        // The first user is an administrator, logged on at once; he lists the users, logs off and on.
+        Assert.Equal("{\"success\":true,\"login\":true}", Text("POST", "Account/CreateUser/true", "UserName=anna&Email=a%40b.c&Password=secret1&ConfirmPassword=secret1&Role=Administrator"));
+        Assert.Contains("<td>anna</td><td>Administrator</td>", Text("GET", "Account"));
+        using (var off = Send("GET", "Account/LogOff")) Assert.Equal(HttpStatusCode.Found, off.StatusCode);
+        Assert.Contains("incorrect", Text("POST", "Account/LogOn", "UserName=anna&Password=wrong"));
+        Assert.Equal("{\"success\":true}", Text("POST", "Account/LogOn", "UserName=anna&Password=secret1"));
+
+        // The archive's search form and pager; the archive list itself stays behind the licence.
+        var archive = Text("POST", "Simulation/AdvancedSearch", "SimulationName=x");
+        Assert.Contains("id=\"advancedSearch\"", archive);
+        Assert.Contains("0 sessions, page 1 of 1", archive);
+        using (var list = Send("GET", "Simulation/Index?query=x")) Assert.Equal("/License/AddLicense", list.Headers["Location"]);
     }
 }

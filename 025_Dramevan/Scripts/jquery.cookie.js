@@ -1,0 +1,8 @@
+/*!
+ * jQuery Cookie Plugin v1.4.1
+ * https://github.com/carhartl/jquery-cookie
+ *
+ * Copyright 2013 Klaus Hartl
+ * Released under the MIT license
+ */
+!function(e){"function"==typeof define&&define.amd?define(["jquery"],e):"object"==typeof exports?e(require("jquery")):e(jQuery)}(function(e){var n=/\+/g;function o(e){return c.raw?e:encodeURIComponent(e)}function i(e){return c.raw?e:decodeURIComponent(e)}function r(e){return o(c.json?JSON.stringify(e):String(e))}function t(o,i){var r=c.raw?o:function(e){0===e.indexOf('"')&&(e=e.slice(1,-1).replace(/\\"/g,'"').replace(/\\\\/g,"\\"));try{return e=decodeURIComponent(e.replace(n," ")),c.json?JSON.parse(e):e}catch(e){}}(o);return e.isFunction(i)?i(r):r}var c=e.cookie=function(n,u,a){if(void 0!==u&&!e.isFunction(u)){if("number"==typeof(a=e.extend({},c.defaults,a)).expires){var f=a.expires,d=a.expires=new Date;d.setTime(+d+864e5*f)}return document.cookie=[o(n),"=",r(u),a.expires?"; expires="+a.expires.toUTCString():"",a.path?"; path="+a.path:"",a.domain?"; domain="+a.domain:"",a.secure?"; secure":""].join("")}for(var p=n?void 0:{},s=document.cookie?document.cookie.split("; "):[],m=0,v=s.length;m<v;m++){var x=s[m].split("="),k=i(x.shift()),l=x.join("=");if(n&&n===k){p=t(l,u);break}n||void 0===(l=t(l))||(p[k]=l)}return p};c.defaults={},e.removeCookie=function(n,o){return void 0!==e.cookie(n)&&(e.cookie(n,"",e.extend({},o,{expires:-1})),!e.cookie(n))}});
