@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Browser;
@@ -17,10 +19,26 @@ namespace DramevanPlayer
         {
             InitParams = ParseInitParams(Environment.GetCommandLineArgs().Skip(1));
             string source;
+            if (InitParams.TryGetValue("session", out source)) InitParams["sessionid"] = source; // the desktop start's names beside the page's
+            if (InitParams.TryGetValue("server", out source)) InitParams["source"] = source.TrimEnd('/') + "/ClientBin/DramevanPlayer.xap"; // where the page loaded the plug-in from
             if (InitParams.TryGetValue("source", out source))
                 this.Host.Source = new Uri(source, UriKind.Absolute);
+            // The page functions the code calls, as their desktop equivalents. Delete, export and the
+            // page's other functions have none: they stay absent and their guarded calls skip.
+            Page("saveFileAsDialog", a => { var dialog = new Microsoft.Win32.SaveFileDialog { FileName = (string)a[0] }; return dialog.ShowDialog() == true ? dialog.FileName : null; });
+            Page("setTitle", a => MainWindow.Title = (string)a[0]);
+            Page("lockFile", a => _lockedFile = new FileStream((string)a[0], FileMode.Open, FileAccess.Read, FileShare.Read));
+            Page("unlockFile", a => { _lockedFile?.Dispose(); return _lockedFile = null; });
+            Page("openNewWindow", a => Process.Start(a[0].ToString()));
+            Page("showPrintWindowSimView", a => { string report = Path.Combine(Path.GetTempPath(), "SimulationReport.html"); File.WriteAllText(report, (string)a[0]); return Process.Start(report); });
+            Page("toggleHtmlFullscreen", a => this.Host.Content.IsFullScreen = !this.Host.Content.IsFullScreen);
+            Page("getHtmlFullscreen", a => this.Host.Content.IsFullScreen);
             InitializeComponent();
         }
+
+        private static FileStream _lockedFile;
+
+        private static void Page(string name, Func<object[], object> function) { HtmlPage.Window.SetProperty(name, function); }
 
         public static new App Current => (App)Application.Current;
 

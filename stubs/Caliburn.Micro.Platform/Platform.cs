@@ -33,7 +33,9 @@ namespace Caliburn.Micro
         public static UIElement LocateForModel(object model)
         {
             var viewType = LocateTypeForModelType(model.GetType());
-            return viewType != null ? (UIElement)Activator.CreateInstance(viewType) : new TextBlock { Text = "Cannot find view for " + model.GetType() + "." };
+            var view = viewType != null ? (UIElement)Activator.CreateInstance(viewType) : new TextBlock { Text = "Cannot find view for " + model.GetType() + "." };
+            (view as System.Windows.Markup.IComponentConnector)?.InitializeComponent(); // a view without code-behind loads its XAML here
+            return view;
         }
     }
 
@@ -49,12 +51,16 @@ namespace Caliburn.Micro
                 {
                     if (!(field.GetValue(view) is FrameworkElement element) || element.Name != field.Name) continue;
                     var method = viewModel.GetType().GetMethods().FirstOrDefault(m => string.Equals(m.Name, element.Name, StringComparison.OrdinalIgnoreCase) && m.GetParameters().Length == 0);
+                    var property = viewModel.GetType().GetProperty(element.Name);
+                    var choose = viewModel.GetType().GetMethods().FirstOrDefault(m => m.Name == element.Name && m.GetParameters().Length == 1);
                     if (method != null && element is ButtonBase button)
                         button.Click += (s, e) => method.Invoke(viewModel, null);
-                    else if (element is ContentControl host && typeof(INotifyPropertyChangedEx).IsAssignableFrom(viewModel.GetType().GetProperty(element.Name)?.PropertyType ?? typeof(object)))
+                    else if (choose != null && element is Selector list) // a list named after a one-argument method hands it the chosen item
+                        list.SelectionChanged += (s, e) => { if (list.SelectedItem != null) choose.Invoke(viewModel, new[] { list.SelectedItem }); };
+                    else if (element is ContentControl host && property != null && !property.PropertyType.IsValueType && property.PropertyType != typeof(string))
                         Compose(viewModel, host);
-                    else if (viewModel.GetType().GetProperty(element.Name) != null)
-                        BindProperty(element, element.Name);
+                    else if (property != null)
+                        BindProperty(element, element.Name, viewModel.GetType().GetProperty("Selected" + element.Name.TrimEnd('s')));
                 }
             }
             (viewModel as IViewAware)?.AttachView(view);
@@ -64,25 +70,35 @@ namespace Caliburn.Micro
         private static void Compose(object viewModel, ContentControl host)
         {
             var property = viewModel.GetType().GetProperty(host.Name);
-            Action show = () =>
-            {
-                var model = property.GetValue(viewModel);
-                if (model == null) { host.Content = null; return; }
-                var view = ViewLocator.LocateForModel(model);
-                Bind(model, view);
-                host.Content = view;
-            };
+            Action show = () => View.SetModel(host, property.GetValue(viewModel));
             show();
             if (viewModel is System.ComponentModel.INotifyPropertyChanged notifying)
                 notifying.PropertyChanged += (s, e) => { if (e.PropertyName == host.Name || string.IsNullOrEmpty(e.PropertyName)) show(); };
         }
 
-        private static void BindProperty(FrameworkElement element, string path)
+        /// <summary>The value a control shows binds to the property of its name; a selector's selection to Selected + the singular name.</summary>
+        private static void BindProperty(FrameworkElement element, string path, PropertyInfo selected)
         {
-            var property = element is TextBox ? TextBox.TextProperty : element is TextBlock ? TextBlock.TextProperty
+            if (element is Selector && selected != null) element.SetBinding(Selector.SelectedItemProperty, new Binding(selected.Name));
+            var property = element is ToggleButton ? ToggleButton.IsCheckedProperty : element is RangeBase ? RangeBase.ValueProperty : element is Image ? Image.SourceProperty : element is TextBox ? TextBox.TextProperty : element is TextBlock ? TextBlock.TextProperty
                 : element is ItemsControl ? ItemsControl.ItemsSourceProperty : element is ContentControl ? ContentControl.ContentProperty : null;
             if (property != null) element.SetBinding(property, new Binding(path));
         }
+    }
+
+    /// <summary>View.Model: a content control shows the view of the model set on it, bound to that model.</summary>
+    public static class View
+    {
+        public static readonly DependencyProperty ModelProperty = DependencyProperty.RegisterAttached("Model", typeof(object), typeof(View), new PropertyMetadata(null, (d, e) =>
+        {
+            if (!(d is ContentControl host)) return;
+            if (e.NewValue == null) { host.Content = null; return; }
+            var view = ViewLocator.LocateForModel(e.NewValue);
+            ViewModelBinder.Bind(e.NewValue, view);
+            host.Content = view;
+        }));
+        public static object GetModel(DependencyObject d) { return d.GetValue(ModelProperty); }
+        public static void SetModel(DependencyObject d, object value) { d.SetValue(ModelProperty, value); }
     }
 
     public interface IWindowManager
