@@ -37,15 +37,16 @@ namespace Dramevan.WebHost
 
         private static void Serve(Runner runner, string site, HttpListenerContext context)
         {
-            var exchange = new Exchange(context, MapService(site, context.Request.Url));
+            Exchange exchange = null;
             try
             {
+                exchange = new Exchange(context, MapService(site, context.Request.Url));
                 runner.Process(exchange);
             }
-            catch (Exception ex)
+            catch (Exception ex) // also a request whose connection is already gone
             {
                 Console.Error.WriteLine(ex);
-                exchange.Fail();
+                if (exchange != null) exchange.Fail();
             }
         }
 
@@ -76,7 +77,6 @@ namespace Dramevan.WebHost
             _context = context;
             Url = url;
             Verb = request.HttpMethod;
-            Protocol = "HTTP/" + request.ProtocolVersion;
             LocalAddress = request.LocalEndPoint.Address.ToString();
             LocalPort = request.LocalEndPoint.Port;
             RemoteAddress = request.RemoteEndPoint.Address.ToString();
@@ -91,7 +91,6 @@ namespace Dramevan.WebHost
 
         public string Url { get; private set; }
         public string Verb { get; private set; }
-        public string Protocol { get; private set; }
         public string LocalAddress { get; private set; }
         public int LocalPort { get; private set; }
         public string RemoteAddress { get; private set; }
@@ -226,7 +225,8 @@ namespace Dramevan.WebHost
         }
 
         public override string GetHttpVerbName() { return _exchange.Verb; }
-        public override string GetHttpVersion() { return _exchange.Protocol; }
+        /// <summary>HTTP/1.0 to ASP.NET, so that Mono's response does not chunk a flushed body itself: the listener chunks it toward the client.</summary>
+        public override string GetHttpVersion() { return "HTTP/1.0"; }
         public override string GetRawUrl() { return _query.Length == 0 ? _path : _path + "?" + _query; }
         public override string GetQueryString() { return _query; }
         public override string GetLocalAddress() { return _exchange.LocalAddress; }

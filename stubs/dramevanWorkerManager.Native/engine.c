@@ -7,6 +7,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
 #include <unistd.h>
 
 typedef int (*on_result)(void *result);
@@ -41,7 +42,20 @@ int Base_Release(void *p)
 }
 static result *outcome(int hr) { result *r = create(sizeof *r); r->hr = hr; return r; }
 
-int ModuleInitialize(void) { return 0; }
+/* The site names its diagnostics folder and level before it loads the engine, the last step of its
+   start (MvcApplication.cs:102-106): the engine notes there that it has started. */
+int ModuleInitialize(void)
+{
+    const char *dir = getenv("DRAMEVAN_DIAGNOSTICS_PATH"), *level = getenv("DRAMEVAN_LOG_LEVEL");
+    char path[4096], stamp[32];
+    time_t now = time(NULL);
+    if (!dir || !level || !strcmp(level, "None")) return 0;
+    snprintf(path, sizeof path, "%s/dramevanWorkerManager.log", dir);
+    strftime(stamp, sizeof stamp, "%Y-%m-%d %H:%M:%S", localtime(&now));
+    FILE *log = fopen(path, "a");
+    if (log) { fprintf(log, "%s media engine initialized\n", stamp); fclose(log); }
+    return 0;
+}
 int ModuleShutdown(void) { return 0; }
 int MediaManager_CoCreate(void **manager) { *manager = create(sizeof(object)); return 0; }
 

@@ -79,8 +79,25 @@ public class HostTests : IDisposable
         {
             Assert.Equal(HttpStatusCode.OK, session.StatusCode);
             var text = new StreamReader(session.GetResponseStream()).ReadToEnd();
-            Assert.NotEqual(Guid.Empty, Guid.Parse(text.Split('>')[1].Split('<')[0]));
+            var id = Guid.Parse(text.Split('>')[1].Split('<')[0]);
+            // The debrief viewer's catalog lists the new session's files.
+            Assert.Contains("SimulationActivity.xml", Text("GET", "DebriefViewerService/getsimulationactivitycatalog?simulationactivityid=" + id));
+            // Exported as .ssx: the download completes as a zip with the session's files.
+            string export;
+            using (var start = Send("POST", "Simulation/Export/" + id, "exportSelect=ssx")) export = start.Headers["Session-id"];
+            using (var download = Send("POST", "Simulation/ExportDownload", "sessionId=" + export))
+            using (var zip = new MemoryStream())
+            {
+                download.GetResponseStream().CopyTo(zip);
+                Assert.Equal("PK", System.Text.Encoding.ASCII.GetString(zip.ToArray(), 0, 2));
+                Assert.Contains("SimulationActivity.xml.cy9", System.Text.Encoding.ASCII.GetString(zip.ToArray()));
+            }
         }
+        // A second caller is refused while the session runs, with the service's own fault.
+        using (var other = Send("POST", "DramevanWebservice/session_create?caller_id=" + Guid.NewGuid() + "&clientTime=0&checkDiskSpace=false&hostname=h&username=u&command="))
+            Assert.Equal(HttpStatusCode.Conflict, other.StatusCode);
+        // The site's start ran to its last step, which loads the media engine: the engine notes it in the log folder.
+        Assert.Contains("media engine initialized", File.ReadAllText(Path.Combine(_site, "App_Data", "Logs", "dramevanWorkerManager.log")));
     }
 
     private string Text(string method, string path, string form = null)

@@ -283,7 +283,9 @@ namespace Dramevan.Web.Controllers
 
             zipHandler.StreamSimulationZip(id, out simName, Response.OutputStream);
 
-            Response.End();
+            // Ends the response without Response.End(), whose thread abort Mono hands to the error handler.
+            Response.Flush();
+            HttpContext.ApplicationInstance.CompleteRequest();
             return null;
         }
 

@@ -207,7 +207,7 @@ namespace Dramevan.Web.Helpers
                     // Update Simulation-Files
                     foreach (var file in simFileStructure.Files)
                     {
-                        var temp = file.Substring(file.LastIndexOf('\\') + 1);
+                        var temp = Path.GetFileName(file);
                         cmd.CommandText = String.Format("Update Files Set ServerPath=@ServerPath Where SimulationId='{0}' And OrgPath=@OrgPath",
                                                             simId.ToString());
                         cmd.Parameters["@ServerPath"].Value = file;
@@ -345,7 +345,7 @@ namespace Dramevan.Web.Helpers
                     // Files
                     foreach (var file in simFileStructure.Files)
                     {
-                        var temp = file.Substring(file.LastIndexOf('\\') + 1);
+                        var temp = Path.GetFileName(file);
                         cmd.CommandText = "Insert into Files (SimulationId, OrgPath, ServerPath, Updated, Created) VALUES ('" + simId.ToString() +
                             "', @OrgPath, @ServerPath, @Updated, @Created )";
                         cmd.Parameters["@OrgPath"].Value = temp;

@@ -25,7 +25,7 @@ namespace Dramevan.Web.Helpers
             Guid tempId = Guid.Empty;
             IEnumerable<string> paths = null;
 
-            string tempDirName = path.Substring(path.LastIndexOf('\\') + 1);
+            string tempDirName = Path.GetFileName(path);
             if (Guid.TryParse(tempDirName, out tempId))
             {
                 // path seems to be an id-dir
@@ -43,7 +43,7 @@ namespace Dramevan.Web.Helpers
             foreach (var p in paths)
             {
                 tempId = Guid.Empty;
-                string dir = p.Substring(p.LastIndexOf('\\') + 1);
+                string dir = Path.GetFileName(p);
                 if (Guid.TryParse(dir, out tempId))
                 {
                     SimulationFileStructure target = new SimulationFileStructure();
@@ -55,7 +55,7 @@ namespace Dramevan.Web.Helpers
 
                     foreach (var file in files)
                     {
-                        string filename = file.Substring(file.LastIndexOf('\\') + 1);
+                        string filename = Path.GetFileName(file);
                         if (filename.ToLowerInvariant().CompareTo("simulationactivity.xml.cy9") == 0)
                         {
                             target.SimFile = file;

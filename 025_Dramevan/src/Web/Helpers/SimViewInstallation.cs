@@ -21,7 +21,7 @@ namespace Dramevan.Web.Helpers
             {
                 return;
             }
-            string directory = simViewInstallPath.TrimEnd(new[] { '\\' }) + "\\";
+            string directory = simViewInstallPath.TrimEnd(new[] { Path.DirectorySeparatorChar }) + Path.DirectorySeparatorChar;
 
             string path = directory + "web.config";
             if (!File.Exists(path))
@@ -43,7 +43,7 @@ namespace Dramevan.Web.Helpers
                     if (temp.CompareTo("pathToSaveFiles") == 0)
                     {
                         SaveFilesPath = child.Attributes("value").First().Value.ToString();
-                        SaveFilesPath = SaveFilesPath.TrimEnd(new[] { '\\' }) + "\\";
+                        SaveFilesPath = SaveFilesPath.TrimEnd(new[] { Path.DirectorySeparatorChar }) + Path.DirectorySeparatorChar;
                         break;
                     }
                 }

@@ -950,8 +950,8 @@ namespace Dramevan.Web.Helpers
                                                                                     .Where(x => x.SimulationId == simulationId).ToList());
                 }
 
-                // Requires SessionInfo to be set even during recovery; otherwise this throws.
-                DramevanPlayer.Helpers.LogHelper.UpdateMissingTimestamps(log, this.SessionInfo.RecordingStartedServerTime);
+                // A handler without a session (recovery from the archive) gives no base time: the log's session start is used.
+                DramevanPlayer.Helpers.LogHelper.UpdateMissingTimestamps(log, this.SessionInfo?.RecordingStartedServerTime);
                         
                 using (MemoryStream stream = new MemoryStream())
                 {

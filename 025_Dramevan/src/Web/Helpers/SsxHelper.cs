@@ -20,7 +20,7 @@ namespace Dramevan.Web.Helpers
 
             try
             {
-                string rootFolder = outFolder.TrimEnd(new char[] { '\\' }) + @"\";
+                string rootFolder = outFolder.TrimEnd(new char[] { Path.DirectorySeparatorChar }) + Path.DirectorySeparatorChar;
                 rootFolder += Guid.NewGuid();
                 string rootFullPath = Path.GetFullPath(rootFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 FileStream fs = File.OpenRead(archiveFilenameIn);

@@ -1,6 +1,7 @@
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
+using System.ServiceModel.Description;
 using System.Web.Compilation;
 
 namespace Dramevan.Web.Service
@@ -14,7 +15,12 @@ namespace Dramevan.Web.Service
         public override ServiceHostBase CreateServiceHost(string constructorString, Uri[] baseAddresses)
         {
             var type = BuildManager.GetType(constructorString, true);
-            return CreateServiceHost(type, baseAddresses);
+            var host = CreateServiceHost(type, baseAddresses);
+            // Mono's host takes only [ServiceBehavior] from the service's attributes: the site's own
+            // (the error behaviour) are added here.
+            foreach (IServiceBehavior behavior in type.GetCustomAttributes(typeof(IServiceBehavior), true))
+                if (behavior.GetType().Assembly == type.Assembly) host.Description.Behaviors.Add(behavior);
+            return host;
         }
     }
 }
