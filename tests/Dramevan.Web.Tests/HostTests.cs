@@ -100,6 +100,55 @@ public class HostTests : IDisposable
         Assert.Contains("media engine initialized", File.ReadAllText(Path.Combine(_site, "App_Data", "Logs", "dramevanWorkerManager.log")));
     }
 
+    private HttpWebResponse Upload(string name, byte[] file)
+    {
+        var request = (HttpWebRequest)WebRequest.Create(_address + "SsxImport/UploadFile");
+        request.Method = "POST";
+        request.AllowAutoRedirect = false;
+        request.Headers["X-File-Name"] = name;
+        using (var body = request.GetRequestStream()) body.Write(file, 0, file.Length);
+        try { return (HttpWebResponse)request.GetResponse(); }
+        catch (WebException ex) when (ex.Response != null) { return (HttpWebResponse)ex.Response; }
+    }
+
+    private Guid NewSession()
+    {
+        Text("POST", "UpdateDatabase/Update");
+        var id = Guid.Parse(Text("POST", "DramevanWebservice/session_create?caller_id=" + Guid.NewGuid() + "&clientTime=0&checkDiskSpace=false&hostname=h&username=u&command=").Split('>')[1].Split('<')[0]);
+        Text("GET", "DebriefViewerService/getsimulationactivitycatalog?simulationactivityid=" + id); // writes the session's files
+        return id;
+    }
+
+    [Fact]
+    public void AFileThatIsNotAnArchiveIsRefusedAndAddsNoSession()
+    {
+        Text("POST", "UpdateDatabase/Update");
+        using (var bad = Upload("bad.ssx", System.Text.Encoding.ASCII.GetBytes("not an archive"))) Assert.Equal(HttpStatusCode.InternalServerError, bad.StatusCode);
+        Assert.Contains("0 sessions, page 1 of 1", Text("POST", "Simulation/AdvancedSearch", "SimulationName="));
+    }
+
+    [Fact]
+    public void TheReportOfASessionComesBackAsAPdf()
+    {
+        using (var report = Send("GET", "Report/Get/" + NewSession() + "?filterLevel=Basic&clientUTCOffset=00:00:00"))
+        {
+            Assert.Equal("application/pdf", report.ContentType);
+            Assert.Equal("%PDF", new StreamReader(report.GetResponseStream()).ReadToEnd().Substring(0, 4));
+        }
+    }
+
+    [Fact]
+    public void AnAdministratorSeesTheDeviceListTheStatusPageAndTheServerSettings()
+    {
+        var id = NewSession();
+        Text("POST", "Account/CreateUser/true", "UserName=anna&Email=a%40b.c&Password=secret1&ConfirmPassword=secret1&Role=Administrator");
+        Assert.Contains("<table class=\"grid\" id=\"devices\">", Text("GET", "Device"));
+        Assert.Contains("<td>" + id + "</td>", Text("GET", "Status"));
+        // The settings form comes back with what was wrong; the configuration page itself is behind the licence.
+        Assert.Contains("is not valid for Days", Text("POST", "Configuration/UpdateServerSettings", "ServerName=s&Days=x"));
+        using (var page = Send("GET", "Configuration")) Assert.Equal("/License/AddLicense", page.Headers["Location"]);
+    }
+
     private string Text(string method, string path, string form = null)
     {
         using (var response = Send(method, path, form)) return new StreamReader(response.GetResponseStream()).ReadToEnd();

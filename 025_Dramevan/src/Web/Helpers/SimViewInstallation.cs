@@ -23,7 +23,7 @@ namespace Dramevan.Web.Helpers
             }
             string directory = simViewInstallPath.TrimEnd(new[] { Path.DirectorySeparatorChar }) + Path.DirectorySeparatorChar;
 
-            string path = directory + "web.config";
+            string path = directory + "Web.config";
             if (!File.Exists(path))
             {
                 return;

@@ -284,7 +284,7 @@ namespace Dramevan.Web.Helpers
                     //list all recordings going this file:                    
                     foreach (string physRecording in physicalFiles.Recordings)
                     {
-                        string name = physRecording.Substring(physRecording.LastIndexOf('\\') + 1);
+                        string name = Path.GetFileName(physRecording);
                         // A name with no dot makes LastIndexOf return -1 and Substring throw.
                         name = name.Substring(0, name.LastIndexOf('.')); //get rid of the extension
                         Guid id;
