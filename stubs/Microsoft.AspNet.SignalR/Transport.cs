@@ -74,8 +74,9 @@ namespace Microsoft.AspNet.SignalR
         public bool IsReusable => true;
         public IHttpHandler GetHttpHandler(RequestContext requestContext) => this;
 
-        /// <summary>Every hub class in the loaded assemblies, by the name clients use (any case).</summary>
-        internal static Dictionary<string, Type> HubTypes() => AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+        /// <summary>Every hub class in the loaded assemblies that use this one, by the name clients use (any case).</summary>
+        internal static Dictionary<string, Type> HubTypes() => AppDomain.CurrentDomain.GetAssemblies()
+            .Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(r => r.Name == typeof(Hub).Assembly.GetName().Name))
             .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
             .Where(t => typeof(Hub).IsAssignableFrom(t) && !t.IsAbstract)
             .GroupBy(Hub.NameOf, StringComparer.OrdinalIgnoreCase).ToDictionary(g => g.Key, g => g.First(), StringComparer.OrdinalIgnoreCase);
@@ -223,12 +224,13 @@ namespace Microsoft.AspNet.SignalR
 ");
             foreach (var hub in HubTypes())
             {
-                script.AppendFormat("        proxies['{0}'] = this.createHubProxy('{0}');\n        proxies['{0}'].client = {{ }};\n        proxies['{0}'].server = {{\n", hub.Key);
+                var key = char.ToLowerInvariant(hub.Key[0]) + hub.Key.Substring(1); // the client's name, as SignalR's generated proxies give it
+                script.AppendFormat("        proxies['{0}'] = this.createHubProxy('{0}');\n        proxies['{0}'].client = {{ }};\n        proxies['{0}'].server = {{\n", key);
                 foreach (var method in hub.Value.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(m => !m.IsSpecialName && !m.IsVirtual))
                 {
                     var name = MethodName(method);
                     var jsName = method.IsDefined(typeof(HubMethodNameAttribute)) ? name : char.ToLowerInvariant(name[0]) + name.Substring(1);
-                    script.AppendFormat("            {0}: function () {{ return proxies['{1}'].invoke.apply(proxies['{1}'], $.merge([\"{2}\"], $.makeArray(arguments))); }},\n", jsName, hub.Key, name);
+                    script.AppendFormat("            {0}: function () {{ return proxies['{1}'].invoke.apply(proxies['{1}'], $.merge([\"{2}\"], $.makeArray(arguments))); }},\n", jsName, key, name);
                 }
                 script.Append("        };\n");
             }

@@ -149,6 +149,40 @@ public class HostTests : IDisposable
         using (var page = Send("GET", "Configuration")) Assert.Equal("/License/AddLicense", page.Headers["Location"]);
     }
 
+    [Fact]
+    public void AnAdministratorSeesTheCommentRoleAboutHelpDebugAndTestPages()
+    {
+        var id = NewSession();
+        Text("POST", "Account/CreateUser/true", "UserName=anna&Email=a%40b.c&Password=secret1&ConfirmPassword=secret1&Role=Administrator");
+        Assert.Contains("Version <span id=\"version\">", Text("GET", "About"));
+        Assert.Contains("<h2>Help</h2>", Text("GET", "About/Help"));
+        Assert.Contains("ServerConfig", Text("GET", "Debug"));
+        Assert.Contains("id=\"serverConfig\"", Text("GET", "Debug/ServerConfig"));
+        Assert.Contains("<td id=\"sessionId\">" + id, Text("GET", "Test"));
+        Assert.Contains("id=\"roles\"", Text("GET", "ParticipantRole"));
+        Assert.Contains("signalr/hubs", Text("GET", "Comment"));
+        Assert.Contains("proxies['commentsHub']", Text("GET", "signalr/hubs"));
+    }
+
+    [Fact]
+    public void ACommentPostedWhileRecordingReachesAConnectedClient()
+    {
+        Text("POST", "UpdateDatabase/Update");
+        Text("POST", "Account/CreateUser/true", "UserName=anna&Email=a%40b.c&Password=secret1&ConfirmPassword=secret1&Role=Administrator");
+        // Recordings go to an absolute folder (the free-space check needs its drive): the first save keeps the default.
+        for (var i = 0; i < 2; i++) Text("POST", "Configuration/UpdateServerSettings", "ServerName=s&Days=30&ProcentFreeSpaceLeftOnDisk=10&WorkingDirectory=" + Uri.EscapeDataString(Path.Combine(_site, "App_Data")));
+        NewSession();
+        using (var start = Send("GET", "SimulationManager/StartRecording")) Assert.Equal(HttpStatusCode.Found, start.StatusCode);
+        var token = Text("GET", "signalr/negotiate?clientProtocol=1.3").Split(new[] { "\"ConnectionToken\":\"" }, StringSplitOptions.None)[1].Split('"')[0];
+        var query = "?transport=longPolling&connectionToken=" + token + "&connectionData=%5B%7B%22name%22%3A%22commentshub%22%7D%5D";
+        Assert.Contains("setRecordingStatus\",\"A\":[true]", Text("GET", "signalr/connect" + query));
+        Text("POST", "signalr/send" + query, "data=" + Uri.EscapeDataString("{\"H\":\"commentshub\",\"M\":\"SetupGroup\",\"A\":[],\"I\":0}"));
+        Text("POST", "signalr/send" + query, "data=" + Uri.EscapeDataString("{\"H\":\"commentshub\",\"M\":\"Send\",\"A\":[\"anna\",\"well done\",\"Positive\"],\"I\":1}"));
+        var poll = Text("POST", "signalr/poll" + query);
+        Assert.Contains("\"M\":\"addNewMessageToPage\"", poll);
+        Assert.Contains("\"anna\",\"well done\",\"Positive\"", poll);
+    }
+
     private string Text(string method, string path, string form = null)
     {
         using (var response = Send(method, path, form)) return new StreamReader(response.GetResponseStream()).ReadToEnd();
