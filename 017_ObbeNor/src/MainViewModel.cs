@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 
+using NotifyPropertyChangedBase = Zalrevel.Startup.NotifyPropertyChangedBase;
+
 namespace ObbeNor
 {
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
-using System.ComponentModel;
-using System.Linq.Expressions;
 using System.Threading;
+
+using NotifyPropertyChangedBase = Zalrevel.Startup.NotifyPropertyChangedBase;
 
 namespace ObbeNor
 {
@@ -82,16 +82,6 @@ namespace ObbeNor
 
         public virtual void Stop(StopMethod method)
         {
-        }
-    }
-
-    public class NotifyPropertyChangedBase : INotifyPropertyChanged
-    {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected void NotifyPropertyChanged<T>(Expression<Func<T>> property)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(((MemberExpression)property.Body).Member.Name));
         }
     }
 
