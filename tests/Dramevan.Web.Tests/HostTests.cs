@@ -7,7 +7,7 @@ using System.Net.Sockets;
 using Xunit;
 
 /// <summary>The site served by Dramevan.WebHost from a copy of its folder (the built bin linked in), on a free port.</summary>
-public class HostTests : IDisposable
+public partial class HostTests : IDisposable
 {
     private readonly string _site = Path.Combine(Path.GetTempPath(), "dramevan-site-" + Guid.NewGuid().ToString("N"));
     private readonly Process _host;
@@ -23,6 +23,7 @@ public class HostTests : IDisposable
             File.Copy(Path.Combine(source, file), Path.Combine(_site, file));
         foreach (var folder in new[] { "bin", "Views", "Content", "Scripts" })
             Process.Start("ln", "-s " + Path.Combine(source, folder) + " " + Path.Combine(_site, folder)).WaitForExit();
+        if (Directory.Exists(Path.Combine(source, "App_Data"))) Process.Start("cp", "-r " + Path.Combine(source, "App_Data") + " " + _site).WaitForExit();
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         _address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
