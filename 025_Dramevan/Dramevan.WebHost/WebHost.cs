@@ -229,6 +229,15 @@ namespace Dramevan.WebHost
         public override string GetHttpVersion() { return "HTTP/1.0"; }
         public override string GetRawUrl() { return _query.Length == 0 ? _path : _path + "?" + _query; }
         public override string GetQueryString() { return _query; }
+        /// <summary>The path up to its first segment with a dot (a file such as X.svc or X.ashx) is the file; the rest is path info.</summary>
+        public override string GetFilePath() { return _path.Substring(0, _path.Length - GetPathInfo().Length); }
+        public override string GetPathInfo()
+        {
+            var dot = _path.IndexOf('.');
+            var end = dot < 0 ? -1 : _path.IndexOf('/', dot);
+            return end < 0 ? "" : _path.Substring(end);
+        }
+        public override string GetUriPath() { return _path; }
         public override string GetLocalAddress() { return _exchange.LocalAddress; }
         public override int GetLocalPort() { return _exchange.LocalPort; }
         public override string GetRemoteAddress() { return _exchange.RemoteAddress; }

@@ -21,7 +21,7 @@ public partial class HostTests : IDisposable
         Directory.CreateDirectory(_site);
         foreach (var file in new[] { "Web.config", "Global.asax", "DramevanWebservice.svc", "DebriefViewerService.svc" })
             File.Copy(Path.Combine(source, file), Path.Combine(_site, file));
-        foreach (var folder in new[] { "bin", "Views", "Content", "Scripts" })
+        foreach (var folder in new[] { "bin", "Views", "Content", "Scripts", "Feed" })
             Process.Start("ln", "-s " + Path.Combine(source, folder) + " " + Path.Combine(_site, folder)).WaitForExit();
         if (Directory.Exists(Path.Combine(source, "App_Data"))) Process.Start("cp", "-r " + Path.Combine(source, "App_Data") + " " + _site).WaitForExit();
         var listener = new TcpListener(IPAddress.Loopback, 0);

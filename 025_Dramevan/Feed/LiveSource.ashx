@@ -1,0 +1,1 @@
+<%@ WebHandler Class="Dramevan.Web.Feed.LiveSource" %>
