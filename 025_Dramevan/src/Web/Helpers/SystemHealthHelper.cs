@@ -153,16 +153,19 @@ namespace Dramevan.Web.Helpers
             return (driverState == 0);
         }
 
+        // Mono runs WCF operations (the web service's record start and status) without the request's HttpContext: then nothing is cached.
+        private static System.Collections.IDictionary Items => HttpContext.Current != null ? HttpContext.Current.Items : new System.Collections.Hashtable();
+
         public static Boolean IsSpaceOk
         {
             get
             {
-                // Cached per request in HttpContext.Items, so this needs an active HttpContext.
-                Boolean? isSpaceOk = (Boolean?)HttpContext.Current.Items["isSpaceOk"];
+                // Cached per request in HttpContext.Items when there is one.
+                Boolean? isSpaceOk = (Boolean?)Items["isSpaceOk"];
                 if (!isSpaceOk.HasValue)
                 {
                     var amountFreeDiscSpace = GetAmountFreeDiscSpace();
-                    HttpContext.Current.Items["isSpaceOk"] = isSpaceOk = (amountFreeDiscSpace >= SiteConfiguration.FreeSpaceFullThreshold);
+                    Items["isSpaceOk"] = isSpaceOk = (amountFreeDiscSpace >= SiteConfiguration.FreeSpaceFullThreshold);
                 }
                 return isSpaceOk.Value;
                 
@@ -172,13 +175,13 @@ namespace Dramevan.Web.Helpers
         {
             get
             {                
-                Boolean? isSpaceBelowThreshold = (Boolean?)HttpContext.Current.Items["IsSpaceBelowThreshold"];
+                Boolean? isSpaceBelowThreshold = (Boolean?)Items["IsSpaceBelowThreshold"];
                 if (!isSpaceBelowThreshold.HasValue)
                 {   
                     var amountFreeDiscSpace = GetAmountFreeDiscSpace();
                     // True means there is enough space to start recording, despite the name. It is
                     // also cached per request.
-                    HttpContext.Current.Items["IsSpaceBelowThreshold"] = isSpaceBelowThreshold = (amountFreeDiscSpace >= SiteConfiguration.FreeSpaceThresholdStartRecording);
+                    Items["IsSpaceBelowThreshold"] = isSpaceBelowThreshold = (amountFreeDiscSpace >= SiteConfiguration.FreeSpaceThresholdStartRecording);
                 }
                 return isSpaceBelowThreshold.Value;
             }
