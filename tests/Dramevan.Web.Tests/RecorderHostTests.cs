@@ -77,5 +77,10 @@ public partial class HostTests
         Assert.Contains("<IsSimulationRunning>true", Status());
         Text("POST", "DramevanWebservice/session_reset?caller_id=x&hostname=h&username=u");
         Assert.Contains("<IsSimulationRunning>false", Status());
+        // A user's layouts are kept per kind.
+        var layout = Guid.NewGuid();
+        Text("POST", "DramevanWebservice/putSelectedLayout?username=u&id=" + layout + "&type=Viewer");
+        Assert.Contains(layout.ToString(), Text("POST", "DramevanWebservice/getSelectedLayout?username=u&type=Viewer"));
+        Assert.Contains(Guid.Empty.ToString(), Text("POST", "DramevanWebservice/getSelectedLayout?username=u&type=Debrief"));
     }
 }

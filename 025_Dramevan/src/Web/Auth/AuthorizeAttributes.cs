@@ -2,7 +2,8 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using System.Web.Profile;
+using System.Configuration;
+using System.Data.SQLite;
 using System.Web.Routing;
 using Dramevan.Web.Helpers;
 
@@ -57,26 +58,58 @@ namespace Dramevan.Web.Auth
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method)]
     public class AuthorizeLicenseAttribute : LicenseFilterAttribute { }
 
-    /// <summary>A user's saved layouts, kept in the ASP.NET profile.</summary>
+    /// <summary>
+    /// A user's saved layouts, kept in a table of the site's database (Mono's SQLite profile provider locks
+    /// itself out when it saves: it updates the user's activity on a second connection inside its own write).
+    /// </summary>
     public class AccountProfile
     {
-        private readonly ProfileBase _profile;
+        private readonly string _userName;
 
         public AccountProfile(string userName)
         {
-            _profile = ProfileBase.Create(userName, true);
+            _userName = userName;
         }
 
         public string SelectedLiveLayout
         {
-            get => _profile["SelectedLiveLayout"] as string;
-            set { _profile["SelectedLiveLayout"] = value; _profile.Save(); }
+            get => Get("SelectedLiveLayout");
+            set => Set("SelectedLiveLayout", value);
         }
 
         public string SelectedDebriefLayout
         {
-            get => _profile["SelectedDebriefLayout"] as string;
-            set { _profile["SelectedDebriefLayout"] = value; _profile.Save(); }
+            get => Get("SelectedDebriefLayout");
+            set => Set("SelectedDebriefLayout", value);
+        }
+
+        private string Get(string name)
+        {
+            using (var connection = Open())
+                return Command(connection, "SELECT Value FROM Profiles WHERE UserName = @user AND Name = @name", name, null).ExecuteScalar() as string;
+        }
+
+        private void Set(string name, string value)
+        {
+            using (var connection = Open())
+                Command(connection, "INSERT OR REPLACE INTO Profiles (UserName, Name, Value) VALUES (@user, @name, @value)", name, value).ExecuteNonQuery();
+        }
+
+        private SQLiteCommand Command(SQLiteConnection connection, string sql, string name, string value)
+        {
+            var command = new SQLiteCommand(sql, connection);
+            command.Parameters.AddWithValue("@user", _userName);
+            command.Parameters.AddWithValue("@name", name);
+            command.Parameters.AddWithValue("@value", value);
+            return command;
+        }
+
+        private static SQLiteConnection Open()
+        {
+            var connection = new SQLiteConnection(ConfigurationManager.ConnectionStrings["DramevanContext"].ConnectionString);
+            connection.Open();
+            new SQLiteCommand("CREATE TABLE IF NOT EXISTS Profiles (UserName TEXT, Name TEXT, Value TEXT, PRIMARY KEY (UserName, Name))", connection).ExecuteNonQuery();
+            return connection;
         }
     }
 }
