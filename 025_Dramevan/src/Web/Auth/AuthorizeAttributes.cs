@@ -86,13 +86,13 @@ namespace Dramevan.Web.Auth
         private string Get(string name)
         {
             using (var connection = Open())
-                return Command(connection, "SELECT Value FROM Profiles WHERE UserName = @user AND Name = @name", name, null).ExecuteScalar() as string;
+                return Command(connection, "SELECT Value FROM Layouts WHERE UserName = @user AND Name = @name", name, null).ExecuteScalar() as string;
         }
 
         private void Set(string name, string value)
         {
             using (var connection = Open())
-                Command(connection, "INSERT OR REPLACE INTO Profiles (UserName, Name, Value) VALUES (@user, @name, @value)", name, value).ExecuteNonQuery();
+                Command(connection, "INSERT OR REPLACE INTO Layouts (UserName, Name, Value) VALUES (@user, @name, @value)", name, value).ExecuteNonQuery();
         }
 
         private SQLiteCommand Command(SQLiteConnection connection, string sql, string name, string value)
@@ -108,7 +108,7 @@ namespace Dramevan.Web.Auth
         {
             var connection = new SQLiteConnection(ConfigurationManager.ConnectionStrings["DramevanContext"].ConnectionString);
             connection.Open();
-            new SQLiteCommand("CREATE TABLE IF NOT EXISTS Profiles (UserName TEXT, Name TEXT, Value TEXT, PRIMARY KEY (UserName, Name))", connection).ExecuteNonQuery();
+            new SQLiteCommand("CREATE TABLE IF NOT EXISTS Layouts (UserName TEXT, Name TEXT, Value TEXT, PRIMARY KEY (UserName, Name))", connection).ExecuteNonQuery();
             return connection;
         }
     }
