@@ -60,7 +60,7 @@ namespace Elmah
         {
             var folder = ConfigurationManager.AppSettings["elmahLogPath"];
             if (string.IsNullOrEmpty(folder))
-                folder = Path.Combine(context != null ? context.Server.MapPath("~/App_Data") : AppDomain.CurrentDomain.BaseDirectory, "Elmah");
+                folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "Elmah"); // the site's App_Data, also outside a request
             return new ErrorLog(folder);
         }
 
@@ -119,9 +119,11 @@ namespace Elmah
             var total = ErrorLog.GetDefault(context).GetErrors(page, 50, entries);
             var w = context.Response.Output;
             context.Response.ContentType = "text/html";
+            var html = context.Request.QueryString["html"]; // ?html=<id>: the entry's own HTML page (WebHostHtmlMessage)
+            if (html != null) { foreach (ErrorLogEntry entry in entries) if (entry.Id == html) w.Write(entry.Error.WebHostHtmlMessage); return; }
             w.Write("<!DOCTYPE html><html><head><title>Error log</title></head><body><h1>Error log (" + total + ")</h1><table border=\"1\"><tr><th>Time</th><th>Host</th><th>Type</th><th>Message</th></tr>");
             foreach (ErrorLogEntry entry in entries)
-                w.Write("<tr><td>" + entry.Error.Time.ToString("u") + "</td><td>" + HttpUtility.HtmlEncode(entry.Error.HostName) + "</td><td>" + HttpUtility.HtmlEncode(entry.Error.Type) + "</td><td title=\"" + HttpUtility.HtmlAttributeEncode(entry.Error.Detail) + "\">" + HttpUtility.HtmlEncode(entry.Error.Message) + "</td></tr>");
+                w.Write("<tr><td>" + entry.Error.Time.ToString("u") + "</td><td>" + HttpUtility.HtmlEncode(entry.Error.HostName) + "</td><td>" + HttpUtility.HtmlEncode(entry.Error.Type) + "</td><td title=\"" + HttpUtility.HtmlAttributeEncode(entry.Error.Detail) + "\">" + (string.IsNullOrEmpty(entry.Error.WebHostHtmlMessage) ? HttpUtility.HtmlEncode(entry.Error.Message) : "<a href=\"?page=" + page + "&amp;html=" + entry.Id + "\">" + HttpUtility.HtmlEncode(entry.Error.Message) + "</a>") + "</td></tr>");
             w.Write("</table>" + (total > (page + 1) * 50 ? "<a href=\"?page=" + (page + 1) + "\">Older</a>" : "") + "</body></html>");
         }
     }

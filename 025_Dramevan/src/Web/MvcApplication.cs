@@ -270,7 +270,7 @@ namespace Dramevan.Web
 
                 if (response != null)
                 {
-                    response.TransmitFile("~/error.html");
+                    response.TransmitFile(Server.MapPath("~/error.html")); // Mono maps no "~" here
                 }
             }
         }

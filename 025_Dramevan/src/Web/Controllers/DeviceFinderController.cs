@@ -78,6 +78,7 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult FindUpnpDevicesCompleted(List<UpnpDeviceModel> devices)
         {
+            System.Web.HttpContext.Current = HttpContext.ApplicationInstance.Context; // Mono ends an async action on a thread without the request's context
             return PartialView("UpnpDevices", devices);
         }
 
@@ -93,6 +94,7 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult FindBonjourDevicesCompleted(List<BonjourDeviceModel> devices)
         {
+            System.Web.HttpContext.Current = HttpContext.ApplicationInstance.Context;
             return PartialView("BonjourDevices", devices);
         }
 

@@ -83,7 +83,8 @@ namespace Dramevan.Web.Service
                                                                                          }).ToList();
 
             //Exclude activated USB devices
-            var activatedDevices = _unitOfWork.Device.Get(x => x.Deleted == false && x.DeviceProperties.Any(y => y.Tag == "usb_device_id"), null, "DeviceProperties")
+            // ToList: the projection runs in memory (SQLite has no APPLY join for its FirstOrDefault).
+            var activatedDevices = _unitOfWork.Device.Get(x => x.Deleted == false && x.DeviceProperties.Any(y => y.Tag == "usb_device_id"), null, "DeviceProperties").ToList()
                 .Select(activeDevice => new DirectoryDeviceModel
                 {
                     Id = activeDevice.DeviceProperties.Where(x => x.Tag == "usb_device_id").FirstOrDefault().Value
