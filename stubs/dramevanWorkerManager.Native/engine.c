@@ -1,7 +1,8 @@
 /* Stand-in for dramevanWorkerManager.dll, the native Windows media engine that 010 binds by name
    (the 30 exports of 010's Library class). It lists one camera and one microphone, gives a media
    source frames of the size and rate asked (a grey picture in I420, or 16-bit silence), and while
-   recording writes each frame to the file named. It encodes nothing and opens no device. */
+   recording writes each frame to the file named, in the page layout of the recorded-video files
+   (025_Dramevan/Dramevan.Storage/Storage.cs). It encodes nothing and opens no device. */
 #include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -25,6 +26,9 @@ typedef struct {
     on_frame frames; void *cookie;
     on_status status;
     FILE *recording;
+    uint8_t *page;                    /* the data page being filled */
+    int used, pages;                  /* bytes used in it; data pages written */
+    uint64_t first, last, *stamps;    /* first and last sample time, each data page's first time */
 } source;
 
 #define E_FAIL ((int)0x80004005)
@@ -78,6 +82,69 @@ static void read_properties(source *s, const uint16_t *p, uint32_t size)
     }
 }
 
+int MediaSource_GetPrivateData(void *p, void *buffer, int *size);
+int MediaSource_GetPrimaryAndSecondaryType(void *p, uint8_t *primary, uint8_t *secondary);
+
+/* Recording: page 0 is the index page, written when the recording ends; the data pages hold segments
+   of stream 1 (16-byte head: stream, sequence, size, check), each carrying samples (24-byte head:
+   size, flags, start, duration in FILETIME units, then the frame). A sample that does not fit in a
+   page goes on in a segment of sequence 1 at the start of the next. Little-endian, as on x86/arm. */
+#define PAGE 524288
+static void put32(uint8_t *p, uint32_t v) { memcpy(p, &v, 4); }
+static void put64(uint8_t *p, uint64_t v) { memcpy(p, &v, 8); }
+
+static void flush_page(source *s)
+{
+    fwrite(s->page, 1, PAGE, s->recording);
+    memset(s->page, 0, PAGE);
+    s->used = 0; s->pages++;
+}
+
+static void record(source *s, const uint8_t *data, uint32_t size, int rate)
+{
+    struct timespec now;
+    clock_gettime(CLOCK_REALTIME, &now);
+    uint64_t start = ((uint64_t)now.tv_sec + 11644473600ull) * 10000000ull + now.tv_nsec / 100, duration = 10000000ull / rate;
+    uint8_t head[24];
+    put32(head, size); put32(head + 4, 1); put64(head + 8, start); put64(head + 16, duration); /* every frame is a key frame */
+    if (!s->first) s->first = start;
+    s->last = start + duration;
+    for (uint32_t done = 0, total = 24 + size, sequence = 0; done < total; sequence++) {
+        if (PAGE - s->used <= 16) flush_page(s);
+        if (s->used == 0) {
+            s->stamps = realloc(s->stamps, (s->pages + 1) * sizeof *s->stamps);
+            s->stamps[s->pages] = start;
+        }
+        uint32_t n = total - done < (uint32_t)(PAGE - s->used - 16) ? total - done : (uint32_t)(PAGE - s->used - 16);
+        uint8_t *p = s->page + s->used;
+        put32(p, 1); put32(p + 4, sequence); put32(p + 8, n); put32(p + 12, 1 ^ sequence ^ n ^ 0x5347564D);
+        for (uint32_t i = 0; i < n; i++, done++) p[16 + i] = done < 24 ? head[done] : data[done - 24];
+        s->used += 16 + n;
+        if (done < total) flush_page(s);
+    }
+}
+
+/* Ends the recording: the last data page, then the index page (40-byte description, the stream's
+   primary and secondary type and private data, each data page's first time). */
+static void finish(source *s)
+{
+    if (!s->recording) return;
+    if (s->used) flush_page(s);
+    uint8_t *index = s->page;
+    int size = PAGE - 40 - 36 - s->pages * 8;
+    put32(index, 0x58495644); put32(index + 4, 1); put32(index + 8, PAGE); put32(index + 12, 1);
+    put64(index + 16, s->first); put64(index + 24, s->last); put32(index + 32, s->pages);
+    MediaSource_GetPrimaryAndSecondaryType(s, index + 40, index + 56);
+    MediaSource_GetPrivateData(s, index + 76, &size);
+    put32(index + 72, size);
+    memcpy(index + 76 + size, s->stamps, s->pages * 8);
+    fseek(s->recording, 0, SEEK_SET);
+    fwrite(index, 1, PAGE, s->recording);
+    fclose(s->recording);
+    free(s->page); free(s->stamps);
+    s->recording = NULL; s->page = NULL; s->stamps = NULL;
+}
+
 static void *run(void *arg)
 {
     source *s = arg;
@@ -95,7 +162,7 @@ static void *run(void *arg)
         f->size = s->audio ? 2u * 44100 / rate : (uint32_t)(s->width * s->height * 3 / 2);
         f->data = malloc(f->size ? f->size : 1);
         memset(f->data, s->audio ? 0 : 128, f->size);
-        if (s->recording) fwrite(f->data, 1, f->size, s->recording);
+        if (s->recording) record(s, f->data, f->size, rate);
         on_frame frames = s->frames; void *cookie = s->cookie;
         pthread_mutex_unlock(&s->lock);
         if (!stop && frames) frames(f, cookie);
@@ -105,8 +172,7 @@ static void *run(void *arg)
         usleep(1000000 / rate);
     }
     pthread_mutex_lock(&s->lock);
-    if (s->recording) fclose(s->recording);
-    s->recording = NULL;
+    finish(s);
     pthread_mutex_unlock(&s->lock);
     r = outcome(0);
     if (s->closed) s->closed(r);
@@ -224,7 +290,11 @@ int MediaSource_StartRecordingBegin(void *p, on_result done, const uint8_t *name
     }
     path[n] = 0;
     pthread_mutex_lock(&s->lock);
-    if (!s->recording) s->recording = fopen(path, "wb");
+    if (!s->recording && (s->recording = fopen(path, "wb"))) {
+        s->page = calloc(1, PAGE);
+        fwrite(s->page, 1, PAGE, s->recording); /* the index page's place */
+        s->used = s->pages = 0; s->first = s->last = 0;
+    }
     int hr = s->recording ? 0 : E_FAIL;
     pthread_mutex_unlock(&s->lock);
     result *r = outcome(hr);
@@ -239,8 +309,7 @@ int MediaSource_StopRecordingBegin(void *p, on_result done)
 {
     source *s = p;
     pthread_mutex_lock(&s->lock);
-    if (s->recording) fclose(s->recording);
-    s->recording = NULL;
+    finish(s);
     pthread_mutex_unlock(&s->lock);
     result *r = outcome(0);
     done(r);

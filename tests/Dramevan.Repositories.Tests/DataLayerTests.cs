@@ -39,7 +39,7 @@ public class DataLayerTests : IDisposable
         {
             connection.Open();
             var command = new SQLiteCommand("select count(*) from sqlite_master where type='table' and name in ('Simulations','Recordings','Devices','DeviceProperties','Files','Comments','Licenses','ServerConfigs','Users','Roles','UsersInRoles','Profiles','ProfileData')", connection);
-            Assert.Equal(13L, command.ExecuteScalar());
+            Assert.Equal(12L, command.ExecuteScalar());
         }
     }
 

@@ -297,7 +297,7 @@ namespace Dramevan.Web.Helpers
 
 					if (type.ToLowerInvariant().Equals("usb"))
 					{
-						var deviceid = graphDevice.getCSharpProperty("usb_device_id");
+						var deviceid = Base64Helper.Decode(graphDevice.getCSharpProperty("usb_device_id")); // stored Base64-encoded (UsbDeviceCreator), looked up decoded
 						DirectoryDevice ddevice = _directoryService.GetDevice(deviceid);
 						var waitevent = new ManualResetEvent(false);
 						events.Add(waitevent);
@@ -736,8 +736,8 @@ namespace Dramevan.Web.Helpers
 
                     if (!SiteConfiguration.IsSimViewer)
                     {
-                        //always except simviewer
-                        fileHandler.AddSnapshot(_unitOfWork, simulationId, "Snapshot.jpeg", false);
+                        //always except simviewer; the key-frame library (dramevanKeyFrames.dll) is Windows-only: without it the session closes with no snapshot
+                        try { fileHandler.AddSnapshot(_unitOfWork, simulationId, "Snapshot.jpeg", false); } catch (DllNotFoundException ex) { LoggerManager.LogException(ex); }
                     }
 
                     SessionInfo = null;
