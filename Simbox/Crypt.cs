@@ -21,6 +21,7 @@ namespace Simbox
         private readonly Stream _stream;
         private readonly bool _encrypt;
         private readonly PaddedBufferedBlockCipher _cipher = new PaddedBufferedBlockCipher(new CbcBlockCipher(new DesEdeEngine()), new Pkcs7Padding());
+        private readonly byte[] _input = new byte[4096];
         private byte[] _pending = new byte[0];
         private int _pendingOffset;
         private bool _final;
@@ -73,10 +74,9 @@ namespace Simbox
         {
             while (_pendingOffset == _pending.Length && !_final)
             {
-                var input = new byte[4096];
-                int read = _stream.Read(input, 0, input.Length);
+                int read = _stream.Read(_input, 0, _input.Length);
                 _final = read <= 0;
-                try { _pending = (_final ? _cipher.DoFinal() : _cipher.ProcessBytes(input, 0, read)) ?? new byte[0]; }
+                try { _pending = (_final ? _cipher.DoFinal() : _cipher.ProcessBytes(_input, 0, read)) ?? new byte[0]; }
                 catch (InvalidCipherTextException ex) { throw new CryptographicException(ex.Message, ex); }
                 _pendingOffset = 0;
             }
