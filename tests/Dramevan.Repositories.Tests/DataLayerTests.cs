@@ -38,7 +38,7 @@ public class DataLayerTests : IDisposable
         using (var connection = new SQLiteConnection(DramevanContext.ConnectionString(DramevanContext.ConnectionName)))
         {
             connection.Open();
-            var command = new SQLiteCommand("select count(*) from sqlite_master where type='table' and name in ('Simulations','Recordings','Devices','DeviceProperties','Files','Comments','Licenses','ServerConfigs','Users','Roles','UsersInRoles','Profiles','ProfileData')", connection);
+            var command = new SQLiteCommand("select count(*) from sqlite_master where type='table' and name in ('Simulations','Recordings','Devices','DeviceProperties','Files','Comments','Licenses','ServerConfigs','Users','Roles','UsersInRoles','Layouts')", connection);
             Assert.Equal(12L, command.ExecuteScalar());
         }
     }

@@ -127,7 +127,8 @@ namespace Dramevan.Repositories.Migrations
             Sql("CREATE TABLE IF NOT EXISTS Users (pId CHAR(36) NOT NULL PRIMARY KEY, Username VARCHAR(255) NOT NULL, ApplicationName VARCHAR(255) NOT NULL, Email VARCHAR(128) NOT NULL, Comment VARCHAR(128) NULL, Password VARCHAR(255) NOT NULL, PasswordQuestion VARCHAR(255) NULL, PasswordAnswer VARCHAR(255) NOT NULL ON CONFLICT REPLACE DEFAULT '', IsApproved BIT NULL, LastActivityDate DATETIME NULL, LastLoginDate DATETIME NULL, LastPasswordChangedDate DATETIME NULL, CreationDate DATETIME NULL, IsOnLine BIT NULL, IsLockedOut BIT NULL, LastLockedOutDate DATETIME NULL, FailedPasswordAttemptCount INTEGER NULL, FailedPasswordAttemptWindowStart DATETIME NULL, FailedPasswordAnswerAttemptCount INTEGER NULL, FailedPasswordAnswerAttemptWindowStart DATETIME NULL, UNIQUE (Username, ApplicationName))");
             Sql("CREATE TABLE IF NOT EXISTS Roles (Rolename VARCHAR(255) NOT NULL, ApplicationName VARCHAR(255) NOT NULL, PRIMARY KEY (Rolename, ApplicationName))");
             Sql("CREATE TABLE IF NOT EXISTS UsersInRoles (Username VARCHAR(255) NOT NULL, Rolename VARCHAR(255) NOT NULL, ApplicationName VARCHAR(255) NOT NULL, PRIMARY KEY (Username, Rolename, ApplicationName))");
-            Sql("CREATE TABLE IF NOT EXISTS ProfileData (pId CHAR(36) NOT NULL PRIMARY KEY, Profile CHAR(36) NOT NULL, Name VARCHAR(255) NOT NULL, ValueString TEXT NULL, ValueBinary BLOB NULL)");
+            // A user's saved layouts (Dramevan.Web.Auth.AccountProfile).
+            Sql("CREATE TABLE IF NOT EXISTS Layouts (UserName TEXT, Name TEXT, Value TEXT, PRIMARY KEY (UserName, Name))");
             // The roles the site checks; users are given one of them when they are made.
             Sql("INSERT OR IGNORE INTO Roles (Rolename, ApplicationName) VALUES ('Administrator', '/'), ('Instructor', '/'), ('User', '/')");
         }

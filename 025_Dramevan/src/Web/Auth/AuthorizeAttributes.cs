@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using System.Configuration;
 using System.Data.SQLite;
 using System.Web.Routing;
 using Dramevan.Web.Helpers;
@@ -59,7 +58,7 @@ namespace Dramevan.Web.Auth
     public class AuthorizeLicenseAttribute : LicenseFilterAttribute { }
 
     /// <summary>
-    /// A user's saved layouts, kept in a table of the site's database (Mono's SQLite profile provider locks
+    /// A user's saved layouts, kept in the Layouts table of the site's database (Mono's SQLite profile provider locks
     /// itself out when it saves: it updates the user's activity on a second connection inside its own write).
     /// </summary>
     public class AccountProfile
@@ -106,9 +105,8 @@ namespace Dramevan.Web.Auth
 
         private static SQLiteConnection Open()
         {
-            var connection = new SQLiteConnection(ConfigurationManager.ConnectionStrings["DramevanContext"].ConnectionString);
+            var connection = new SQLiteConnection(Dramevan.Repositories.DramevanContext.ConnectionString(Dramevan.Repositories.DramevanContext.ConnectionName));
             connection.Open();
-            new SQLiteCommand("CREATE TABLE IF NOT EXISTS Layouts (UserName TEXT, Name TEXT, Value TEXT, PRIMARY KEY (UserName, Name))", connection).ExecuteNonQuery();
             return connection;
         }
     }
