@@ -149,12 +149,10 @@ public partial class HostTests
         SessionWithRecordings(out var recording);
         var frames = new List<Tuple<int, byte[]>>();
         using (var feed = Send("GET", "Feed/Playback/PlaybackSource.ashx?action=request_data&file=" + recording + "&pages=1,2&size=524288&session=7"))
-        using (var body = new MemoryStream())
         {
-            feed.GetResponseStream().CopyTo(body);
-            var bytes = body.ToArray();
-            for (int at = 0; at < bytes.Length; at += 4 + (int)(BitConverter.ToUInt32(bytes, at) & 0xFFFFFF))
-                frames.Add(Tuple.Create((int)bytes[at + 3], bytes.Skip(at + 4).Take((int)(BitConverter.ToUInt32(bytes, at) & 0xFFFFFF)).ToArray()));
+            var stream = feed.GetResponseStream();
+            do frames.Add(Frame(stream)); while (frames.Last().Item1 != 3);
+            Assert.Equal(-1, stream.ReadByte());
         }
         // The data page (2) behind its page header, then no more data (4) and the end of the stream (3).
         Assert.Equal(new[] { 2, 4, 3 }, frames.Select(f => f.Item1));
@@ -169,10 +167,11 @@ public partial class HostTests
         NewSession();
         using (var feed = Send("GET", "Feed/LiveSource.ashx?source=rtsp%3A%2F%2Fcam&cameraid=42&action=start&id=" + Guid.NewGuid()))
         {
-            var bytes = new MemoryStream();
-            feed.GetResponseStream().CopyTo(bytes);
-            Assert.Equal(5, bytes.ToArray()[3]); // ReportErrorMessage
-            Assert.Equal("The device was not found.", Encoding.UTF8.GetString(bytes.ToArray(), 4, bytes.ToArray().Length - 4));
+            var stream = feed.GetResponseStream();
+            var frame = Frame(stream);
+            Assert.Equal(5, frame.Item1); // ReportErrorMessage
+            Assert.Equal("The device was not found.", Encoding.UTF8.GetString(frame.Item2));
+            Assert.Equal(-1, stream.ReadByte());
         }
     }
 
