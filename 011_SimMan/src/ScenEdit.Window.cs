@@ -184,13 +184,29 @@ namespace SimMan
             }
         }
 
+        /// <summary>The diagram as a unified scenario, converted as the batch conversion (convertMode=UNIFIED autoConvert=true) converts it.</summary>
+        public string ExportUnifiedFormat()
+        {
+            bool convertMode = ConvertToUnifiedFormat, autoConvert = AutoConvert;
+            ConvertToUnifiedFormat = AutoConvert = true;
+            try
+            {
+                return CreateUnifiedFormatFromDiagram();
+            }
+            finally
+            {
+                ConvertToUnifiedFormat = convertMode;
+                AutoConvert = autoConvert;
+            }
+        }
+
         private void exportButton_Click(object sender, EventArgs e)
         {
             using (var dialog = new SaveFileDialog { Filter = "Unified scenario (*.scx)|*.scx" })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
-                    Program.Pack(CreateUnifiedFormatFromDiagram(), dialog.FileName);
+                    Program.Pack(ExportUnifiedFormat(), dialog.FileName);
                     DisplayStatus(Params.resTranslate("Exported") + " " + dialog.FileName);
                 }
             }

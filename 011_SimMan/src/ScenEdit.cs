@@ -680,13 +680,14 @@ namespace SimMan
                 fic = (BaseFrameIconComponent)panel2.Controls[i];
                 fr = fic.getFrameNumber();
                 frameArray[i] = fr;
-                // Numeric IDs follow the control order, taken before any sorting or renaming. A
-                // duplicate nativeID makes Dictionary.Add throw.
-                native2numericExecIDs.Add(fic.nativeID, (uint)(i));
             }
 
             //sorting
             sortTheArray(frameArray);
+            // Numeric IDs follow the frame numbers (Frame_0 is 0, the start element), whatever the
+            // order of the controls. A duplicate nativeID makes Dictionary.Add throw.
+            foreach (BaseFrameIconComponent f in panel2.Controls)
+                native2numericExecIDs.Add(f.nativeID, (uint)Array.IndexOf(frameArray, f.getFrameNumber()));
 
             bool firstFrameForHandlerConversion = true;
 

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using SimMan;
 using Xunit;
 using Zalrevel.ScenarioFileLib;
 
@@ -14,21 +15,24 @@ using Zalrevel.ScenarioFileLib;
 // on a legacy scenario package, as a child process.
 public class BatchConversionTests : IDisposable
 {
-    // Three frames: Frame_0 sets the blood pressure and leaves on "CPR started" for Frame_1, which
-    // sets SpO2 and leaves on the scenario's custom event "Wheezing heard" for Frame_2.
+    // Three frames: Frame_0 sets the blood pressure and leaves after 90 s of CPR (the CPR timer)
+    // for Frame_1, which sets SpO2 and the lung and heart sounds and leaves for Frame_2 on the
+    // scenario's custom event "Wheezing heard" or on the drug "Epinephrine".
     internal const string Diagram =
         "# CodeGenVersion: 5.0\n" +
         "#BeginSavedDiagram\n#FrameIconComponents\n" +
         "#FrameIconComponent\tFrame_0\t20\t20\nTitle\tStart\nSize\t160\t86\n" +
         "Action\tBPAction\tBP 120/80\t\t120;80;-;-;-;\n" +
-        "Output\t1\tCPREvent\tB\t\tCPR started\t\t\n#EndFrame\n" +
+        "Output\t1\tCPREvent\tA90\t\tCPR 90 s\t\t\n#EndFrame\n" +
         "#FrameIconComponent\tFrame_1\t240\t20\nTitle\tCPR\nSize\t160\t86\n" +
         "Action\tVitalSignsAction\tSpO2 92\t\t92;\n" +
-        "Output\t1\tText\t\t\tWheezing heard\t\t\n#EndFrame\n" +
+        "Action\tSoundAction\tSounds\t\t7;4;3;0;-;-;-;-\n" +
+        "Output\t1\tText\t\t\tWheezing heard\t\t\n" +
+        "Output\t2\tText\t\t\tEpinephrine\t\t\n#EndFrame\n" +
         "#FrameIconComponent\tFrame_2\t460\t20\nTitle\tEnd\nSize\t160\t68\n#EndFrame\n" +
         "#EndFrameIconComponents\n" +
         "#CustomEvents\n#Wheezing heard\n#EndCustomEvents\n" +
-        "#Connections\nFrame_0\tFrame_1\t1\tLine\nFrame_1\tFrame_2\t1\tLine\n#EndConnections\n" +
+        "#Connections\nFrame_0\tFrame_1\t1\tLine\nFrame_1\tFrame_2\t1\tLine\nFrame_1\tFrame_2\t2\tLine\n#EndConnections\n" +
         "#EndSavedDiagram\n";
 
     private readonly string folder = Path.Combine(Path.GetTempPath(), "ScenarioEditorTests" + Guid.NewGuid().ToString("N"));
@@ -77,16 +81,31 @@ public class BatchConversionTests : IDisposable
                 scenario.FromXmlStream(xml);
         }
         Assert.False(File.Exists(file + ".errlog"));
-        var frames = scenario.EventViews.EventViewCol[0].Frames.ExecutionElementCol.ToDictionary(frame => frame.StorageId);
-        Assert.Equal(new uint[] { 1, 2, 3 }, frames.Keys.OrderBy(id => id));
-        Func<uint, string, string> value = (frame, id) => frames[frame].EntryResponse.Responses.SingleValueResponses.SingleValueResponseCol.Single(r => r.Id == id).NewValue;
-        Assert.Equal("120", value(1, Enumerations.AllResponsesEnumToString(Enumerations.AllResponsesEnum.FSYSTP)));
-        Assert.Equal("92", value(2, Enumerations.AllResponsesEnumToString(Enumerations.AllResponsesEnum.SpO2)));
-        // The connections are the frames' exits, on the events of their outputs.
-        ExitType exit = frames[2].ExitCol.Single();
-        Assert.Equal(3u, exit.TargetStorageId);
-        Assert.Equal("Zalrevel.Event.Wheezing heard", exit.Conditions.ConditionCol.Single().EventCondition.EventId);
+        AssertConverted(scenario);
+    }
+
+    /// <summary>The unified form of Diagram, as the batch conversion and the window's export write it.</summary>
+    internal static void AssertConverted(ScenarioFile scenario)
+    {
+        EventViewType view = scenario.EventViews.EventViewCol[0];
+        // Frames 1-3, and the frame that starts the CPR timer, each with an id of its own.
+        var frames = view.Frames.ExecutionElementCol.ToDictionary(frame => frame.StorageId);
+        Assert.Equal(4, frames.Count);
+        Assert.Equal(new uint[] { 1, 2, 3 }, frames.Keys.OrderBy(id => id).Take(3));
+        Assert.Equal(Unified.CPR_TIMER, frames.Values.Last().EntryResponse.Responses.TimerVariableResponses.SingleValueResponseCol.Single().Id);
+        Func<uint, Enumerations.AllResponsesEnum, string> value = (frame, id) => frames[frame].EntryResponse.Responses.SingleValueResponses.SingleValueResponseCol.Single(r => r.Id == Unified.toUnifiedResponseId(id)).NewValue;
+        Assert.Equal("120", value(1, Enumerations.AllResponsesEnum.FSYSTP));
+        Assert.Equal("92", value(2, Enumerations.AllResponsesEnum.SpO2));
+        Assert.Equal("PleuralRub", value(2, Enumerations.AllResponsesEnum.AuscultationAction_LeftChestResult));
+        Assert.Equal("DiastolicMurmur", value(2, Enumerations.AllResponsesEnum.AuscultationAction_HeartResult));
+        // The connections are the frames' exits, on the events of their outputs: each names the
+        // event as the event view offers it.
         Assert.Equal(2u, frames[1].ExitCol.Single().TargetStorageId);
+        Assert.Equal(90u, frames[1].ExitCol.Single().Conditions.ConditionCol.Single().TimeoutCondition.Seconds);
+        Assert.All(frames[2].ExitCol, exit => Assert.Equal(3u, exit.TargetStorageId));
+        string[] events = frames[2].ExitCol.Select(exit => exit.Conditions.ConditionCol.Single().EventCondition.EventId).ToArray();
+        Assert.Equal(new[] { "Zalrevel.Event.Custom.Wheezing heard", "Zalrevel.Drug.EPINEPHRINE" }, events);
+        Assert.Contains(view.Categories.CategoryCol.SelectMany(c => c.ViewItemsCol).SelectMany(items => items.ViewItemCol), item => item.ChoiceSelectedElement == "DrugEvent" && item.DrugEvent.Id == events[1]);
     }
 
     [Fact]

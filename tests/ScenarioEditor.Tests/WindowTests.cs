@@ -43,7 +43,7 @@ public class WindowTests : IDisposable
     private static ScenarioFile Export()
     {
         var scenario = new ScenarioFile();
-        scenario.FromXml(Editor.CreateUnifiedFormatFromDiagram());
+        scenario.FromXml(Editor.ExportUnifiedFormat());
         return scenario;
     }
 
@@ -56,9 +56,17 @@ public class WindowTests : IDisposable
     public void AnOpenedScenarioShowsItsFramesConnectionsAndName()
     {
         Assert.Equal(3, Editor.panel2.Controls.Count);
-        Assert.Equal(2, Editor.theConnections.Count);
+        Assert.Equal(3, Editor.theConnections.Count);
         Assert.Equal("CPR", Frame(1).GetDisplayTitle());
         Assert.Equal(Path.GetFileName(file), Editor.Controls.Find("scenarioNameLabel", true).Single().Text);
+    }
+
+    [Fact]
+    public void TheExportWritesWhatTheBatchConversionWritesAlsoAfterANewFrame()
+    {
+        Editor.addNewFrame();
+
+        BatchConversionTests.AssertConverted(Export());
     }
 
     [Fact]

@@ -146,7 +146,7 @@ namespace SimMan
         public static AnyConditionType getConditionFromTag(string tag, bool stopped, out IConditionType condition)
         {
             EventConditionType eventCondition = new EventConditionType();
-            eventCondition.EventId = getEventIdFromTag(tag, stopped);
+            eventCondition.EventId = getViewEventId(tag, stopped);
             AnyConditionType anyCondition = new AnyConditionType();
             anyCondition.EventCondition = eventCondition;
             condition = eventCondition;
@@ -181,8 +181,8 @@ namespace SimMan
         }
 
         /// <summary>
-        /// Adds the frame (storage id frameCount, after the diagram's frames) whose entry responses
-        /// start the scenario's timers; none when there are no timers.
+        /// Adds the frame (storage id frameCount + 1, after the diagram's frames 1..frameCount) whose
+        /// entry responses start the scenario's timers; none when there are no timers.
         /// </summary>
         public static void createAutomaticResponsesFrame(EventViewType eventView, uint frameCount)
         {
@@ -203,7 +203,7 @@ namespace SimMan
             if (entry.Responses == null)
                 return;
             ExecutionElementType frame = new ExecutionElementType();
-            frame.StorageId = frameCount;
+            frame.StorageId = frameCount + 1;
             frame.EntryResponse = entry;
             eventView.Frames.ExecutionElementCol.Add(frame);
         }
@@ -296,6 +296,26 @@ namespace SimMan
             return CprTags.ContainsValue(name) || Array.IndexOf(ABCActionEvent.Events, name) >= 0 || Array.IndexOf(MiscActionEvent.Events, name) >= 0;
         }
 
+        /// <summary>
+        /// The id under which the event view offers the tag's event: the unified event's; the drug's,
+        /// when the view holds the tag as a drug; else the scenario's own event.
+        /// </summary>
+        public static string getViewEventId(string tag, bool stopped)
+        {
+            string id = getEventIdFromTag(tag, stopped);
+            if (ConvertEvent(id))
+                return id;
+            string drugId = getDrugEventId(tag);
+            if (viewItems.Exists(item => item.Value.ChoiceSelectedElement == "DrugEvent" && item.Value.DrugEvent.Id == drugId))
+                return drugId;
+            return getCustomEventId(tag);
+        }
+
+        public static string getDrugEventId(string tag)
+        {
+            return DRUG_PREFIX + tag.Trim().ToUpperInvariant().Replace(' ', '_');
+        }
+
         public static string getCustomEventId(string tag)
         {
             return CUSTOM_EVENT_PREFIX + tag;
@@ -334,7 +354,7 @@ namespace SimMan
         /// <summary>Adds the drug with the route to the category; a second route joins the drug's item.</summary>
         public static void AddDrugEvent(string tag, string category, string route)
         {
-            string id = DRUG_PREFIX + tag.Trim().ToUpperInvariant().Replace(' ', '_');
+            string id = getDrugEventId(tag);
             DrugEventType drug = null;
             foreach (KeyValuePair<string, AnyViewItemType> item in viewItems)
             {
@@ -363,11 +383,8 @@ namespace SimMan
         /// <summary>Adds the event of a classic menu item: its unified event, or else a custom one.</summary>
         public static void AddClassicEvent(string name, string category)
         {
-            string id = getEventIdFromTag(name, false);
-            if (ConvertEvent(id))
-                AddCustomEvent(id, name, category, true, false);
-            else
-                AddCustomEvent(getCustomEventId(name), name, category, false, false);
+            string id = getViewEventId(name, false);
+            AddCustomEvent(id, name, category, ConvertEvent(id), false);
         }
 
         #endregion

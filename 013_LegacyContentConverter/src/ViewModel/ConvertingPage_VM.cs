@@ -559,9 +559,8 @@ namespace LegacyContentConverter.ViewModel
             string scenarioFileMsg = string.Format("openfile=\"{0}\\{1}\"", task.scenarioPath, task.scenarioFile);
             string handlerFileMsg = string.Format("OpenFileAbsPath=\"{0}\\{1}\"", task.scenarioPath, task.scenarioFile);
 
-            // Marked converted before launch so the later error-log check still processes this
-            // task.
-            task.location.IsConverted = true;
+            // Not converted until the later error-log check has read this task's result.
+            task.location.IsConverted = false;
 
             ProcessStartInfo convertStart = new ProcessStartInfo();
 
