@@ -1,4 +1,6 @@
 using System.Windows.Forms;
+using ElteNoWPF.EventViews;
+using ZalrevelUtil;
 using Timer = System.Windows.Forms.Timer;
 namespace InstructorApplication
 {
@@ -54,6 +56,34 @@ namespace InstructorApplication
         public void SetPresetComment(string presetComment)
         {
             commentControl1.SetPresetComment(presetComment);
+        }
+
+        /// <summary>
+        /// The console's "Add comment": shows the dialog, made anew when there is none or the last
+        /// one was closed (a closed modeless form is disposed). Returns the dialog shown.
+        /// </summary>
+        public static AddCommentDialog Open(AddCommentDialog addCommentDialog, Form parentForm, string presetMessage)
+        {
+            if (addCommentDialog == null || addCommentDialog.IsDisposed)
+            {
+                addCommentDialog = new AddCommentDialog();
+                addCommentDialog.Owner = parentForm;
+            }
+            if (presetMessage != null)
+            {
+                addCommentDialog.SetPresetComment(presetMessage);
+            }
+
+            ShowHelper.ShowCenterOwnerFirstTime(addCommentDialog);
+            addCommentDialog.BringToFront();
+            addCommentDialog.FocusTextBox();
+            addCommentDialog.FormClosed += (s, e) => {
+                if (presetMessage != null)
+                {
+                    Messenger.Publish(EventSearchEnum.WarningOfEventNotSet);
+                }
+            };
+            return addCommentDialog;
         }
     }
 }

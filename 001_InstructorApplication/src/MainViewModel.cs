@@ -2559,25 +2559,7 @@ namespace InstructorApplication
 
         private void AddComment(string presetMessage)
         {
-            if (addCommentDialog == null)
-            {
-                addCommentDialog = new AddCommentDialog();
-                addCommentDialog.Owner = parentForm;
-            }
-            if (presetMessage != null)
-            {
-                addCommentDialog.SetPresetComment(presetMessage);
-            }
-
-            ShowHelper.ShowCenterOwnerFirstTime(addCommentDialog);
-            addCommentDialog.BringToFront();
-            addCommentDialog.FocusTextBox();
-            addCommentDialog.FormClosed += (s, e) => {
-                if (presetMessage != null)
-                {
-                    Messenger.Publish(EventSearchEnum.WarningOfEventNotSet);
-                }
-            };
+            addCommentDialog = AddCommentDialog.Open(addCommentDialog, parentForm, presetMessage);
         }
 
         // Handles the add comment messages from the WPF EventListView

@@ -121,6 +121,23 @@ public class DialogAndEventTests : IDisposable
     }
 
     [Fact]
+    public void EveryAddCommentOpensTheDialogAndSendsItsComment()
+    {
+        // As the console does it: the dialog it keeps is shown again, closed by each post.
+        using (var owner = new Form())
+        {
+            AddCommentDialog dialog = null;
+            foreach (string text in new[] { "Late intubation", "Second attempt" })
+            {
+                dialog = AddCommentDialog.Open(dialog, owner, text);
+                Assert.True(dialog.Visible);
+                dialog.Controls.OfType<CommentControl>().Single().Post();
+                Assert.Equal("@comment=NOTSET|" + text, fromClient.ReadLine());
+            }
+        }
+    }
+
+    [Fact]
     public void AMessageDialogAnswersTheRememberedButtonUntilTheChoicesAreCleared()
     {
         DisableableMessage.SaveButton("quitendsession", 2);
