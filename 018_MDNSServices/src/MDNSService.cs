@@ -16,7 +16,7 @@ namespace MDNSServices
     /// </summary>
     public interface IMDNSService
     {
-        /// <summary>The instances found so far, by full name; filled while browsing.</summary>
+        /// <summary>The instances resolved so far (host and port known), by full name; filled while browsing.</summary>
         Dictionary<string, MDNSServiceItem> ServiceList { get; }
         void Disconnect();
         event Action<string> LogEvent;
@@ -50,6 +50,8 @@ namespace MDNSServices
         private readonly System.Timers.Timer roundTimer = new System.Timers.Timer(RoundMilliseconds);
 
         public Dictionary<string, MDNSServiceItem> ServiceList { get; } = new Dictionary<string, MDNSServiceItem>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Instances whose PTR came and whose SRV has not: listed, and announced, once it comes.</summary>
+        private readonly Dictionary<string, MDNSServiceItem> unresolved = new Dictionary<string, MDNSServiceItem>(StringComparer.OrdinalIgnoreCase);
         public event Action<string> LogEvent;
         public event AddedService AddedService;
         public event ChangedService ChangedService;
@@ -86,7 +88,7 @@ namespace MDNSServices
                     mdns.SendQuery(type, type: DnsType.PTR);
                 }
                 List<MDNSServiceItem> items;
-                lock (ServiceList) items = ServiceList.Values.ToList();
+                lock (ServiceList) items = ServiceList.Values.Concat(unresolved.Values).ToList();
                 QueryMissing(items);
             }
             catch (Exception e)
@@ -116,7 +118,7 @@ namespace MDNSServices
         private void OnAnswer(object sender, MessageEventArgs e)
         {
             List<ResourceRecord> records = e.Message.Answers.Concat(e.Message.AdditionalRecords).ToList();
-            List<MDNSServiceItem> added = new List<MDNSServiceItem>(), changed = new List<MDNSServiceItem>();
+            List<MDNSServiceItem> heard = new List<MDNSServiceItem>(), added = new List<MDNSServiceItem>(), changed = new List<MDNSServiceItem>();
             List<string> removed = new List<string>();
             lock (ServiceList)
             {
@@ -125,20 +127,27 @@ namespace MDNSServices
                     string name = ptr.DomainName.ToString();
                     if (ptr.TTL == TimeSpan.Zero)
                     {
+                        unresolved.Remove(name);
                         if (ServiceList.Remove(name)) removed.Add(name);
                     }
-                    else if (!ServiceList.ContainsKey(name))
+                    else if (!ServiceList.ContainsKey(name) && !unresolved.ContainsKey(name))
                     {
                         MDNSServiceItem item = new MDNSServiceItem { FullName = name };
-                        ServiceList.Add(name, item);
-                        added.Add(item);
+                        unresolved.Add(name, item);
+                        heard.Add(item);
                     }
                 }
                 MDNSServiceItem found;
                 foreach (SRVRecord srv in records.OfType<SRVRecord>())
                 {
-                    string host = srv.Target.ToString();
-                    if (ServiceList.TryGetValue(srv.Name.ToString(), out found) && (found.HostName != host || found.Port != srv.Port))
+                    string host = srv.Target.ToString(), name = srv.Name.ToString();
+                    if (unresolved.TryGetValue(name, out found))
+                    {
+                        unresolved.Remove(name);
+                        ServiceList.Add(name, found);
+                        added.Add(found);
+                    }
+                    if (ServiceList.TryGetValue(name, out found) && (found.HostName != host || found.Port != srv.Port))
                     {
                         found.HostName = host;
                         found.Port = srv.Port;
@@ -147,10 +156,11 @@ namespace MDNSServices
                 }
                 foreach (TXTRecord txt in records.OfType<TXTRecord>())
                 {
-                    if (ServiceList.TryGetValue(txt.Name.ToString(), out found) && !found.TxtArray.SequenceEqual(txt.Strings))
+                    string name = txt.Name.ToString();
+                    if ((ServiceList.TryGetValue(name, out found) || unresolved.TryGetValue(name, out found)) && !found.TxtArray.SequenceEqual(txt.Strings))
                     {
                         found.TxtArray = new List<string>(txt.Strings);
-                        changed.Add(found);
+                        if (found.HostName != null) changed.Add(found);
                     }
                 }
                 foreach (AddressRecord a in records.OfType<AddressRecord>())
@@ -167,7 +177,7 @@ namespace MDNSServices
                 Log("Added " + item.FullName);
                 AddedService?.Invoke(this, new MDNSServiceArgs(item));
             }
-            foreach (MDNSServiceItem item in changed.Distinct())
+            foreach (MDNSServiceItem item in changed.Except(added))
             {
                 Log("Changed " + item);
                 ChangedService?.Invoke(this, new MDNSServiceArgs(item));
@@ -177,7 +187,7 @@ namespace MDNSServices
                 Log("Removed " + name);
                 RemovedService?.Invoke(this, name);
             }
-            QueryMissing(added.Concat(changed).Distinct().ToList());
+            QueryMissing(heard.Concat(added).Concat(changed).Distinct().ToList());
         }
 
         /// <summary>

@@ -81,6 +81,48 @@ public class MDNSServiceTests
     }
 
     [Fact]
+    public void AnInstanceIsListedAndAnnouncedOnlyOnceResolved()
+    {
+        // "Half" answers its PTR only, never its SRV; "Whole" is advertised in full.
+        var type = new DomainName("_simhalf._tcp.local");
+        var half = new DomainName("Half._simhalf._tcp.local");
+        var askedForHalf = new ManualResetEventSlim();
+        var responder = new MulticastService();
+        responder.QueryReceived += (s, e) =>
+        {
+            foreach (Question q in e.Message.Questions)
+            {
+                if (q.Name.Equals(type) && q.Type == DnsType.PTR)
+                {
+                    Message answer = e.Message.CreateResponse();
+                    answer.Answers.Add(new PTRRecord { Name = type, DomainName = half });
+                    responder.SendAnswer(answer, false);
+                }
+                else if (q.Name.Equals(half) && q.Type == DnsType.SRV)
+                    askedForHalf.Set();
+            }
+        };
+        responder.Start();
+        var service = Browse("_simhalf._tcp", new ServiceProfile("Whole", "_simhalf._tcp", 7000), out ServiceDiscovery advertiser);
+        var announced = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        service.AddedService += (s, a) => announced.Enqueue(a.Item.FullName);
+        try
+        {
+            // The browser asks for Half's SRV once it has heard Half's PTR.
+            Assert.True(askedForHalf.Wait(10000));
+            Assert.True(WaitFor(() => service.ServiceList.ContainsKey("Whole._simhalf._tcp.local")));
+            Assert.Equal(new[] { "Whole._simhalf._tcp.local" }, service.ServiceList.Keys);
+            Assert.DoesNotContain(half.ToString(), announced);
+        }
+        finally
+        {
+            service.Disconnect();
+            advertiser.Mdns.Stop();
+            responder.Stop();
+        }
+    }
+
+    [Fact]
     public void ItemsAreEqualByFullName()
     {
         var a = new MDNSServiceItem { FullName = "PatientMonitor1._http._tcp.local", HostName = "a.local" };
