@@ -9,13 +9,12 @@ using Zalrevel.Startup;
 public class WizardTests
 {
     [Fact]
-    public void FlowIsTheHostedNetworkThenTheEnd()
+    public void FlowIsTheHostedNetworkStepItsLast()
     {
         var back = new Stack<WizardStep>();
         WizardStep step = StateMachine.GetNextStep(null, back);
         Assert.IsType<HostedNetworkViewModel>(step);
-
-        step = StateMachine.GetNextStep(step, back);
+        // Its Next closes the window: the step never says it is ready for another.
         Assert.True(step.IsFinal);
         Assert.Null(StateMachine.GetNextStep(step, back));
 

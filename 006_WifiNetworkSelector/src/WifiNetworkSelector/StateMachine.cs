@@ -5,17 +5,15 @@ using Zalrevel.Startup;
 namespace WifiNetworkSelector
 {
     /// <summary>
-    /// The wizard's flow: the hosted network step, then the end. A final step closes the window,
-    /// so after it the flow ends (null).
+    /// The wizard's flow: the hosted network step, its last (its Next closes the window), so after
+    /// it the flow ends (null).
     /// </summary>
     internal static class StateMachine
     {
         public static WizardStep GetNextStep(WizardStep current, Stack<WizardStep> back)
         {
             if (current == null)
-                return new HostedNetworkViewModel { Title = "Hosted network" };
-            if (current is HostedNetworkViewModel)
-                return new MessageStep { Title = "Done", Text = "The hosted network settings are saved." };
+                return new HostedNetworkViewModel { Title = "Hosted network", IsFinal = true };
             return null;
         }
 
