@@ -1,7 +1,8 @@
 // Stand-in for VirtualRouter.Wlan, the wrapper of the Windows hosted network (the WlanHostedNetwork
 // calls of wlanapi.dll), which does not exist here. This machine has no hosted network: its state
 // is unavailable and it cannot be started. The SSID, peer count and key that the programs set are
-// kept, as Windows keeps them, in a file in the user's application data.
+// kept, as Windows keeps them, in a file in the user's application data; like Windows, it refuses a
+// key (a passphrase) outside 8 to 63 characters.
 using System;
 using System.IO;
 using VirtualRouter.Wlan.WinAPI;
@@ -57,6 +58,8 @@ namespace VirtualRouter.Wlan
 
         public void SetSecondaryKey(string key)
         {
+            if (key == null || key.Length < 8 || key.Length > 63)
+                throw new System.ComponentModel.Win32Exception(87, "The hosted network's key must have 8 to 63 characters.");
             string[] kept = Read();
             kept[2] = key;
             Write(kept);
