@@ -52,7 +52,7 @@ namespace Dramevan.Web.Controllers
 
             if (string.IsNullOrEmpty(serverSettings.WorkingDirectory))
             {
-                serverSettings.WorkingDirectory = ConfigurationManager.AppSettings["pathToSaveFiles"];
+                serverSettings.WorkingDirectory = SiteConfiguration.FactoryWorkingDirectory;
             }
 
             if(string.IsNullOrEmpty(serverSettings.ServerName))
@@ -82,7 +82,7 @@ namespace Dramevan.Web.Controllers
             if (config == null || string.IsNullOrEmpty(config.WorkingDirectory))
             {
                 
-                serverSettings.WorkingDirectory = ConfigurationManager.AppSettings["pathToSaveFiles"];
+                serverSettings.WorkingDirectory = SiteConfiguration.FactoryWorkingDirectory;
             }
 
             if (_sessionManager.IsRecording)

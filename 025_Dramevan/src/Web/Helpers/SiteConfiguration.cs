@@ -14,12 +14,18 @@ namespace Dramevan.Web.Helpers
 {
     public static class SiteConfiguration
     {
+        /// <summary>The working folder of the app setting pathToSaveFiles; a relative one is taken from the site's folder.</summary>
+        public static string FactoryWorkingDirectory
+        {
+            get { return Path.Combine(System.Web.HttpRuntime.AppDomainAppPath, ConfigurationManager.AppSettings["pathToSaveFiles"]); }
+        }
+
         public static string WorkingDirectory(IUnitOfWork unitOfWork)
         {
            
             // Start from the configured app setting; the stored server config may override it
             // below, and it is also the fallback when the stored path cannot be created.
-            string workingDirectory = ConfigurationManager.AppSettings["pathToSaveFiles"];
+            string workingDirectory = FactoryWorkingDirectory;
 
             var dbMigrator = new DbMigrator(new Dramevan.Repositories.Migrations.Configuration());
 
@@ -52,7 +58,7 @@ namespace Dramevan.Web.Helpers
             // propagates instead of falling back.
             if (!Directory.Exists(workingDirectory))
             {
-                workingDirectory = ConfigurationManager.AppSettings["pathToSaveFiles"];
+                workingDirectory = FactoryWorkingDirectory;
                 CreateWorkingDirectory(workingDirectory);
             }
 
