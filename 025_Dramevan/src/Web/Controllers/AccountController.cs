@@ -314,6 +314,9 @@ namespace Dramevan.Web.Controllers
         [HttpPost]
         public JsonResult DeleteUser(string username)
         {
+            // The role provider keeps a deleted user's roles unless they are taken away first.
+            var roles = Roles.GetRolesForUser(username);
+            if (roles.Length > 0) Roles.RemoveUserFromRoles(username, roles);
             Membership.DeleteUser(username);
 
             return Json("");
