@@ -109,7 +109,8 @@ namespace Dramevan.Web.Helpers.DramevanFileParser
                     {
                         // A recording that already exists in the database is reused rather than
                         // inserted again, but it is still added to this simulation.
-                        Recording recording = this._unitOfWork.Recordings.SingleOrDefault(x => x.Id == Guid.Parse(fileXml.Attribute("Id").Value));
+                        var id = Guid.Parse(fileXml.Attribute("Id").Value);
+                        Recording recording = this._unitOfWork.Recordings.SingleOrDefault(x => x.Id == id);
                         if (recording == null)
                         {
                             // Start and End are Windows file times, i.e. 100-nanosecond ticks
