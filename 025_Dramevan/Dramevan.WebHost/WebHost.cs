@@ -50,14 +50,15 @@ namespace Dramevan.WebHost
             }
         }
 
-        /// <summary>"/X/rest?q" becomes "/X.svc/rest?q" when the site has X.svc.</summary>
+        /// <summary>"/X/rest?q" becomes "/X.svc/rest?q" when the site has X.svc (X in any case, as the routes it replaces matched).</summary>
         public static string MapService(string site, Uri url)
         {
             var path = url.AbsolutePath;
             var end = path.IndexOf('/', 1);
             var first = end < 0 ? path.Substring(1) : path.Substring(1, end - 1);
-            if (first.Length > 0 && first.IndexOf('.') < 0 && File.Exists(Path.Combine(site, first + ".svc")))
-                path = "/" + first + ".svc" + (end < 0 ? "" : path.Substring(end));
+            var service = first.Length > 0 && first.IndexOf('.') < 0 ? Directory.GetFiles(site, "*.svc").Select(Path.GetFileName).FirstOrDefault(f => string.Equals(f, first + ".svc", StringComparison.OrdinalIgnoreCase)) : null;
+            if (service != null)
+                path = "/" + service + (end < 0 ? "" : path.Substring(end));
             return path + url.Query;
         }
     }
@@ -207,9 +208,9 @@ namespace Dramevan.WebHost
             _path = q < 0 ? url : url.Substring(0, q);
             _query = q < 0 ? "" : url.Substring(q + 1);
             _headers = exchange.Headers;
-            // Mono's WCF ends the process on a request body without a content type.
-            if (GetUnknownRequestHeader("Content-Type") == null && exchange.Verb != "GET" && exchange.Verb != "HEAD")
-                _headers = _headers.Concat(new[] { new[] { "Content-Type", "application/octet-stream" } }).ToArray();
+            // Mono's WCF ends the process on a request body without a content type, and on an empty one of XML or JSON.
+            if ((GetUnknownRequestHeader("Content-Type") == null || GetUnknownRequestHeader("Content-Length") == "0") && exchange.Verb != "GET" && exchange.Verb != "HEAD")
+                _headers = _headers.Where(h => !string.Equals(h[0], "Content-Type", StringComparison.OrdinalIgnoreCase)).Concat(new[] { new[] { "Content-Type", "application/octet-stream" } }).ToArray();
         }
 
         private static string Page(string url)

@@ -121,6 +121,12 @@ public partial class HostTests
         Assert.Contains("\"success\":false", Text("GET", "Account/CanDeleteUser?username=anna"));
         Assert.Contains("\"success\":true", Text("GET", "Account/CanDeleteUser?username=bob"));
         Text("POST", "Account/DeleteUser", "username=bob");
+        // A deleted administrator holds no role: the one left is the last, and the name can be made again.
+        var carl = "UserName=carl&Email=c%40b.c&Password=secret4&ConfirmPassword=secret4&Role=Administrator";
+        Text("POST", "Account/CreateUser/false", carl);
+        Text("POST", "Account/DeleteUser", "username=carl");
+        Assert.Contains("\"success\":false", Text("GET", "Account/CanDeleteUser?username=anna"));
+        Assert.Contains("\"success\":true", Text("POST", "Account/CreateUser/false", carl));
         // A test user is made only for a request to localhost (this one goes to 127.0.0.1).
         Text("GET", "Account/CreateTestUser?username=eve&password=secret3&email=e%40b.c");
         var users = Text("GET", "Account");

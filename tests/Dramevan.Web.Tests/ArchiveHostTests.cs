@@ -84,7 +84,7 @@ public partial class HostTests
         Text("GET", "Simulation/ToggleFavorite/" + kept);
         var old = ClosedSession();
         // A session the recorder opened and never filled stays unactivated.
-        var fragment = Text("POST", "DramevanWebservice/session_create?caller_id=" + Guid.NewGuid() + "&clientTime=0&checkDiskSpace=false&hostname=h&username=u&command=").Split('>')[1].Split('<')[0];
+        var fragment = Text("POST", "DramevanWebservice/session_create?caller_id=" + Guid.NewGuid() + "&clientTime=0&checkDiskSpace=false&hostname=h&username=u&command=").Trim('"');
 
         var unactivated = Text("GET", "Simulation/UnactivatedSimulations");
         Assert.Contains("DeleteUnactivatedSimulation/" + fragment, unactivated);

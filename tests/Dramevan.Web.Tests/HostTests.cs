@@ -80,7 +80,7 @@ public partial class HostTests : IDisposable
         {
             Assert.Equal(HttpStatusCode.OK, session.StatusCode);
             var text = new StreamReader(session.GetResponseStream()).ReadToEnd();
-            var id = Guid.Parse(text.Split('>')[1].Split('<')[0]);
+            var id = Guid.Parse(text.Trim('"'));
             // The debrief viewer's catalog lists the new session's files.
             Assert.Contains("SimulationActivity.xml", Text("GET", "DebriefViewerService/getsimulationactivitycatalog?simulationactivityid=" + id));
             // Exported as .ssx: the download completes as a zip with the session's files.
@@ -115,7 +115,7 @@ public partial class HostTests : IDisposable
     private Guid NewSession()
     {
         Text("POST", "UpdateDatabase/Update");
-        var id = Guid.Parse(Text("POST", "DramevanWebservice/session_create?caller_id=" + Guid.NewGuid() + "&clientTime=0&checkDiskSpace=false&hostname=h&username=u&command=").Split('>')[1].Split('<')[0]);
+        var id = Guid.Parse(Text("POST", "DramevanWebservice/session_create?caller_id=" + Guid.NewGuid() + "&clientTime=0&checkDiskSpace=false&hostname=h&username=u&command=").Trim('"'));
         Text("GET", "DebriefViewerService/getsimulationactivitycatalog?simulationactivityid=" + id); // writes the session's files
         return id;
     }

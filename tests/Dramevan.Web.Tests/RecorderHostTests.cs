@@ -11,7 +11,7 @@ public partial class HostTests
         Text("POST", "UpdateDatabase/Update");
         Text("POST", "Account/CreateUser/true", "UserName=anna&Email=a%40b.c&Password=secret1&ConfirmPassword=secret1&Role=Administrator");
         for (var i = 0; i < 2; i++) Text("POST", "Configuration/UpdateServerSettings", "ServerName=s&Days=30&ProcentFreeSpaceLeftOnDisk=10&WorkingDirectory=" + Uri.EscapeDataString(System.IO.Path.Combine(_site, "App_Data")));
-        return Guid.Parse(Text("POST", "DramevanWebservice/session_create?caller_id=" + Guid.NewGuid() + "&clientTime=0&checkDiskSpace=true&hostname=h&username=u&command=" + command).Split('>')[1].Split('<')[0]);
+        return Guid.Parse(Text("POST", "DramevanWebservice/session_create?caller_id=" + Guid.NewGuid() + "&clientTime=0&checkDiskSpace=true&hostname=h&username=u&command=" + command).Trim('"'));
     }
 
     private string Status() => Text("GET", "DramevanWebservice/getstatus?filter=");
@@ -29,7 +29,7 @@ public partial class HostTests
         Assert.Equal("false", Text("GET", "SimulationManager/IsRecording"));
         using (var start = Send("POST", record + "start&lic=2")) Assert.Equal(HttpStatusCode.OK, start.StatusCode);
         Assert.Equal("true", Text("GET", "SimulationManager/IsRecording"));
-        Assert.Contains("<IsRecording>true</IsRecording>", Status());
+        Assert.Contains("\"IsRecording\":true", Status());
         Assert.Contains("\"ServerStatusHub\",\"M\":\"setRecordingStatus\",\"A\":[true,true,\"h\",\"u\",false,\"" + id + "\"]", Text("POST", "signalr/poll" + hub));
         // A second start, and another session's id, are refused with the service's faults.
         using (var again = Send("POST", record + "start&lic=2")) Assert.Equal(HttpStatusCode.Conflict, again.StatusCode);
@@ -38,7 +38,7 @@ public partial class HostTests
         Assert.Equal("false", Text("GET", "SimulationManager/IsRecording"));
         Text("POST", "DramevanWebservice/session_close?id=" + id);
         Assert.Contains("\"setRecordingStatus\",\"A\":[false,false,\"\",\"\",false,\"" + id + "\"]", Text("POST", "signalr/poll" + hub));
-        Assert.Contains("<IsSimulationRunning>false", Status());
+        Assert.Contains("\"IsSimulationRunning\":false", Status());
     }
 
     [Fact]
@@ -55,17 +55,17 @@ public partial class HostTests
         // The recorder's stop video ends the recording and closes the session it started.
         Assert.Equal("true", Text("POST", "SimViewer/StopVideo"));
         Assert.Equal("false", Text("GET", "SimulationManager/IsRecording"));
-        Assert.Contains("<IsSimulationRunning>false", Status());
+        Assert.Contains("\"IsSimulationRunning\":false", Status());
         RecorderSession("");
         using (var stop = Send("GET", "SimulationManager/StopSession")) Assert.Equal(HttpStatusCode.Found, stop.StatusCode);
-        Assert.Contains("<IsSimulationRunning>false", Status());
+        Assert.Contains("\"IsSimulationRunning\":false", Status());
     }
 
     [Fact]
     public void ARemoteSessionTakesFilesOutlivesStopVideoAndIsReset()
     {
         var id = RecorderSession("remote");
-        using (var about = Send("GET", "DramevanWebservice/about")) Assert.Contains("<SimViewerName>s</SimViewerName>", new System.IO.StreamReader(about.GetResponseStream()).ReadToEnd());
+        using (var about = Send("GET", "DramevanWebservice/about")) Assert.Contains("\"SimViewerName\":\"s\"", new System.IO.StreamReader(about.GetResponseStream()).ReadToEnd());
         using (var alive = Send("POST", "DramevanWebservice/keepalive")) Assert.Equal(HttpStatusCode.OK, alive.StatusCode);
         var put = (HttpWebRequest)WebRequest.Create(_address + "DramevanWebservice/session_add_file?id=" + id + "&file_name=Notes.txt");
         put.Method = "PUT";
@@ -74,9 +74,9 @@ public partial class HostTests
         Assert.Contains("Notes.txt", Text("GET", "DebriefViewerService/getsimulationactivitycatalog?simulationactivityid=" + id));
         // The recorder's stop video leaves a session run by a remote caller alone; the caller's reset closes it.
         Text("POST", "SimViewer/StopVideo");
-        Assert.Contains("<IsSimulationRunning>true", Status());
+        Assert.Contains("\"IsSimulationRunning\":true", Status());
         Text("POST", "DramevanWebservice/session_reset?caller_id=x&hostname=h&username=u");
-        Assert.Contains("<IsSimulationRunning>false", Status());
+        Assert.Contains("\"IsSimulationRunning\":false", Status());
         // A user's layouts are kept per kind.
         var layout = Guid.NewGuid();
         Text("POST", "DramevanWebservice/putSelectedLayout?username=u&id=" + layout + "&type=Viewer");

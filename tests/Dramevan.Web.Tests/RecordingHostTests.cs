@@ -37,7 +37,7 @@ public partial class HostTests
         Thread.Sleep(2000);
         Text("POST", record + "stop&lic=2");
         Text("POST", "DramevanWebservice/session_close?id=" + id);
-        Assert.Contains("<IsSimulationRunning>false", Status());
+        Assert.Contains("\"IsSimulationRunning\":false", Status());
 
         // The session's activity file, which the viewer's catalog lists, names the camera's recording.
         Assert.Contains("SimulationActivity.xml", Text("GET", "DebriefViewerService/getsimulationactivitycatalog?simulationactivityid=" + id));

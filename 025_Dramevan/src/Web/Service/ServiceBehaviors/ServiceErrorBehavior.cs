@@ -53,7 +53,7 @@ namespace Dramevan.Web.Service.ServiceBehaviors
             else if (error is FaultException) return;
             fault = Message.CreateMessage(version, "", body, new System.Runtime.Serialization.Json.DataContractJsonSerializer(body?.GetType() ?? typeof(string)));
             fault.Properties.Add(WebBodyFormatMessageProperty.Name, new WebBodyFormatMessageProperty(WebContentFormat.Json));
-            fault.Properties.Add(HttpResponseMessageProperty.Name, new HttpResponseMessageProperty { StatusCode = status });
+            fault.Properties.Add(HttpResponseMessageProperty.Name, new HttpResponseMessageProperty { StatusCode = status, Headers = { [HttpResponseHeader.ContentType] = "application/json; charset=utf-8" } });
         }
     }
 }
