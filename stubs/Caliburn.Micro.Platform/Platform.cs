@@ -1,6 +1,7 @@
 // Stand-in for Caliburn.Micro's platform part (Caliburn.Micro.Platform), in its 1.x shape as the
-// Silverlight program calls it: the bootstrapper that shows the root view model, the window manager's
-// dialogs, the view locator (view model name -> view name) and the binder's x:Name conventions.
+// Silverlight program calls it: the bootstrapper that shows the root view model, the platform provider
+// (design mode, the UI thread's dispatcher), the window manager's dialogs, the view locator (view model
+// name -> view name) and the binder's x:Name conventions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -134,9 +135,33 @@ namespace Caliburn.Micro
         }
     }
 
-    /// <summary>Closes the window that shows a view model when the view model asks to close.</summary>
+    /// <summary>
+    /// Says whether a designer runs, runs the UI work on the dispatcher of the thread that made it
+    /// (the application's), and closes the window that shows a view model when the view model asks to close.
+    /// </summary>
     public class XamlPlatformProvider : DefaultPlatformProvider
     {
+        private readonly System.Windows.Threading.Dispatcher _dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+
+        /// <summary>A designer sets the default of IsInDesignMode to true; a running program leaves it false.</summary>
+        public override bool InDesignMode => System.ComponentModel.DesignerProperties.GetIsInDesignMode(new DependencyObject());
+
+        public override void BeginOnUIThread(System.Action action) { _dispatcher.BeginInvoke(action); }
+
+        public override void OnUIThread(System.Action action)
+        {
+            if (_dispatcher.CheckAccess()) action();
+            else _dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, action);
+        }
+
+        public override Task OnUIThreadAsync(Func<Task> action)
+        {
+            if (_dispatcher.CheckAccess()) return action();
+            var done = new TaskCompletionSource<Task>();
+            _dispatcher.BeginInvoke((System.Action)(() => { try { done.SetResult(action()); } catch (Exception ex) { done.SetException(ex); } }));
+            return done.Task.Unwrap();
+        }
+
         public override Func<CancellationToken, Task> GetViewCloseAction(object viewModel, ICollection<object> views, bool? dialogResult)
         {
             return ct =>
@@ -159,8 +184,8 @@ namespace Caliburn.Micro
     {
         public Bootstrapper(bool useApplication = true)
         {
-            if (Execute.InDesignMode) return;
             PlatformProvider.Current = new XamlPlatformProvider();
+            if (Execute.InDesignMode) return;
             AssemblySource.Instance.AddRange(SelectAssemblies());
             IoC.GetInstance = GetInstance;
             IoC.GetAllInstances = GetAllInstances;
