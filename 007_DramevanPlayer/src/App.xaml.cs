@@ -98,7 +98,7 @@ namespace DramevanPlayer
         public static string PutEndpoint => Param("putEndpoint");
         public static string GetEndpoint => Param("getEndpoint");
         public static string CatalogEndpoint => Param("catalogEndpoint");
-        public static string RelativeUrlEndpoint => Param("relativeUrlEndpoint", "DramevanWebService");
+        public static string RelativeUrlEndpoint => Param("relativeUrlEndpoint", "DebriefViewerService");
         public static string SimViewBeaconLink => Param("simViewBeaconLink", "http://localhost/simview/beacon");
         public static string TimeFormatDefinition => Param("timeFormat", "HH:mm:ss");
 
@@ -107,10 +107,10 @@ namespace DramevanPlayer
             get { int seconds; return int.TryParse(Param("bufferingTime"), out seconds) ? seconds : 1; }
         }
 
-        /// <summary>Share of the width the log view takes, in percent.</summary>
+        /// <summary>Share of the width the log view takes, as a fraction (0.3: the debrief view's 7:3 split).</summary>
         public static double LogWidthViewPercentage
         {
-            get { double percent; return double.TryParse(Param("logWidthViewPercentage"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out percent) ? percent : 30; }
+            get { double percent; return double.TryParse(Param("logWidthViewPercentage"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out percent) ? percent : 0.3; }
         }
 
         public static bool IsInFullscreenMode => Application.Current != null && Application.Current.Host.Content.IsFullScreen;
