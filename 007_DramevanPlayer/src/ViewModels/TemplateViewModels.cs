@@ -7,7 +7,7 @@ using DramevanPlayer.Messages;
 namespace DramevanPlayer.ViewModels
 {
     /// <summary>
-    /// A camera layout: the camera view models it shows (its view's tile view binds to Cameras), each
+    /// A camera layout: the camera view models it shows (its view shows Cameras[i] in its slot i), each
     /// player stretched as the layout wants, and whether the debrief timeline below it is expanded.
     /// The view is found by name (XTemplateViewModel -> XTemplateView).
     /// </summary>
