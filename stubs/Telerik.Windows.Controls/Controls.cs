@@ -1,6 +1,6 @@
 // Stand-in for the other Telerik pieces the player uses: the grid view (over WPF's DataGrid), the tab
 // control, the tree-walking and container extensions, drag-and-drop (over WPF's DragDrop), the
-// template selector and the chart's scatter series and data point.
+// template selector and the chart's scatter series (points placed by their values) and data point.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -175,9 +175,84 @@ namespace Telerik.Charting
 
 namespace Telerik.Windows.Controls.ChartView
 {
-    /// <summary>A scatter series: its points come from ItemsSource, each marker from the PointTemplateSelector.</summary>
+    /// <summary>
+    /// A scatter series: each item of ItemsSource becomes a ScatterDataPoint whose values are the item's properties that
+    /// XValueBinding and YValueBinding name; its marker is the template the PointTemplateSelector picks for it (else
+    /// PointTemplate), centred on its place in the series' area between the axis ranges (the vertical one upwards).
+    /// A point without both values is not shown.
+    /// </summary>
     public class ScatterPointSeries : ItemsControl
     {
+        public static readonly DependencyProperty HorizontalMinimumProperty = Axis("HorizontalMinimum");
+        public static readonly DependencyProperty HorizontalMaximumProperty = Axis("HorizontalMaximum");
+        public static readonly DependencyProperty VerticalMinimumProperty = Axis("VerticalMinimum");
+        public static readonly DependencyProperty VerticalMaximumProperty = Axis("VerticalMaximum");
+
+        internal Panel Host;
+
+        public ScatterPointSeries()
+        {
+            ItemsPanel = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(ScatterPanel)));
+        }
+
+        private static DependencyProperty Axis(string name)
+        {
+            return DependencyProperty.Register(name, typeof(double), typeof(ScatterPointSeries), new PropertyMetadata(0.0, (d, e) => ((ScatterPointSeries)d).Host?.InvalidateArrange()));
+        }
+
+        public double HorizontalMinimum { get { return (double)GetValue(HorizontalMinimumProperty); } set { SetValue(HorizontalMinimumProperty, value); } }
+        public double HorizontalMaximum { get { return (double)GetValue(HorizontalMaximumProperty); } set { SetValue(HorizontalMaximumProperty, value); } }
+        public double VerticalMinimum { get { return (double)GetValue(VerticalMinimumProperty); } set { SetValue(VerticalMinimumProperty, value); } }
+        public double VerticalMaximum { get { return (double)GetValue(VerticalMaximumProperty); } set { SetValue(VerticalMaximumProperty, value); } }
+        public string XValueBinding { get; set; }
+        public string YValueBinding { get; set; }
+        public DataTemplate PointTemplate { get; set; }
         public System.Windows.Controls.DataTemplateSelector PointTemplateSelector { get; set; }
+
+        protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
+        {
+            base.PrepareContainerForItemOverride(element, item);
+            var point = new Telerik.Charting.ScatterDataPoint { XValue = Value(item, XValueBinding), YValue = Value(item, YValueBinding), DataItem = item };
+            var presenter = (ContentPresenter)element;
+            presenter.Content = point;
+            presenter.ContentTemplate = PointTemplateSelector?.SelectTemplate(point, this) ?? PointTemplate;
+        }
+
+        private static double Value(object item, string property)
+        {
+            var value = property == null ? null : item.GetType().GetProperty(property)?.GetValue(item);
+            return value == null ? double.NaN : Convert.ToDouble(value);
+        }
+
+        /// <summary>Where a point goes in an area of the given size; NaN when it has no place.</summary>
+        internal Point Place(Telerik.Charting.ScatterDataPoint point, Size size)
+        {
+            return new Point((point.XValue - HorizontalMinimum) / (HorizontalMaximum - HorizontalMinimum) * size.Width,
+                (1 - (point.YValue - VerticalMinimum) / (VerticalMaximum - VerticalMinimum)) * size.Height);
+        }
+    }
+
+    /// <summary>The series' items panel: each marker centred on its point's place.</summary>
+    public class ScatterPanel : Panel
+    {
+        protected override Size MeasureOverride(Size availableSize)
+        {
+            foreach (UIElement child in InternalChildren) child.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            return new Size();
+        }
+
+        protected override Size ArrangeOverride(Size finalSize)
+        {
+            var series = ItemsControl.GetItemsOwner(this) as ScatterPointSeries;
+            if (series != null) series.Host = this;
+            foreach (UIElement child in InternalChildren)
+            {
+                var point = (child as ContentPresenter)?.Content as Telerik.Charting.ScatterDataPoint;
+                var at = series != null && point != null ? series.Place(point, finalSize) : new Point(double.NaN, double.NaN);
+                var size = child.DesiredSize;
+                child.Arrange(double.IsNaN(at.X) || double.IsNaN(at.Y) || double.IsInfinity(at.X) || double.IsInfinity(at.Y) ? new Rect() : new Rect(at.X - size.Width / 2, at.Y - size.Height / 2, size.Width, size.Height));
+            }
+            return finalSize;
+        }
     }
 }
