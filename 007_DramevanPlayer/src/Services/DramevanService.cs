@@ -501,7 +501,7 @@ namespace DramevanPlayer.Services
                         actualRequest = (HttpWebRequest)postResult.AsyncState;
                         httpwebresponse = (HttpWebResponse)actualRequest.EndGetResponse(postResult);
 
-                        responseStream = httpwebresponse.GetResponseStream();
+                        responseStream = Buffered(httpwebresponse.GetResponseStream());
 
                         // Does the stream contain the meta-data containing 'CreatedDate'?
                         if (SimulationFileStreamHelper.ContainsMetaData(responseStream))
@@ -563,6 +563,15 @@ namespace DramevanPlayer.Services
             }), webrequest);
         }
 
+        /// <summary>The response read into memory, as the browser buffered it: the stream helpers read it again from its start.</summary>
+        private static Stream Buffered(Stream response)
+        {
+            var buffer = new MemoryStream();
+            response.CopyTo(buffer);
+            buffer.Position = 0;
+            return buffer;
+        }
+
         private void GetSimulationFile(Action<DramevanServiceResult<Stream>> callbackaction, string uriPath)
         {
             var webrequest = (HttpWebRequest)HttpWebRequest.Create(uriPath);
@@ -582,7 +591,7 @@ namespace DramevanPlayer.Services
                     var actualRequest = asyncResult.AsyncState as HttpWebRequest;
                     httpwebresponse = actualRequest.EndGetResponse(asyncResult) as HttpWebResponse;
 
-                    Stream responseStream = httpwebresponse.GetResponseStream();
+                    Stream responseStream = Buffered(httpwebresponse.GetResponseStream());
 
                     // Does the stream contain the meta-data containing 'CreatedDate'?
                     if (SimulationFileStreamHelper.ContainsMetaData(responseStream))
