@@ -121,3 +121,13 @@ public class WaveFormatTests
         Assert.Throws<ArgumentException>(() => format.ValidateWaveFormat());
     }
 }
+
+public class PlayerStartTests
+{
+    [Fact]
+    public void OnceTheBootstrapperInstallsThePlatformTheProgramIsNotInADesigner()
+    {
+        Caliburn.Micro.PlatformProvider.Current = new Caliburn.Micro.XamlPlatformProvider();
+        Assert.False(Caliburn.Micro.Execute.InDesignMode); // in a designer the bootstrapper and AppBootStrapper.Configure stop at once
+    }
+}
