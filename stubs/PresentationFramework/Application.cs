@@ -1,7 +1,8 @@
-// Stand-in for WPF's Application and DesignerProperties of PresentationFramework, which Mono does not
-// have, so that the debrief player's App (an Application) and its platform provider load under Mono in
-// the player's tests: the application of the process with its dispatcher, and the design-mode property
-// that a designer turns on. Windows loads the framework's own assembly instead.
+// Stand-in for WPF's Application, DesignerProperties and ThemeInfoAttribute of PresentationFramework,
+// which Mono does not have, so that the debrief player's App (an Application), its platform provider and
+// its assembly's attributes load under Mono in the player's tests: the application of the process with
+// its dispatcher, the design-mode property that a designer turns on, and where the assembly's theme
+// styles are. Windows loads the framework's own assembly instead.
 using System.Windows;
 using System.Windows.Threading;
 
@@ -12,6 +13,16 @@ namespace System.Windows
         public Application() { Current = this; }
 
         public static Application Current { get; private set; }
+    }
+
+    public enum ResourceDictionaryLocation { None = 0, SourceAssembly = 1, ExternalAssembly = 2 }
+
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public sealed class ThemeInfoAttribute : Attribute
+    {
+        public ThemeInfoAttribute(ResourceDictionaryLocation themeDictionaryLocation, ResourceDictionaryLocation genericDictionaryLocation)
+        {
+        }
     }
 }
 

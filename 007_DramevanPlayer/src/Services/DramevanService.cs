@@ -425,7 +425,7 @@ namespace DramevanPlayer.Services
                             DataContractJsonSerializer jsonserializer = new DataContractJsonSerializer(typeof(Catalog));
                             // The body is read only on OK. On that path the response was obtained
                             // without an exception.
-                            result.Result = (Catalog)jsonserializer.ReadObject(httpwebresponse.GetResponseStream());
+                            result.Result = (Catalog)jsonserializer.ReadObject(Buffered(httpwebresponse.GetResponseStream()));
                         }
 
                         callbackaction(result);
@@ -563,11 +563,15 @@ namespace DramevanPlayer.Services
             }), webrequest);
         }
 
-        /// <summary>The response read into memory, as the browser buffered it: the stream helpers read it again from its start.</summary>
+        /// <summary>
+        /// The response read into memory and closed, as the browser buffered it: the stream helpers read
+        /// it again from its start, and its connection is free for the next call.
+        /// </summary>
         private static Stream Buffered(Stream response)
         {
             var buffer = new MemoryStream();
-            response.CopyTo(buffer);
+            using (response)
+                response.CopyTo(buffer);
             buffer.Position = 0;
             return buffer;
         }
