@@ -411,6 +411,10 @@ namespace ObbeNor
                     return;
                 }
                 
+                // A connect that completed before the check above left the handle set: the
+                // parameter waits below start from a cleared handle.
+                waitHandle.Reset();
+
                 // Parameters are removed as values arrive. An empty list means every requested
                 // value has been received.
                 List<VSParameterEnum> parameters = new List<VSParameterEnum>() { VSParameterEnum.BUSystemVersion };
