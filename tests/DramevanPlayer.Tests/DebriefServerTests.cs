@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -15,36 +13,12 @@ using Xunit;
 /// <summary>The player's service against the debrief server: Dramevan.WebHost serving a copy of 025's site on a free port.</summary>
 public class DebriefServerTests : IDisposable
 {
-    private readonly string _site = Path.Combine(Path.GetTempPath(), "dramevan-player-site-" + Guid.NewGuid().ToString("N"));
-    private readonly Process _host;
-    private readonly string _address;
-
-    public DebriefServerTests()
-    {
-        var source = AppDomain.CurrentDomain.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(source, "025_Dramevan"))) source = Path.GetDirectoryName(source.TrimEnd('/'));
-        source = Path.Combine(source, "025_Dramevan");
-        Directory.CreateDirectory(_site);
-        foreach (var file in new[] { "Web.config", "Global.asax", "DramevanWebservice.svc", "DebriefViewerService.svc" })
-            File.Copy(Path.Combine(source, file), Path.Combine(_site, file));
-        foreach (var folder in new[] { "bin", "Views", "Content", "Scripts", "Feed" })
-            Process.Start("ln", "-s " + Path.Combine(source, folder) + " " + Path.Combine(_site, folder)).WaitForExit();
-        if (Directory.Exists(Path.Combine(source, "App_Data"))) Process.Start("cp", "-r " + Path.Combine(source, "App_Data") + " " + _site).WaitForExit();
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        _address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
-        listener.Stop();
-        var start = new ProcessStartInfo("mono", Path.Combine(source, "bin", "Dramevan.WebHost.exe") + " " + _site + " " + _address) { UseShellExecute = false, RedirectStandardOutput = true };
-        start.EnvironmentVariables["ZALREVEL_SIMVIEWER"] = "0";
-        _host = Process.Start(start);
-        _host.StandardOutput.ReadLine(); // "Serving ..." once it listens
-    }
+    private readonly SiteHost _host = new SiteHost();
+    private string _address => _host.Address;
 
     public void Dispose()
     {
-        _host.Kill();
-        _host.WaitForExit();
-        Process.Start("rm", "-r " + _site).WaitForExit(); // the links only, not the folders they point at
+        _host.Dispose();
     }
 
     private string Post(string path)
