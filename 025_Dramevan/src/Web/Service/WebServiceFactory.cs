@@ -66,26 +66,26 @@ namespace Dramevan.Web.Service
             public override void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
             {
                 base.ApplyDispatchBehavior(endpoint, endpointDispatcher);
-                endpointDispatcher.DispatchRuntime.UnhandledDispatchOperation.Invoker = new Formatter(null, false);
+                endpointDispatcher.DispatchRuntime.UnhandledDispatchOperation.Invoker = new UnknownOperation();
             }
+        }
+
+        /// <summary>The dispatcher answers through the error handler for an exception thrown as an operation's.</summary>
+        private static Exception Fault(string message, HttpStatusCode status)
+        {
+            return new TargetInvocationException(new WebFaultException<string>(message, status));
         }
 
         /// <summary>
         /// A formatter whose request that cannot be read is a bad request and whose empty answer goes
-        /// without a body (Mono's reply fails writing an empty JSON one); and the invoker of an unknown operation.
+        /// without a body (Mono's reply fails writing an empty JSON one).
         /// </summary>
-        private class Formatter : IDispatchMessageFormatter, IOperationInvoker
+        private class Formatter : IDispatchMessageFormatter
         {
             private readonly IDispatchMessageFormatter _formatter;
             private readonly bool _empty;
 
             public Formatter(IDispatchMessageFormatter formatter, bool empty) { _formatter = formatter; _empty = empty; }
-
-            /// <summary>The dispatcher answers through the error handler for an exception thrown as an operation's.</summary>
-            private static Exception Fault(string message, HttpStatusCode status)
-            {
-                return new TargetInvocationException(new WebFaultException<string>(message, status));
-            }
 
             public void DeserializeRequest(Message message, object[] parameters)
             {
@@ -99,7 +99,11 @@ namespace Dramevan.Web.Service
                 if (_empty) ((HttpResponseMessageProperty)reply.Properties[HttpResponseMessageProperty.Name]).SuppressEntityBody = true;
                 return reply;
             }
+        }
 
+        /// <summary>The invoker of an unknown operation: not found.</summary>
+        private class UnknownOperation : IOperationInvoker
+        {
             public object[] AllocateInputs() { return new object[1]; }
 
             public object Invoke(object instance, object[] inputs, out object[] outputs)
