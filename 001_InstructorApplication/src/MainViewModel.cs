@@ -159,8 +159,17 @@ namespace InstructorApplication
                 StartupLib.HandleConfigurationErrorsException(err);
             }
 
+            // AppSettings is read-only at runtime; the write throws and is ignored.
             if (ConfigurationManager.AppSettings["enableInstructorMonitor"] != "true")
-                ConfigurationManager.AppSettings["enableInstructorMonitor"] = "true";
+            {
+                try
+                {
+                    ConfigurationManager.AppSettings["enableInstructorMonitor"] = "true";
+                }
+                catch (Exception)
+                {
+                }
+            }
 
             // Local address
             mLocalAddress = ConfigurationManager.AppSettings["localAddress"];
@@ -1791,17 +1800,17 @@ namespace InstructorApplication
 
             ClientWarningManager.get().reportTrace("Close returns " + (!cancel));
 
-            // This blocks until the collection callback runs. It is skipped if the files were
-            // already collected for this session.
+            // This waits, pumping the dispatcher, until the collection callback runs. It is
+            // skipped if the files were already collected for this session.
             if (!cancel && !this._collectedSessionFiles)
             {
-                AutoResetEvent waiter = new AutoResetEvent(false);
+                DispatcherFrame waiter = new DispatcherFrame();
                 CollectSessionFiles(() =>
                 {
                     ClientWarningManager.get().reportTrace("Session file collection done");
-                    waiter.Set();
+                    waiter.Continue = false;
                 });
-                waiter.WaitOne();
+                Dispatcher.PushFrame(waiter);
 
             }
             return !cancel;
