@@ -23,18 +23,24 @@ namespace ManikinCapabilities
         {
             WebClient wc = new WebClient();
             wc.OpenReadCompleted += new OpenReadCompletedEventHandler(wc_OpenReadCompleted);
-            // An invalid or empty address makes the Uri constructor throw here, on the UI thread,
-            // before any request is sent.
-            wc.OpenReadAsync(new Uri(URITextBox.Text));
+            // An invalid or empty address makes the Uri constructor throw before any request is
+            // sent; the error is shown instead.
+            try
+            {
+                wc.OpenReadAsync(new Uri(URITextBox.Text));
+            }
+            catch (UriFormatException ex)
+            {
+                DisplayError(ex);
+            }
         }
 
         void wc_OpenReadCompleted(object sender, OpenReadCompletedEventArgs e)
         {
             if (e.Error != null)
             {
-                // Assumes download errors always carry an inner exception; one without it throws
-                // here.
-                OutputTextBlock.Text = "Error: " + e.Error.InnerException.Message;
+                // Shows the inner exception's message when the download error carries one.
+                OutputTextBlock.Text = "Error: " + (e.Error.InnerException != null ? e.Error.InnerException.Message : e.Error.Message);
             }
             else
             {
