@@ -555,6 +555,7 @@ namespace Zalrevel.ManikinCapabilitiesLib
 // End of enumeration helpers
 
 
+[LiquidTechnologies.Runtime.Silverlight50.XmlObjectInfoAttribute( XmlObjectBase.XmlElementGroupType.Global, XmlObjectBase.XmlElementType.Global, "DependentSettingsGroupType", "http://www.zalrevel.com/ManikinCapabilities", true, false, LiquidTechnologies.Runtime.Silverlight50.Conversions.ConversionType.NoSpecifiedXs, null, false)]
 	public class DependentSettingsGroupType : Zalrevel.ManikinCapabilities.XmlCommonBase
 	{
 		/// <summary>
