@@ -579,7 +579,7 @@ namespace UnifiedTools
         /// <returns></returns>
         public static FileLocationManager NewSettings(bool isStandardFileSystem, string systemRoot, CultureInfo ForcedLocale)
         {
-            FileLocationManager newSettings = new FileLocationManager(isStandardFileSystem, systemRoot, (ForcedLocale).ToString());
+            FileLocationManager newSettings = new FileLocationManager(isStandardFileSystem, systemRoot, (ForcedLocale != null ? ForcedLocale.ToString() : null));
 
             foreach (FileLocationEnum enumvar in ConfigurableFileLocations)
             {
