@@ -125,7 +125,7 @@ namespace UnifiedTools_CS
                     return false;
             }
 
-            return _canAccess;
+            return true;
         }
 
         /// <summary>
