@@ -81,7 +81,7 @@ namespace WifiNetworkSelector
 					throw new Win32Exception();
 				}
 				return NetworkInterface.GetAllNetworkInterfaces()
-														.Where( ni => ni.GetIPProperties().GetIPv4Properties().Index == ifIndex || ni.GetIPProperties().GetIPv6Properties().Index == ifIndex )
+														.Where( ni => ( ni.Supports( NetworkInterfaceComponent.IPv4 ) && ni.GetIPProperties().GetIPv4Properties().Index == ifIndex ) || ( ni.Supports( NetworkInterfaceComponent.IPv6 ) && ni.GetIPProperties().GetIPv6Properties().Index == ifIndex ) )
 														.First()
 														.Id.ToUpper();
 			}
@@ -104,7 +104,7 @@ namespace WifiNetworkSelector
 					throw new Win32Exception();
 				}
 				return NetworkInterface.GetAllNetworkInterfaces()
-														.Where( ni => ni.GetIPProperties().GetIPv4Properties().Index == ifIndex || ni.GetIPProperties().GetIPv6Properties().Index == ifIndex )
+														.Where( ni => ( ni.Supports( NetworkInterfaceComponent.IPv4 ) && ni.GetIPProperties().GetIPv4Properties().Index == ifIndex ) || ( ni.Supports( NetworkInterfaceComponent.IPv6 ) && ni.GetIPProperties().GetIPv6Properties().Index == ifIndex ) )
 														.First()
 														.Name;
 			}
