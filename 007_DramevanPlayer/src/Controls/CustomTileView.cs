@@ -55,6 +55,7 @@ namespace DramevanPlayer.Controls
             // continuously. Both handlers are removed on Unloaded.
             LayoutUpdated += CustomTileView_LayoutUpdated;
             Unloaded += CustomTileView_Unloaded;
+            Loaded += CustomTileView_Loaded;
         }
 
         #endregion
@@ -288,8 +289,18 @@ namespace DramevanPlayer.Controls
 
 
         /// <summary>
-        /// Handlers are removed on the first unload. A control that is reloaded afterwards no
-        /// longer updates its sizes.
+        /// Attaches the handlers again when the control is loaded after an unload.
+        /// </summary>
+        private void CustomTileView_Loaded(object sender, RoutedEventArgs e)
+        {
+            LayoutUpdated -= CustomTileView_LayoutUpdated;
+            LayoutUpdated += CustomTileView_LayoutUpdated;
+            Unloaded -= CustomTileView_Unloaded;
+            Unloaded += CustomTileView_Unloaded;
+        }
+
+        /// <summary>
+        /// Handlers are removed on unload and attached again on the next Loaded.
         /// </summary>
         private void CustomTileView_Unloaded(object sender, RoutedEventArgs e)
         {
