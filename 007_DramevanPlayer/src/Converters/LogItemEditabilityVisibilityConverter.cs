@@ -55,31 +55,31 @@ namespace DramevanPlayer.Converters
             }
             else if(targetType == typeof(double))
             {
-                // Returns a boxed int, not a double, although the target type is double.
+                // Returns a boxed double, matching the target type.
                 AnyLogItemType logItem = (AnyLogItemType)value;
                 if (logItem == null)
-                    return 0;
+                    return 0.0;
 
                 switch (logItem.ChoiceSelectedElement)
                 {
                     case "Comment":
-                        return 1;
+                        return 1.0;
                     case "InstructorFeedback":
-                        return 1;
+                        return 1.0;
                     case "DrugEvent":
-                        return 1;
+                        return 1.0;
                     case "ParameterValues" :
-                        return 0;
+                        return 0.0;
                     case "event_" :
-                        return 1;
+                        return 1.0;
                     case "FastForwardStart" :
-                        return 0;
+                        return 0.0;
                     case "FastForwardStop" :
-                        return 0;
+                        return 0.0;
                     case "InitialParameterValues" :
-                        return 0;
+                        return 0.0;
                     default:
-                        return 0;
+                        return 0.0;
                 }
             }
             else if(targetType == typeof(bool))
