@@ -99,9 +99,17 @@ namespace DramevanPlayer.Feed
         /// </summary>
         private void _BeginGetResponse_Complete(IAsyncResult result)
         {
-            if (stopped) return;
-
             AsyncResult<HttpWebRequest> ar = (AsyncResult<HttpWebRequest>)result.AsyncState;
+            if (stopped)
+            {
+                try
+                {
+                    ar.Argument.EndGetResponse(result).Close();
+                }
+                catch { }
+                ar.Complete(new OperationCanceledException("Reader closed"));
+                return;
+            }
             try
             {
                 _response = ar.Argument.EndGetResponse(result);
@@ -235,7 +243,7 @@ namespace DramevanPlayer.Feed
             try
             {
                 int iRead = _stream.EndRead(result);
-                if (iRead == 0)
+                if (iRead == 0 && message.Payload.Length != 0)
                     throw new Exception("Connection Lost");
 
                 _readOffset += iRead;
@@ -293,9 +301,12 @@ namespace DramevanPlayer.Feed
 
         private void _asyncBeginGetResponse(Object state)
         {
-            if (stopped) return;
-
             AsyncResult<HttpWebRequest> ar = (AsyncResult<HttpWebRequest>)state;
+            if (stopped)
+            {
+                ar.Complete(new OperationCanceledException("Reader closed"));
+                return;
+            }
             try
             {
                 ar.Argument.BeginGetResponse(_BeginGetResponse_Complete, ar);
