@@ -528,7 +528,6 @@ namespace DramevanPlayer.Feed.Live
                     {
                         //silence at the beginning
                         long offsetSilence = -1 * (_frameOffset * _avgBytesSec) / 10000000;
-                        _frameOffset = 0;
                         if (frameLen > offsetSilence)
                         {
                             //more data than silence
