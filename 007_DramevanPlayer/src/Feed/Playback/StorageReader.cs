@@ -366,6 +366,7 @@ namespace DramevanPlayer.Feed.Playback
                     if (request.SessionId != this._currentSessionId)
                     {
                         this._tracer.Debug(this._parentId, (int)TraceLevel.Verbose, "_BeginRequest_Complete", "Ignoring queued request from prior session");
+                        this._requestEvent.Set();
                     }
                     else
                     {
@@ -385,6 +386,7 @@ namespace DramevanPlayer.Feed.Playback
             }
             catch (Exception e)
             {
+                this._requestEvent.Set();
                 App.LogToServer(e);
                 this._arOpened.Complete(e);
             }
@@ -398,6 +400,7 @@ namespace DramevanPlayer.Feed.Playback
             }
             catch (Exception ex)
             {
+                this._requestEvent.Set();
                 App.LogToServer(ex);
                 _arOpened.Complete(ex);
             }
