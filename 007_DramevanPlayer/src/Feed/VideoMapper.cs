@@ -142,8 +142,8 @@ namespace DramevanPlayer.Feed
                 }
                 else if(recordings[index].DeviceId == value)
                 {
-                    // This is the previous entry in the list, which may belong to another device.
-                    var previous = recordings[index - 1].EndTime;
+                    // This is the last interval added, which belongs to the same device.
+                    var previous = this._intervals[this._intervals.Count - 1].EndTime;
                     var current = recordings[index].StartTime;
                     if (previous < current)
                     {
