@@ -221,11 +221,14 @@ namespace DramevanPlayer.Feed
         {
             UpdateActiveStateForAllPlayers();
             var handles = new List<WaitHandle>();
-            foreach (var mediaPlayer in MediaPlayers)
+            lock (this)
             {
-                if (mediaPlayer.IsActive)
+                foreach (var mediaPlayer in MediaPlayers)
                 {
-                    handles.Add(mediaPlayer.PlayerView.SourceIsReady);
+                    if (mediaPlayer.IsActive)
+                    {
+                        handles.Add(mediaPlayer.PlayerView.SourceIsReady);
+                    }
                 }
             }
 
@@ -386,13 +389,16 @@ namespace DramevanPlayer.Feed
         public void Reset()
         {
             Timer.Stop();
-            foreach (var mediaPlayer in MediaPlayers)
+            lock (this)
             {
-                mediaPlayer.Stop();
+                foreach (var mediaPlayer in MediaPlayers)
+                {
+                    mediaPlayer.Stop();
+                }
+                // After a reset the main player is recomputed lazily from whatever players are added
+                // next.
+                MediaPlayers.Clear();
             }
-            // After a reset the main player is recomputed lazily from whatever players are added
-            // next.
-            MediaPlayers.Clear();
             MainPlayer = null;
             _tracer.Debug(DiagnosticsLevel.Verbose, DiagnosticsType.Sync, "VideoSyncManager", "The syncmanager has been reset!");
         }
@@ -636,8 +642,7 @@ namespace DramevanPlayer.Feed
         }
 
         /// <summary>
-        /// Only the last slave in the list decides the result, since each iteration overwrites
-        /// change.
+        /// Any slave that ends later than the main player makes the result true.
         /// </summary>
         private bool ShouldChangeMainPlayer()
         {
@@ -645,7 +650,7 @@ namespace DramevanPlayer.Feed
             var change = false;
             foreach (var slavePlayer in SlavePlayers)
             {
-                change = mainTimestampMax < slavePlayer.PlayerView.TimestampMax;
+                change = change || mainTimestampMax < slavePlayer.PlayerView.TimestampMax;
             }
 
             return change;
