@@ -22,9 +22,10 @@ namespace DramevanPlayer.Helpers {
 				}
 				var manifestResourceNames = _assembly.GetManifestResourceNames();
 				var stream = _assembly.GetManifestResourceStream("DramevanPlayer.Native." + DllName);
-				// If the copy fails partway, the partial file stays behind, and later calls return
-				// it as if it were complete.
-				using (var DllFile = File.Create(TempFilePath)) {
+				// The copy is written to a separate file first and only renamed to the final
+				// name once it is complete.
+				var PartialFilePath = TempFilePath + ".part";
+				using (var DllFile = File.Create(PartialFilePath)) {
 					var buffer = new byte[18];
 					var ByteCount = (int)stream.Length;
 					while (0 < ByteCount) {
@@ -35,6 +36,7 @@ namespace DramevanPlayer.Helpers {
 					}
 					DllFile.Flush();
 				}
+				File.Move(PartialFilePath, TempFilePath);
 				return TempFilePath;
 			} catch (Exception ex) {
 				var e = new Exception("Could not load native JpegDecoder", ex);
