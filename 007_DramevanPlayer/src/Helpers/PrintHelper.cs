@@ -21,9 +21,9 @@ namespace DramevanPlayer.Helpers
                 case PrintFormat.LetterLandscape:
                     return new Size(11 * 96, 8.5 * 96); //// Letter Landscape
                 case PrintFormat.Legal:
-                    return new Size(8.5 * 96, 13 * 96); //// Legal
+                    return new Size(8.5 * 96, 14 * 96); //// Legal
                 case PrintFormat.LegalLandscape:
-                    return new Size(1300, 975); //// Legal Landscape
+                    return new Size(14 * 96, 8.5 * 96); //// Legal Landscape
                 default:
                     return new Size(8.5 * 96, 11 * 96); //// Letter
             }
