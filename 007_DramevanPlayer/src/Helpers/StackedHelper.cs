@@ -30,8 +30,12 @@ namespace DramevanPlayer.Helpers
 
         public static void SetMinimizedColumnWidth(CustomTileView tileView)
         {
-            // The maximized width is shared equally among the other tiles. With a single item this
-            // divides by zero and gives Infinity.
+            // The maximized width is shared equally among the other tiles. With fewer than two items
+            // there is nothing to share and the width is left as it is.
+            if (tileView.Items.Count < 2)
+            {
+                return;
+            }
             double columnWidth = tileView.MaximumTileWidth / (tileView.Items.Count - 1);
             if (tileView.MinimizedColumnWidth.Value != columnWidth)
             {
