@@ -217,7 +217,7 @@ namespace DramevanPlayer.Model
                 admin.RouteEnumId = DrugLib.Enumerations.EnumerationExtensions.AdminTypeEnumToString(route);
               // Only the route of the drug's default concentration is shown and preselected at
               // first.
-              admin.IncludeInView = admin.PreselectInView = drug.getDefaultConcentration().getRoute() == route;
+              admin.IncludeInView = admin.PreselectInView = drug.getDefaultConcentration() != null && drug.getDefaultConcentration().getRoute() == route;
 
               // For an infusion stop event only the IV route is built, and it is always shown,
               // preselected and marked as a stop, whatever the default concentration route is.
