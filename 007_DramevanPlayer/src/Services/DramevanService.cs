@@ -197,13 +197,21 @@ namespace DramevanPlayer.Services
 
                 // This method does not check the content type. Any body, JSON or not, goes
                 // straight to the deserializer.
-                if ((int)restResponse.StatusCode == (int)System.Net.HttpStatusCode.OK)
+                try
                 {
-                    result = _serializer.Deserialize<string>(restResponse);
+                    if ((int)restResponse.StatusCode == (int)System.Net.HttpStatusCode.OK)
+                    {
+                        result = _serializer.Deserialize<string>(restResponse);
+                    }
+                    else
+                    {
+                        result = _serializer.Deserialize<WebFaultExceptionMessage>(restResponse).Message;
+                    }
                 }
-                else
+                catch (Exception e)
                 {
-                    result = _serializer.Deserialize<WebFaultExceptionMessage>(restResponse).Message;
+                    Exception ex = e;
+                    Deployment.Current.Dispatcher.BeginInvoke(delegate() { App.LogToServer(ex); });
                 }
 
                 if (callbackaction != null)
@@ -405,11 +413,14 @@ namespace DramevanPlayer.Services
                 }
                 catch (WebException e)
                 {
-                    // A WebException still carries the server's response. Its status code and
+                    // When a WebException carries the server's response, its status code and
                     // description are reported instead of throwing.
                     HttpWebResponse errorResponse = (HttpWebResponse)e.Response;
-                    responsecode = (int)errorResponse.StatusCode;
-                    responsedescription = errorResponse.StatusDescription;
+                    if (errorResponse != null)
+                    {
+                        responsecode = (int)errorResponse.StatusCode;
+                        responsedescription = errorResponse.StatusDescription;
+                    }
                 }
                 finally
                 {
@@ -515,6 +526,10 @@ namespace DramevanPlayer.Services
                     catch (WebException e)
                     {
                         HttpWebResponse errorResponse = (HttpWebResponse)e.Response;
+                        if (errorResponse == null)
+                        {
+                            return;
+                        }
                         responseCode = (int)errorResponse.StatusCode;
                         responseMessage = errorResponse.StatusDescription;
 
@@ -612,8 +627,11 @@ namespace DramevanPlayer.Services
                 catch (WebException e)
                 {
                     HttpWebResponse errorResponse = (HttpWebResponse)e.Response;
-                    responseCode = (int)errorResponse.StatusCode;
-                    responseMessage = errorResponse.StatusDescription;
+                    if (errorResponse != null)
+                    {
+                        responseCode = (int)errorResponse.StatusCode;
+                        responseMessage = errorResponse.StatusDescription;
+                    }
                 }
                 finally
                 {
@@ -642,7 +660,16 @@ namespace DramevanPlayer.Services
             {
                 // No content-type or status check is made here. Any response body goes to the
                 // deserializer.
-                CardDataResult result = _serializer.Deserialize<CardDataResult>(restResponse);
+                CardDataResult result = new CardDataResult();
+                try
+                {
+                    result = _serializer.Deserialize<CardDataResult>(restResponse);
+                }
+                catch (Exception e)
+                {
+                    Exception ex = e;
+                    Deployment.Current.Dispatcher.BeginInvoke(delegate() { App.LogToServer(ex); });
+                }
 
                 if (callbackaction != null)
                 {
