@@ -123,9 +123,9 @@ namespace DramevanPlayer.Services
             _cameras = Observable.Create<List<Device>>(
                 observer =>
                 {
-                    // A handler is attached on every subscribe and is never removed, since
-                    // disposal does nothing. Each extra subscriber adds another permanent handler.
-                    _receiver.SendToClientReceived +=
+                    // A handler is attached on every subscribe and is removed again when that
+                    // subscription is disposed.
+                    EventHandler<SendToClientReceivedEventArgs> handler =
                         (s, e) =>
                         {
                             if (e.msg is DeviceMessage)
@@ -134,8 +134,9 @@ namespace DramevanPlayer.Services
                                 observer.OnNext(serverMessage.Devices);
                             }
                         };
+                    _receiver.SendToClientReceived += handler;
 
-                    return () => { };
+                    return () => _receiver.SendToClientReceived -= handler;
                 });
 
             // This is cold: nothing is replayed, so a subscriber only sees status messages that
@@ -143,7 +144,7 @@ namespace DramevanPlayer.Services
             _currentSimulationId = Observable.Create<Guid>(
                 observer =>
                 {
-                    _receiver.SendToClientReceived +=
+                    EventHandler<SendToClientReceivedEventArgs> handler =
                         (s, e) =>
                         {
                             if (e.msg is ServerStatusMessage)
@@ -152,14 +153,15 @@ namespace DramevanPlayer.Services
                                 observer.OnNext(serverMessage.SimulationId);
                             }
                         };
+                    _receiver.SendToClientReceived += handler;
 
-                    return () => { };
+                    return () => _receiver.SendToClientReceived -= handler;
                 });
 
             _isRecording = Observable.Create<bool>(
                 observer =>
                 {
-                    _receiver.SendToClientReceived +=
+                    EventHandler<SendToClientReceivedEventArgs> handler =
                         (s, e) =>
                         {
                             if (e.msg is ServerStatusMessage)
@@ -168,8 +170,9 @@ namespace DramevanPlayer.Services
                                 observer.OnNext(serverMessage.IsRecording);
                             }
                         };
+                    _receiver.SendToClientReceived += handler;
 
-                    return () => { };
+                    return () => _receiver.SendToClientReceived -= handler;
                 });
 
 
@@ -178,7 +181,7 @@ namespace DramevanPlayer.Services
             _errorMessage = Observable.Create<String>(
                 observer =>
                 {
-                    _receiver.SendToClientReceived +=
+                    EventHandler<SendToClientReceivedEventArgs> handler =
                         (s, e) =>
                         {
                             if (e.msg is ServerStatusMessage)
@@ -187,14 +190,15 @@ namespace DramevanPlayer.Services
                                 observer.OnNext(serverMessage.ErrorMessage);
                             }
                         };
+                    _receiver.SendToClientReceived += handler;
 
-                    return () => { };
+                    return () => _receiver.SendToClientReceived -= handler;
                 });
 
             _recordingElapsed = Observable.Create<TimeSpan>(
                 observer =>
                 {
-                    _receiver.SendToClientReceived +=
+                    EventHandler<SendToClientReceivedEventArgs> handler =
                         (s, e) =>
                         {
                             if (e.msg is ServerStatusMessage)
@@ -203,8 +207,9 @@ namespace DramevanPlayer.Services
                                 observer.OnNext(serverMessage.ElapsedRecording);
                             }
                         };
+                    _receiver.SendToClientReceived += handler;
 
-                    return () => { };
+                    return () => _receiver.SendToClientReceived -= handler;
                 });
 
             // Sent last, so the observables exist before any reply can arrive. Subscribers still
