@@ -1067,8 +1067,9 @@ namespace DramevanPlayer.Utilities
 
                             int value = int.Parse(volumeParam.Value);
                             // For example volumes 500, 0 and 650 give a range of 500 to 650.
-                            if (correctVolumeMin == 0
-                                || value < correctVolumeMin)
+                            if (value != 0
+                                && (correctVolumeMin == 0
+                                || value < correctVolumeMin))
                             {
                                 correctVolumeMin = value;
                             }
