@@ -192,12 +192,18 @@ namespace DramevanPlayer.Utilities
 
                     if (parameter.ParamId.Equals("Zalrevel.Response.BloodPressure.Systolic_mmHg"))
                     {
-                        Int32.TryParse(parameter.ParamValue, out systolicValue);                        
+                        if (!Int32.TryParse(parameter.ParamValue, out systolicValue))
+                        {
+                            systolicValue = -1;
+                        }
                     }
 
                     if (parameter.ParamId.Equals("Zalrevel.Response.BloodPressure.Diastolic_mmHg"))
                     {
-                        Int32.TryParse(parameter.ParamValue, out diastolicValue); 
+                        if (!Int32.TryParse(parameter.ParamValue, out diastolicValue))
+                        {
+                            diastolicValue = -1;
+                        }
                     }
 
                 }
@@ -352,7 +358,10 @@ namespace DramevanPlayer.Utilities
 
                         var rr = new RespiratoryRate();
                         int value = -1;
-                        Int32.TryParse(parameter.ParamValue, out value);
+                        if (!Int32.TryParse(parameter.ParamValue, out value))
+                        {
+                            value = -1;
+                        }
                         rr.BreathsPerMinute = value;
                         // The time is computed before the value check, but the reading is only
                         // kept when the value is not -1.
