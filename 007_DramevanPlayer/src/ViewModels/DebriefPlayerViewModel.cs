@@ -54,11 +54,11 @@ namespace DramevanPlayer.ViewModels
         {
             lock (_staticList)
             {
-                _staticList.ForEach(x => x.Close());
+                _staticList.Select(w => w.Target as DebriefPlayerViewModel).Where(x => x != null).ToList().ForEach(x => x.Close());
             }
         }
 
-        private static List<DebriefPlayerViewModel> _staticList = new List<DebriefPlayerViewModel>();
+        private static List<WeakReference> _staticList = new List<WeakReference>();
 
         [ImportingConstructor]
         public DebriefPlayerViewModel(IEnumerable<File> files, string ssxPath, Uri source, IEventAggregator events, IVideoSyncManager syncmanager,
@@ -85,7 +85,7 @@ namespace DramevanPlayer.ViewModels
             FindMinAndMaxTimestamps(files);
 
             lock (_staticList)
-                _staticList.Add(this);
+                _staticList.Add(new WeakReference(this));
 
             _events.Subscribe(this);
             // Patient monitor video is always shown whole and the user cannot change it. This is
@@ -131,7 +131,9 @@ namespace DramevanPlayer.ViewModels
         ~DebriefPlayerViewModel()
         {
             lock(_staticList)
-                _staticList.Remove(this);
+                for (int i = _staticList.Count - 1; i >= 0; i--)
+                    if (!_staticList[i].IsAlive)
+                        _staticList.RemoveAt(i);
             
             if(_streamSource != null)
                 _streamSource.Close();
@@ -821,7 +823,9 @@ namespace DramevanPlayer.ViewModels
 
         public void DecoupleFromUI()
         {
-            OnPlayerDecoupling(this, new EventArgs());
+            EventHandler handler = OnPlayerDecoupling;
+            if (handler != null)
+                handler(this, new EventArgs());
         }
 
         public bool IsConnected
