@@ -116,13 +116,14 @@ namespace DramevanPlayer.ViewModels
             }
 
             /// <summary>
-            /// A non-200 response returns without calling Complete, so this loader never reports
-            /// IsCompleted and the all-loaded check never passes.
+            /// A non-200 response completes without a stream, so FileStream is null and the
+            /// document counts as not loaded.
             /// </summary>
             public void _LoadComplete(DramevanServiceResult<Stream> e)
             {
                 if (e.ResponseCode != 200)
                 {
+                    Complete() ;
                     return;
                 }
                 Complete(e.Result) ;
@@ -981,6 +982,8 @@ namespace DramevanPlayer.ViewModels
                         if (wasActive != null)
                             LogView.SimulationActivityFile.Active = wasActive.Value ;
                         IsBusy = false;
+                        _ignoreDirty = false;
+                        SetUploadEvent(false);
                     }
                 }
             );
@@ -994,7 +997,7 @@ namespace DramevanPlayer.ViewModels
         {
             IsBusy = true;
 
-            var sessionId = new Guid(_sessionId);
+            var sessionId = String.IsNullOrEmpty(_sessionId) ? Guid.NewGuid() : new Guid(_sessionId);
             var fileListNames = new List<string>();
             var data = new List<Stream>();
             bool? wasActive = null;
@@ -2004,10 +2007,10 @@ namespace DramevanPlayer.ViewModels
                     // Without an activity file, the minimum time comes from the earliest valid log
                     // timestamp. If no element has one, the earliest element's derived stamp is
                     // used. With an activity file, the recording start is used.
-                    if (!_documents.SimulationActivity.Found)        // We used SimulationActivity to create scenarios first - but may as well do both (cheaper than ValidateSessionCatalog in relation to time) so no problem
+                    if (!_documents.SimulationActivity.Found && LogView.LogFile.LogElements.LogElementCol.Count > 0)        // We used SimulationActivity to create scenarios first - but may as well do both (cheaper than ValidateSessionCatalog in relation to time) so no problem
                     {
-                        // Min throws on an empty element list, so a log with no elements and no
-                        // activity file fails here.
+                        // A log with no elements takes its minimum time from SetLogItemMinTime
+                        // below instead.
                         long minTimeStamp = LogView.LogFile.LogElements.LogElementCol.Min(x => x.IsValidTimestamp ? x.Timestamp : Int64.MaxValue);
                         if (minTimeStamp == Int64.MaxValue)
                         {
