@@ -605,7 +605,7 @@ namespace DramevanPlayer.ViewModels.Events
             foreach(var item in SourceEvent.EnumEvent.EnumValueCol)
             {
                 var translatedstring = ResourcesManager.Instance.TryTranslate(SourceEvent.EnumEvent.Id + "_" + item.PrimitiveValue);
-                _enumValues.Add(new EnumItem() {EnumValue = item.PrimitiveValue, LocalizedEnumValue = translatedstring, Selected = item.PreselectInView});
+                _enumValues.Add(new EnumItem() {EnumValue = item.PrimitiveValue, LocalizedEnumValue = translatedstring, Selected = item.PreselectInView && logItem.event_.EventValueCol.Count < 1});
             }
             //get current values from logitem
             if (logItem.event_.EventValueCol.Count > 0)
