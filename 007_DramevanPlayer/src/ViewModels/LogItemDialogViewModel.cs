@@ -322,7 +322,7 @@ namespace DramevanPlayer.ViewModels
                     newTime = logelement.When_msec;
                 }
             }
-            // Setting the three fields runs CreateLogTime after each one, which rebuilds
+            // Setting the time runs CreateLogTime, which rebuilds
             // LogItemTime and validates it against _maxTime.
             SetTimeFromMilliseconds(newTime);
 
@@ -486,6 +486,11 @@ namespace DramevanPlayer.ViewModels
                         // been removed
                         _referenceLogItem = firstValue;
                     }
+                }
+                else
+                {
+                    // No later entry, so the item is added at the end
+                    _referenceLogItem = null;
                 }
 
                 // Removes the item before the reference index is looked up, so that in edit mode
@@ -716,9 +721,19 @@ namespace DramevanPlayer.ViewModels
             // Only the Hours, Minutes and Seconds components are kept. Milliseconds and whole days
             // are dropped, so 90061500 ms (1 day, 1:01:01.5) shows as 01:01:01.
             var span = TimeSpan.FromMilliseconds(milliseconds);
-            LogItemTimeHours = span.Hours;
-            LogItemTimeMinutes = span.Minutes;
-            LogItemTimeSeconds = span.Seconds;
+            _logItemTimeHours = span.Hours;
+            _logItemTimeMinutes = span.Minutes;
+            _logItemTimeSeconds = span.Seconds;
+            try
+            {
+                CreateLogTime();
+            }
+            catch (ValidationException)
+            {
+                NotifyOfPropertyChange(() => LogItemTimeHours);
+                NotifyOfPropertyChange(() => LogItemTimeMinutes);
+                NotifyOfPropertyChange(() => LogItemTimeSeconds);
+            }
         }
 
         /// <summary>
@@ -730,7 +745,7 @@ namespace DramevanPlayer.ViewModels
         {
             // _maxTime is in milliseconds, and a value of 0 means there is no upper limit. Only
             // the exact limit and earlier times are accepted.
-            long longTime = Convert.ToInt64(new TimeSpan(_logItemTimeHours, _logItemTimeMinutes, _logItemTimeSeconds).TotalMilliseconds);
+            long longTime = Convert.ToInt64(TimeSpan.Parse(_logItemTime).TotalMilliseconds);
             if (_maxTime == 0)
             {
                 return true;
