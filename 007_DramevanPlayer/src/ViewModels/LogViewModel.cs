@@ -439,23 +439,16 @@ namespace DramevanPlayer.ViewModels
                     Deployment.Current.Dispatcher.BeginInvoke(() =>
                             {
                                 _logEntries = (List<LogElementType>) e.Result;
-                                // An empty result still replaces _logEntries but raises no change
-                                // notification, so the bound list keeps its last items until
-                                // another notification.
-                                if(_logEntries.Count > 0)
-                                {
-                                    NotifyOfPropertyChange(() => LogEntries);
-                                }                               
+                                // An empty result also replaces _logEntries and raises the change
+                                // notification, so the bound list is cleared.
+                                NotifyOfPropertyChange(() => LogEntries);
 
                                 // A RefreshLog request that came in while the worker was busy runs
                                 // once here, so the latest filter level or log file wins.
-                                if (refreshLogScheduled)
+                                // If a pass is already running, the request stays scheduled for
+                                // that pass's completion.
+                                if (refreshLogScheduled && !_refresLogWorker.IsBusy)
                                 {
-                                    while (_refresLogWorker.IsBusy)
-                                    {
-                                        System.Threading.Thread.Sleep(10);
-                                    }
-
                                     refreshLogScheduled = false;
 
                                     RefreshLog();
