@@ -161,7 +161,7 @@ namespace DramevanPlayer.ViewModels
       if (_type == PlayerType.PatientMonitor)
       {
         StretchIsAdjustable = false;
-        VideoStretch = Stretch.Uniform;
+        SetVideoStretch(Stretch.Uniform);
       }
       else
       {
@@ -657,7 +657,7 @@ namespace DramevanPlayer.ViewModels
         Deployment.Current.Dispatcher.BeginInvoke(new Action(() =>
           {
             CompositionTarget.Rendering += CompositionTarget_Rendering;
-            OnPlayerLoaded(this, null);
+            if (OnPlayerLoaded != null) OnPlayerLoaded(this, null);
           }));
 
         NotifyOfPropertyChange(() => MediaState);
@@ -728,7 +728,7 @@ namespace DramevanPlayer.ViewModels
 
     public void DecoupleFromUI()
     {
-      OnPlayerDecoupling.Invoke(this, new EventArgs());
+      if (OnPlayerDecoupling != null) OnPlayerDecoupling.Invoke(this, new EventArgs());
     }
 
     private void CompositionTarget_Rendering(object sender, EventArgs args)
