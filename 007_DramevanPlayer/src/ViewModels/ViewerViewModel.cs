@@ -246,8 +246,8 @@ namespace DramevanPlayer.ViewModels
                     CameraPassword = TryGetDeviceProperty(c, "user_password"),
                     CameraType = TryGetDeviceProperty(c, "type"),
                     IsPTZSupported = TryGetDeviceProperty(c, "ptz") != string.Empty ? bool.Parse(TryGetDeviceProperty(c, "ptz")) : false,
-                    Source = App.IsSimViewer ? new Uri(string.Format("{0}Feed/LiveSource.ashx?source={1}&cameraid={2}&devicetype={3}&usb_device_id={4}", App.SilverlightRootURI, Uri.EscapeUriString(source), c.Id, TryGetDeviceProperty(c, "devicetype"), TryGetDeviceProperty(c, "usb_device_id"), UriKind.Absolute)) : //Special case only for Sim Audio - 2 separate streams same device id. Mic for audio - cam for video
-                                                 new Uri(string.Format("{0}Feed/LiveSource.ashx?source={1}&cameraid={2}", App.SilverlightRootURI, Uri.EscapeUriString(source), c.Id, TryGetDeviceProperty(c, "devicetype"), TryGetDeviceProperty(c, "usb_device_id"), UriKind.Absolute))
+                    Source = App.IsSimViewer ? new Uri(string.Format("{0}Feed/LiveSource.ashx?source={1}&cameraid={2}&devicetype={3}&usb_device_id={4}", App.SilverlightRootURI, Uri.EscapeDataString(source), c.Id, TryGetDeviceProperty(c, "devicetype"), TryGetDeviceProperty(c, "usb_device_id"), UriKind.Absolute)) : //Special case only for Sim Audio - 2 separate streams same device id. Mic for audio - cam for video
+                                                 new Uri(string.Format("{0}Feed/LiveSource.ashx?source={1}&cameraid={2}", App.SilverlightRootURI, Uri.EscapeDataString(source), c.Id, TryGetDeviceProperty(c, "devicetype"), TryGetDeviceProperty(c, "usb_device_id"), UriKind.Absolute))
                 }, _events, _service, _liveSync, type));
             });
             // The mic and sound player are reset on every update so a removed mic does not linger.
