@@ -28,6 +28,8 @@ namespace DramevanPlayer.Views
             // Required to initialize variables
             InitializeComponent();
 
+            Loaded += new RoutedEventHandler(FourPipTemplateView_Loaded);
+
             Unloaded += new RoutedEventHandler(FourPipTemplateView_Unloaded);
 
             LayoutUpdated += new EventHandler(FourPipTemplateView_LayoutUpdated);
@@ -56,6 +58,26 @@ namespace DramevanPlayer.Views
             // Drag handlers are registered on the two tile views and have to be removed here as
             // well, or the manager keeps calling into an unloaded view.
             RemoveDragBehavior();
+
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void FourPipTemplateView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+
+            this.Unloaded += new RoutedEventHandler(FourPipTemplateView_Unloaded);
+            this.LayoutUpdated += new EventHandler(FourPipTemplateView_LayoutUpdated);
+            this.SizeChanged += new SizeChangedEventHandler(FourPipTemplateView_SizeChanged);
+            this.tileViewTop.OnFullScreenChanged += _OnFullScreenChanged;
+            this.tileViewBottom.OnFullScreenChanged += _OnFullScreenChanged;
+            AddDragBehavior();
         }
 
         private void AddDragBehavior()
