@@ -59,6 +59,7 @@ namespace DramevanPlayer.Views
                     if (item.TileState == TileViewItemState.Minimized)
                     {
                         item.VerticalAlignment = VerticalAlignment.Stretch;
+                        item.HorizontalAlignment = HorizontalAlignment.Stretch;
                         item.HorizontalContentAlignment = HorizontalAlignment.Stretch;
                     }
                     else
