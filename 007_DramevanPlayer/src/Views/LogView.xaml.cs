@@ -150,6 +150,10 @@ namespace DramevanPlayer.Views
                 {
                     // If the grid changed since the last call the list can be shorter than the
                     // stored position.
+                    if (_currentSearchPosition >= list.Count())
+                    {
+                        _currentSearchPosition = 0;
+                    }
                     AutoScrollHelper.ScrollRadGridViewToLogElementType(logGrid, list[_currentSearchPosition]);
                     _currentSearchPosition++;
                     // Wraps to the first match after the last one.
