@@ -80,6 +80,7 @@ namespace DramevanPlayer.Views
             if (_genericViewModel != null)
             {
                 _genericViewModel.OnPlayerLoaded -= _genericViewModel_OnPlayerLoaded;
+                _genericViewModel.OnPlayerDecoupling -= _genericViewModel_OnPlayerDecoupling;
             }
 
             MediaContainer.Content = null;
