@@ -104,9 +104,9 @@ namespace OOBParameterLauncher
             {
                 string name = Path.GetFileName(file);
                 string dest = Path.Combine(destFolder, name);
-                // File.Copy without overwrite throws if the destination file already exists, so
-                // copying into a folder that already holds the same files fails.
-                File.Copy(file, dest);
+                // File.Copy with overwrite replaces a destination file that already exists, so
+                // copying into a folder that already holds the same files refreshes them.
+                File.Copy(file, dest, true);
             }
 
             foreach (string subFolder in Directory.GetDirectories(sourceFolder))
