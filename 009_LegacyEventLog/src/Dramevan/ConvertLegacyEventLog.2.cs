@@ -689,9 +689,8 @@ public partial class ConvertLegacyEventLog
 	private string mapValue(XmlReader reader, string location, string value, Dictionary<string,string> map, string defaultValue="", bool useWarning=true)
 	{
 		string v;
-		// A null value passed to TryGetValue throws ArgumentNullException, so callers must pass a
-		// non-null value.
-		if (map.TryGetValue(value, out v)) return v;
+		// A null value is not looked up and is treated as unmapped.
+		if (value!=null && map.TryGetValue(value, out v)) return v;
 		if (useWarning) appendWarning("Can not map value: \""+value+"\" at location: \""+location+"\"", reader);
 		return defaultValue;
 	}
