@@ -467,7 +467,7 @@ namespace Dramevan
             AdminTypeEnum routeId;
             // The raw route string is kept when it has no entry in routeMap, so unknown routes
             // still reach the output instead of being dropped.
-            if (routeMap.TryGetValue(route, out routeId))
+            if (route != null && routeMap.TryGetValue(route, out routeId))
                 writer.WriteAttributeString("RouteEnumId", routeId.ToString());
             else
                 writer.WriteAttributeString("RouteEnumId", route);
