@@ -1099,8 +1099,8 @@ public partial class ConvertLegacyEventLog {
 		Convulsion.map = new Dictionary<string, string>();
 		Convulsion.map.Add("Convulsion:: None", "OFF");
 		Convulsion.map.Add("None", "OFF");
-		Convulsion.map.Add("Convulsion:: Tonic", "CLONIC");
-		Convulsion.map.Add("Tonic", "CLONIC");
+		Convulsion.map.Add("Convulsion:: Tonic", "TONIC");
+		Convulsion.map.Add("Tonic", "TONIC");
 		Convulsion.map.Add("Convulsion:: Tonic-Clonic", "TONIC_CLONIC");
 		Convulsion.map.Add("Tonic-Clonic", "TONIC_CLONIC");
 		map.Add("Convulsion", Convulsion);
