@@ -38,7 +38,7 @@ namespace dramevanWorkerManager.Media
             }
             Environment.SetEnvironmentVariable("dramevan-lib-path", sTrimmedLibPath);
             // A second Initialize only refreshes the environment variable; the library is loaded
-            // once.
+            // once until Shutdown.
             if (_Library != null) return true;
             _Library = LoadLibrary(sTrimmedLibPath);
 
@@ -62,6 +62,7 @@ namespace dramevanWorkerManager.Media
             }
 
             int iResult = _Library.ModuleShutdown();
+            _Library = null;
             Base.ThrowFailed(iResult);
 
             return true;
