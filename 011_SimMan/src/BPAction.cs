@@ -408,11 +408,12 @@ namespace SimMan
             if (parser.HasMoreTokens())
             {
                 token = parser.NextToken();
-                // "-" marks the volume as unset. BPVolume goes back to -1 and the slider and label
-                // are left as they are.
+                // "-" marks the volume as unset. BPVolume goes back to -1, the label goes back to
+                // "---" and the slider is left as it is.
                 if (token.Equals("-"))
                 {
                     BPVolume = -1;
+                    korotkoffValueLabel.Text = "---";
                 }
                 else
                 {
@@ -511,7 +512,11 @@ namespace SimMan
                 attributes += "-;";
             }
 
-            if (flatLineControl.GetFlatLine() == FlatlineControl.FlatLineID.NO_CHANGE)
+            if (RuntimeModeController.GetRunningMode() == RuntimeModeController.RuntimeMode.VITALSIM)
+            {
+                attributes += (pulseVS != -1 ? pulseVS.ToString() : "-") + ";";
+            }
+            else if (flatLineControl.GetFlatLine() == FlatlineControl.FlatLineID.NO_CHANGE)
             {
                 attributes += "-;";
             }
