@@ -59,7 +59,7 @@ namespace SimMan
         public override string getAttributes()
         {
             // Index 0 means no change, so the element is marked unused instead of writing -1.
-            if (presetComboBox.SelectedIndex == 0)
+            if (presetComboBox.SelectedIndex <= 0)
             {
                 elementList[CONVULSION_TYPE].inUse = false;
             }
@@ -73,7 +73,7 @@ namespace SimMan
         public override void writeToUnifiedFormat(ResponseGroupType responseGroup)
         {
             // No change writes no response at all.
-            if (presetComboBox.SelectedIndex == 0)
+            if (presetComboBox.SelectedIndex <= 0)
             {
                 return;
             }
@@ -98,7 +98,7 @@ namespace SimMan
 
         public override string getIdentification()
         {
-            if (presetComboBox.SelectedIndex == 0)
+            if (presetComboBox.SelectedIndex <= 0)
             {
                 return "";
             }
