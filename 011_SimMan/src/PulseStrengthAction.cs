@@ -385,25 +385,25 @@ namespace SimMan
             SupportClass.Tokenizer theTokenizer = new SupportClass.Tokenizer(attributes, ";");
             String currentToken = "";
 
-            // The first token is always central. Under VITALSIM it is read as a raw number, not a
-            // pulse word, and the rest of the string is ignored.
+            // The first token is always central. Under VITALSIM a raw number is also accepted, and
+            // then the rest of the string is ignored.
             if (theTokenizer.HasMoreTokens())
             {
                 currentToken = theTokenizer.NextToken();
 
                 if (RuntimeModeController.GetRunningMode() == RuntimeModeController.RuntimeMode.VITALSIM)
                 {
-                    // A token that is not an integer, such as "good" or "-", leaves CentralPulse
-                    // in its current state. No exception is raised.
+                    // A token that is not an integer, such as "good" or "-", is read as a pulse
+                    // word. No exception is raised.
                     try
                     {
                         CentralPulse.State = int.Parse(currentToken);
+                        return;
                     }
                     catch (Exception)
                     {
-                        //silence
+                        CentralPulse.State = PulseToNumeric(currentToken);
                     }
-                    return;
                 }
                 else
                 {
@@ -552,6 +552,8 @@ namespace SimMan
         public override void writeToUnifiedFormat(Zalrevel.ScenarioFileLib.ResponseGroupType responseGroup)
         {
             // SimBaby
+            if (RuntimeModeController.IsSimBabyMode() && PulStrength.State == 3) //3= no change
+                return;
             if (RuntimeModeController.IsSimBabyMode() && PulStrength.State != 3) //3= no change
             {
                 SingleValueResponseType unifiedSingleValueResponse = Unified.getSingleValueResponse(responseGroup);
