@@ -283,7 +283,7 @@ namespace SimMan
 
 			// Only Add records reach this point. Any other command is popped but has no effect.
 			while(tokInstance.HasMoreTokens())
-				args.Add( tokInstance.NextToken() );
+				args.Add( tokInstance.NextLine() );
 
 			if(cmds == null || cType == null)
 			{
@@ -375,7 +375,7 @@ namespace SimMan
 			ArrayList					args							= new ArrayList();
 
 			while(tokInstance.HasMoreTokens())
-				args.Add( tokInstance.NextToken() );
+				args.Add( tokInstance.NextLine() );
 
 			if(cType.Equals("Action"))
 			{
@@ -502,6 +502,14 @@ namespace SimMan
 				Point					offset							= new Point(-1 * Convert.ToInt32((string)args[1]), -1 * Convert.ToInt32((string)args[2]) );
 				tempfr.translate(offset);
 			}
+
+			else if(cType.Equals("FrameLocationComposite"))
+			{
+				foreach(UndoItem rem in _undoitem.Composites)
+				{
+					undoChange(rem);
+				}
+			}
 		}
 
 		/// <summary>
@@ -542,10 +550,10 @@ namespace SimMan
 				}
 
 				// Returns right after removing, so the changed list is never enumerated again.
-				// Only the first action with the recorded type name is removed.
+				// Only the action with the recorded type name at the recorded index is removed.
 				foreach(ActionListObject alo in f.actionList)
 				{
-					if( alo.Name.Equals(_args[1] ))
+					if( alo.Name.Equals(_args[1] ) && f.actionList.IndexOf(alo) == Convert.ToInt32((string)_args[5]))
 					{
 						f.actionList.Remove( alo );
 						f.CallCalculateBoxSizeAndRedrawActions();
@@ -987,7 +995,7 @@ namespace SimMan
 			else
 			{
 				while(tokInstance.HasMoreTokens())
-					args.Add( tokInstance.NextToken() );
+					args.Add( tokInstance.NextLine() );
 
 				if(cmds == null || cType == null)
 				{
@@ -1181,7 +1189,7 @@ namespace SimMan
 			ArrayList					args							= new ArrayList();
 
 			while(tokInstance.HasMoreTokens())
-				args.Add( tokInstance.NextToken() );
+				args.Add( tokInstance.NextLine() );
 
 			if(cType.Equals("Action"))
 			{
@@ -1295,6 +1303,14 @@ namespace SimMan
 				Point					offset							= new Point(Convert.ToInt32((string)args[1]), Convert.ToInt32((string)args[2]));
 				tempfr.translate(offset);
 			}
+
+			else if(cType.Equals("FrameLocationComposite"))
+			{
+				foreach(UndoItem rem in _undoitem.Composites)
+				{
+					redoChange(rem);
+				}
+			}
 		}
 
 		/// <summary>
@@ -1312,7 +1328,7 @@ namespace SimMan
 			ArrayList					args							= new ArrayList();
 
 			while(tokInstance.HasMoreTokens())
-				args.Add( tokInstance.NextToken() );
+				args.Add( tokInstance.NextLine() );
 
 			if(cType.Equals("Composite"))
 			{
@@ -1420,7 +1436,7 @@ namespace SimMan
 
 			else if(cType.Equals("Output"))
 			{
-				if(args.Count != REMOVEOUTPUTCOUNT)
+				if(args.Count < REMOVEOUTPUTCOUNT)
 				{
 					throw new UndoRedoException("");
 				}
@@ -1579,8 +1595,8 @@ namespace SimMan
 		}
 
 		/// <summary>
-		/// Recorded as a single undo step. Undo and redo, however, only replay FrameLocation
-		/// children inside Remove composites, so this item is handled by the Change path.
+		/// Recorded as a single undo step. Undo and redo replay its FrameLocation children
+		/// through the Change path.
 		/// </summary>
 		public void ChangedFrameLocationComposite(StringCollection _frameNames, Point _offset)
 		{
