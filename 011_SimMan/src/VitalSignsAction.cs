@@ -2351,9 +2351,8 @@ namespace SimMan
 			{
 				Zalrevel.ScenarioFileLib.SingleValueResponseType etAnestStype = Unified.getSingleValueResponse(responseGroup);
 				etAnestStype.Id = Unified.toUnifiedResponseId(Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnum.EtAGT);
-				// Unlike FiAGT, the EtAGT value is multiplied by 100 before it is written, so the
-				// two agent fields are written in different scales.
-				etAnestStype.NewValue = Unified.toUnifiedString((double) (ETAnaest.CurrentValue * 100));
+				// Like FiAGT, the EtAGT value is written in percent.
+				etAnestStype.NewValue = Unified.toUnifiedString((double) ETAnaest.CurrentValue);
 			}
 
 			if (TOF.Change)
@@ -2729,9 +2728,9 @@ namespace SimMan
 			if (TOFPercent.Change)
 				m+="; "+retvalue+"$TO4FR "+TOFPercent.CurrentValue;
 
-			// ICP is sent in the displayed unit, not converted back with ICPConversionFactor.
+			// ICP is converted back from the displayed unit with ICPConversionFactor.
 			if (ICP.Change)
-				m+="; "+retvalue+"$ICP "+ICP.CurrentValue;
+				m+="; "+retvalue+"$ICP "+(int) (((double) ICP.CurrentValue)*Params.ICPConversionFactor);
 
 			if (PTC.Change)
 				m+="; "+retvalue+"$PTC "+PTC.CurrentValue;
