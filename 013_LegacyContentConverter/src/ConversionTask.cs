@@ -357,7 +357,7 @@ namespace LegacyContentConverter
                 // Try next number to find an avaiable filename
                 number++;
                 // Numbers count up from the base name, e.g. "b.scx", "b (1).scx", "b (2).scx".
-                targetFile = string.Format("{0} ({1}){2}", System.IO.Path.Combine(folder, System.IO.Path.GetFileNameWithoutExtension(System.IO.Path.GetFileName(file))), number, System.IO.Path.GetExtension(file));
+                targetFile = string.Format("{0} ({1}){2}", System.IO.Path.Combine(folder, System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), System.IO.Path.GetFileNameWithoutExtension(file))), number, System.IO.Path.GetExtension(file));
             }
 
             // The folder is only created when a new name is returned; an identical match returns
