@@ -149,6 +149,8 @@ namespace LegacyContentConverter.ViewModel
             }
             else
             {
+                try
+                {
                 foreach (DriveItem d in AvailableDrives)
                 {
                     if (d.IsSelected)
@@ -158,6 +160,19 @@ namespace LegacyContentConverter.ViewModel
                         DirectoryInfo di = new DirectoryInfo("ZalrevelContentCollector");
                         CopyDir(di, Path.Combine(d.VolumePath, "ZalrevelContentCollector"));
                     }
+                }
+                }
+                catch (IOException ex)
+                {
+                    MessageBox.Show(ex.Message);
+                    StartTimer();
+                    return;
+                }
+                catch (UnauthorizedAccessException ex)
+                {
+                    MessageBox.Show(ex.Message);
+                    StartTimer();
+                    return;
                 }
 
                 Parent.CurrentPage = Parent.AddCollectorAppResultPage;
