@@ -214,12 +214,12 @@ namespace LegacyContentConverter.ViewModel
         /// </summary>
         public void SetError(String message)
         {
-            // The closing tag is checked without its '>', yet IndexOf below looks for
-            // "</Message>"; both must be present for the substring to be valid.
-            if (message.Contains("<Message>") && message.Contains("</Message"))
+            // The closing tag "</Message>" must follow the opening tag for the substring to be
+            // valid.
+            if (message.Contains("<Message>") && message.IndexOf("</Message>", message.IndexOf("<Message>") + "<Message>".Length) >= 0)
             {
                 int indexStart = message.IndexOf("<Message>") + "<Message>".Length;
-                int indexEnd = message.IndexOf("</Message>");
+                int indexEnd = message.IndexOf("</Message>", indexStart);
                 ErrorMessage = message.Substring(indexStart, indexEnd - indexStart);
             }
             else
