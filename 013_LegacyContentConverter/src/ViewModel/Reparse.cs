@@ -18,16 +18,29 @@ namespace LegacyContentConverter.ViewModel
           int bufLen,
           int flags);
 
+        [DllImport(@"kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        private static extern SafeFileHandle CreateFile(
+          string fileName,
+          uint desiredAccess,
+          uint shareMode,
+          IntPtr securityAttributes,
+          uint creationDisposition,
+          uint flagsAndAttributes,
+          IntPtr templateFile);
+
         public static string GetPath(string oldPath)
         {
-            using (System.IO.FileStream fs =
-                System.IO.File.OpenRead(oldPath))
+            // Share read/write/delete, OPEN_EXISTING, FILE_FLAG_BACKUP_SEMANTICS so directories can be opened.
+            using (SafeFileHandle fs =
+                CreateFile(oldPath, 0, 7, IntPtr.Zero, 3, 0x02000000, IntPtr.Zero))
             {
+                if (fs.IsInvalid)
+                    Marshal.ThrowExceptionForHR(Marshal.GetHRForLastWin32Error());
                 // Paths longer than 512 characters are not handled, and the returned path carries
                 // the "\\?\" prefix, so it never equals an unresolved path.
                 StringBuilder path = new StringBuilder(512);
                 GetFinalPathNameByHandle(
-                  fs.SafeFileHandle.DangerousGetHandle(),
+                  fs.DangerousGetHandle(),
                   path, path.Capacity, 0);
                 return path.ToString();
             }

@@ -182,9 +182,9 @@ namespace LegacyContentConverter.ViewModel
                                 string realDirectoryPath = directory;
                                 try
                                 {
-                                    // Opening a directory with File.OpenRead fails, so folders
-                                    // usually keep their link path and are deduplicated by that
-                                    // path.
+                                    // Folders are deduplicated by their resolved path but
+                                    // walked by their own path, so files keep the paths the user
+                                    // sees.
                                     realDirectoryPath = Reparse.GetPath(directory);
                                 }
                                 catch
@@ -207,7 +207,7 @@ namespace LegacyContentConverter.ViewModel
                                     continue;
                                 }
                                 SearchedFiles.Add(realDirectoryPath);
-                                paths.Add(realDirectoryPath);
+                                paths.Add(directory);
                             }
                             catch
                             {
