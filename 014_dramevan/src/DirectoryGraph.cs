@@ -110,9 +110,12 @@ namespace dramevan
                 else
                 {
                     List<DirectoryLib.Model.QualityRange> qualityRanges = _directoryDevice.GetQualityRanges();
-                    // Name matching ignores case; if nothing matches, qr is null and the next line
-                    // throws.
+                    // Name matching ignores case; if nothing matches, creation reports failure.
                     QualityRange qr = qualityRanges.Where(x => x.Name.ToLowerInvariant() == qualityName.ToLowerInvariant()).FirstOrDefault();
+                    if (qr == null)
+                    {
+                        return;
+                    }
                     _directoryDevice._BeginSelectFormat(qr.Minimum, qr.Maximum, _beginInitializeComplete);
                 }
 

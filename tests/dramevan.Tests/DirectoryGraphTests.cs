@@ -67,10 +67,11 @@ public class DirectoryGraphTests
     {
         device.Ranges.Add(TestDevice.Range("Low", 320, 240));
 
-        Assert.ThrowsAny<NullReferenceException>(() => Create("medium"));
+        var graph = Create("medium");
 
         Assert.Empty(device.Calls);
         Assert.Equal(new[] { false }, created);
+        Assert.True(Synchronized(graph, 5000));
     }
 
     [Fact]
