@@ -46,6 +46,10 @@ namespace dramevan
             m_fShutdown = false;
             this.m_eCreationComplete += fnCreationComplete;
 
+            // The queue starts out busy so that tasks enqueued before the source reports ready are
+            // held back; mediaSourceReady releases them through NextTask.
+            executingTask = true;
+
             m_fnCoCreateComplete = new FnOnResult(creationComplete);
             m_fnCoCreateMediasourceReady = new FnOnResult(mediaSourceReady); 
 
@@ -65,13 +69,10 @@ namespace dramevan
             if (m_source == null)
             {
                 m_message = "Failed to create";
+                executingTask = false;
                 OnCreationComplete(false);
                 return;
             }
-
-            // The queue starts out busy so that tasks enqueued before the source reports ready are
-            // held back; mediaSourceReady releases them through NextTask.
-            executingTask = true;
 
             m_message = "Initializing worker process";
             return;
@@ -193,8 +194,8 @@ namespace dramevan
                 if (m_fCreateCompleteResult == false)
                 {
                     AbortTasks();
-                    Dispose();
                     OnCreationComplete(m_fCreateCompleteResult);
+                    Dispose();
                     return;
                 }
             }
@@ -462,9 +463,20 @@ namespace dramevan
         /// </summary>
         private void _StartRecording(String recordingPath, FnRecording cbComplete)
         {
-            // An invalid path throws here, inside the task. NextTask is then never called.
-            FileInfo f = new FileInfo(recordingPath);
-            f.Directory.Create();
+            // An invalid path throws here, inside the task; failure is reported and the queue moves on.
+            try
+            {
+                FileInfo f = new FileInfo(recordingPath);
+                f.Directory.Create();
+            }
+            catch (System.Exception e)
+            {
+                TraceException(e);
+                if (cbComplete != null)
+                    cbComplete(m_source, false);
+                NextTask();
+                return;
+            }
 
             m_fnStartRecordingComplete = 
                 delegate(Base result) {
