@@ -197,7 +197,10 @@ namespace CtgEditor
                                         sSelectedBaselines += string.Format("{0};{1}|", sId, svalue);
                                     }
                                 }
-                                File.WriteAllText(tmpBaselineFile, sSelectedBaselines);
+                                if (!string.IsNullOrEmpty(tmpBaselineFile))
+                                {
+                                    File.WriteAllText(tmpBaselineFile, sSelectedBaselines);
+                                }
 
                                 var selectedPattern = setupVM.SelectedSetup.GetPatterns();
                                 // With no selected patterns the temp pattern file stays deleted
