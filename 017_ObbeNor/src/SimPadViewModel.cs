@@ -389,9 +389,8 @@ namespace ObbeNor
             else if (device.Type == ManikinFamilyType.LinkBox)
             {
                 vscom = App.vscom;
-                // One handle serves both waits. The StatusChanged handler signals a connect, and
-                // the ParameterChanged handler below signals when the pending parameter list is
-                // empty.
+                // The StatusChanged handler signals a connect. The parameter waits below have a
+                // handle of their own, so a late status report cannot end them early.
                 AutoResetEvent waitHandle = new AutoResetEvent(false);
                 vscom.ParameterManager.StatusChanged += delegate(object sender, VSConnectionStatus status) { waitHandle.Set(); };
                 vscom.StartConnect(ipAddress);
@@ -410,27 +409,24 @@ namespace ObbeNor
                     SetMessage(MessageEnum.Message, Localization.Translate("Unable to connect to {0}. Please make sure there is no SimPad connected to the LinkBox, as there can be only one connected at a time.", deviceTypeName));
                     return;
                 }
-                
-                // A connect that completed before the check above left the handle set: the
-                // parameter waits below start from a cleared handle.
-                waitHandle.Reset();
 
                 // Parameters are removed as values arrive. An empty list means every requested
                 // value has been received.
                 List<VSParameterEnum> parameters = new List<VSParameterEnum>() { VSParameterEnum.BUSystemVersion };
+                AutoResetEvent parameterHandle = new AutoResetEvent(false);
                 vscom.ParameterManager.ParameterChanged += delegate(object sender, VSParameterEnum par, object val)
                 {
                     parameters.Remove(par);
                     if (parameters.Count == 0)
                     {
-                        waitHandle.Set();
+                        parameterHandle.Set();
                     }
                 };
                 vscom.ParameterManager.Register(new VSParameterEnum[] { VSParameterEnum.BUSystemVersion });
 
                 // The result of WaitOne is ignored; success is judged only by whether the list has
                 // emptied.
-                waitHandle.WaitOne(5000);
+                parameterHandle.WaitOne(5000);
                 
                 if (parameters.Count != 0)
                 {
@@ -461,7 +457,7 @@ namespace ObbeNor
                     vscom.ParameterManager.Register(SimPadAboutViewModel.AboutVSParameters);
                 }
 
-                waitHandle.WaitOne(5000);
+                parameterHandle.WaitOne(5000);
                 if (parameters.Count != 0)
                 {
                     // failed
