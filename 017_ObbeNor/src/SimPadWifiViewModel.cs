@@ -423,9 +423,10 @@ namespace ObbeNor
         {
             if (parEnum == VSParameterEnum.BUWiFiStatus)
             {
-                // Every status report restarts the 15-second timeout, so the attempt fails only
+                // While connecting, every status report restarts the 15-second timeout, so the attempt fails only
                 // after 15 seconds without any report.
-                StartConnectionTimer();
+                if (_connectionState == ConnectionStateEnum.Connecting)
+                    StartConnectionTimer();
                 var statusCode = (BUWiFiStatusEnum)Convert.ToInt32(vscom.ParameterManager[VSParameterEnum.BUWiFiStatus]);
 
                 switch (_connectionState)
@@ -467,7 +468,8 @@ namespace ObbeNor
             {
                 // This branch mirrors the BUWiFiStatus branch for newer devices, which report
                 // NetworkStateEnum values instead.
-                StartConnectionTimer();
+                if (_connectionState == ConnectionStateEnum.Connecting)
+                    StartConnectionTimer();
                 var statusCode = (NetworkStateEnum)Convert.ToInt32(vscom.ParameterManager[VSParameterEnum.BUWiFiState]);
 
                 switch (_connectionState)
@@ -698,7 +700,7 @@ namespace ObbeNor
 
             // The name is matched without regard to case, and the fixed capitalization is restored
             // before sending.
-            if (NetworkText.ToUpper() == AdHocNetworkName.ToUpper())
+            if (NetworkText != null && NetworkText.ToUpper() == AdHocNetworkName.ToUpper())
             {
                 NetworkText = AdHocNetworkName; //Make sure we keep the capital letters of "SimLink"
             }
