@@ -310,7 +310,7 @@ namespace PatientMonitorApplication
         /// <summary>
         /// Starts the documentation viewer with a "doc=" argument. It first tries the LaunchPath
         /// registry value, then falls back to Path plus the executable name. If both keys are
-        /// missing, the exception from the fallback is not caught.
+        /// missing, the viewer is not started.
         /// </summary>
         private void ShowHelp()
         {
@@ -325,7 +325,15 @@ namespace PatientMonitorApplication
             catch
             {
                 //Other installations save this value to "Path"
-                doc_viewer = Path.Combine(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Zalrevel Medical\Zalrevel Documentation Viewer", false).GetValue("Path").ToString(), "DocumentationViewer.exe");
+                try
+                {
+                    doc_viewer = Path.Combine(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Zalrevel Medical\Zalrevel Documentation Viewer", false).GetValue("Path").ToString(), "DocumentationViewer.exe");
+                }
+                catch (Exception ex)
+                {
+                    LogException(ex, "Documentation viewer not found");
+                    return;
+                }
             }
 
             string path = "doc=" + mdBook_dir;
@@ -345,7 +353,7 @@ namespace PatientMonitorApplication
         /// These messages are outside the standard WM_USER range and are sent by another process's
         /// toolbar; each one reaches the same action as the matching menu item.
         /// </summary>
-        public const int WM_TaskbarRClick = 0x0317;
+        public const int WM_TaskbarRClick = 0x0313;
         public const int WM_USER = 0x0400;
         public const int WM_MYHELP = 0x0605;   // Button 5 in the AGS toolbar
         public const int WM_FULLSCREEN = 0x0606;   // Button 6 in the AGS toolbar
