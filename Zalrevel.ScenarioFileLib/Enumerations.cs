@@ -190,7 +190,7 @@ namespace Zalrevel.ScenarioFileLib
 		public enum VariableTypeEnum {Timer}
 		public enum StomachDistentionEnum {NONE, INFLATING}
 		public enum BleedingTypeEnum {NO_BLEEDING, BLEEDING}
-		public enum PneumothoraxEnum {NORMAL, RIGHT}
+		public enum PneumothoraxEnum {NORMAL, RIGHT, LEFT}
 		public enum SetTypeEnum {SET}
 		public enum DoseAdjustEnum {DividendValue, DivisorValue, DividendUnit, DivisorUnit, DoseAdjustEnum_DoseFirst = DividendValue, DoseAdjustEnum_WeightFirst = DivisorValue, DoseAdjustEnum_Dose = DividendUnit, DoseAdjustEnum_DoseRate = DivisorUnit}
 
@@ -1277,6 +1277,8 @@ namespace Zalrevel.ScenarioFileLib
 					return "NORMAL";
 				case Zalrevel.ScenarioFileLib.Enumerations.PneumothoraxEnum.RIGHT:
 					return "RIGHT";
+				case Zalrevel.ScenarioFileLib.Enumerations.PneumothoraxEnum.LEFT:
+					return "LEFT";
 			}
 
 			throw new LtInvalidValueException("Unknown enumeration value for Zalrevel.ScenarioFileLib.Enumerations.PneumothoraxEnum [" + enumValue.ToString() + "]");
@@ -1290,6 +1292,8 @@ namespace Zalrevel.ScenarioFileLib
 					return Zalrevel.ScenarioFileLib.Enumerations.PneumothoraxEnum.NORMAL;
 				case "RIGHT":
 					return Zalrevel.ScenarioFileLib.Enumerations.PneumothoraxEnum.RIGHT;
+				case "LEFT":
+					return Zalrevel.ScenarioFileLib.Enumerations.PneumothoraxEnum.LEFT;
 			}
 
 			throw new LtInvalidValueException("Unknown enumeration value for Zalrevel.ScenarioFileLib.Enumerations.PneumothoraxEnum [" + enumValue + "]");

@@ -89,7 +89,7 @@ public class ManikinCapabilitiesModelTests
         string value = "true";
         Assert.True(Model.ReplaceDeprecatedResponses(ref id, ref value));
         Assert.Equal(AllResponsesEnum.PneumoThorax_DependentOn_PneumoThorax_LEFT, id);
-        Assert.Equal("RIGHT", value);
+        Assert.Equal("LEFT", value);
 
         id = AllResponsesEnum.LungSounds_DependentOn_Pulmonary_Ventilation;
         value = "NORMAL_BREATH_SOUNDS";

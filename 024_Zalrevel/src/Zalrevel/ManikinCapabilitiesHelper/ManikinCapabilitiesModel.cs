@@ -691,7 +691,7 @@ namespace Zalrevel.ManikinCapabilitiesHelper
                     return true;
                 case AllResponsesEnum.PNEUMOTHORAX_LEFT:
                     id = AllResponsesEnum.PneumoThorax_DependentOn_PneumoThorax_LEFT;
-                    value = (value == "true") ? PneumothoraxEnumToString(PneumothoraxEnum.RIGHT) : PneumothoraxEnumToString(PneumothoraxEnum.NORMAL);
+                    value = (value == "true") ? PneumothoraxEnumToString(PneumothoraxEnum.LEFT) : PneumothoraxEnumToString(PneumothoraxEnum.NORMAL);
                     return true;
                 case AllResponsesEnum.LungSounds_LowVolume_DependentOn_Pneumothorax:
                 case AllResponsesEnum.LungSounds_HighVolume_DependentOn_Pneumothorax:
@@ -713,7 +713,7 @@ namespace Zalrevel.ManikinCapabilitiesHelper
             ManikinNameEnum manikinName)
         {
             SensorType sensor = safeGetSensor(sensorId);
-            if (sensor.NotSupportedOn != null && sensor.NotSupportedOn.ManikinCol != null)
+            if (sensor != null && sensor.NotSupportedOn != null && sensor.NotSupportedOn.ManikinCol != null)
             {
                 if (platform != PlatformNameEnum.None)
                 {
