@@ -94,9 +94,8 @@ namespace Zalrevel.ManikinCapabilitiesHelper {
             if (numericMapping) { // if numeric, fuzzy comparison (in case trying different semantically equal discrete values)
                 if (typeof(T) == typeof(Double)) {
                     double val;
-                    // Parsing uses the current culture, while the conversion below uses the
-                    // invariant culture.
-                    if (!double.TryParse(value, out val)) {
+                    // Parsing and the conversion below both use the invariant culture.
+                    if (!double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val)) {
                         return false;
                     }
                     T tVal = (T)Convert.ChangeType(val, typeof(T), CultureInfo.InvariantCulture);
