@@ -253,7 +253,7 @@ namespace DramevanPlayer.Helpers
             }
 
             //default view when no time stamp.. might need to revert to being the base time if some logitems do not have the timestamp
-            var baseTime = eventlog.SessionDateTime_UTC.AsUtcDateTime;
+            var baseTime = eventlog != null ? eventlog.SessionDateTime_UTC.AsUtcDateTime : DateTime.FromFileTimeUtc(0);
 
             if (eventlog != null && logitem != null)
             {
