@@ -187,7 +187,7 @@ namespace DramevanPlayer.Model
 						admin.RouteEnumId = route.AdminTypeEnumToString ();
 					// Only the drug's default route starts included and preselected; other routes
 					// are present but hidden.
-					admin.IncludeInView = admin.PreselectInView = drug.getDefaultConcentration ().getRoute () == route;
+					admin.IncludeInView = admin.PreselectInView = drug.getDefaultConcentration () != null && drug.getDefaultConcentration ().getRoute () == route;
 
 					// Stop-infusion events keep only the intravenous route and always show it,
 					// marked as a stop admin.
