@@ -36,13 +36,13 @@ namespace Palmmedia.Common.Ioc {
       // when HttpContext.Current is null, for example on a background thread.
       get {
         //Prefer HttpContext.Current if available to fix problems with asynchcronous pages
-        this.httpContext = HttpContext.Current != null
+        HttpContextBase context = HttpContext.Current != null
             ? new HttpContextWrapper(HttpContext.Current)
             : this.httpContext;
 
         // The manager itself is the dictionary key, so each registration gets its own slot within
         // a request.
-        return UnityPerWebRequestLifetimeModule.GetLifetimeManagerInstances(this.httpContext);
+        return UnityPerWebRequestLifetimeModule.GetLifetimeManagerInstances(context);
       }
     }
 
