@@ -55,9 +55,11 @@ namespace Dramevan.Utilities
         {
             var sb = b;
             var sp = pos;
+            var ss = s.Position;
             var bits = GetBits(n);
             b = sb;
             pos = sp;
+            s.Position = ss;
             return bits;
         }
 
