@@ -77,6 +77,9 @@ namespace Dramevan.Web.Controllers
 
         public JsonResult Delete(int? id)
         {
+            if (!IsAuthorizedUser())
+                return Json(AppResources.Device_DeviceCannotBeRemovedMessage);
+
             if (id == null)
                 return Json(AppResources.Device_DeviceCannotBeRemovedMessage);
 
@@ -97,6 +100,9 @@ namespace Dramevan.Web.Controllers
 
         public JsonResult Update([Bind(Prefix = "Device")] List<Device> devices)
         {
+            if (!IsAuthorizedUser())
+                return Json(new { Success = false, Message = "" });
+
             bool changes = false;
             if (_sessionManager.IsRecording)
                 return Json("");
@@ -276,6 +282,15 @@ namespace Dramevan.Web.Controllers
             }
 
             return foundDifference;
+        }
+
+        private bool IsAuthorizedUser()
+        {
+            if (SiteConfiguration.IsSimViewer)
+                return true;
+
+            return User.Identity.IsAuthenticated
+                && (Roles.IsUserInRole("Administrator") || Roles.IsUserInRole("Instructor"));
         }
 
         private void CheckPatientMonitors(List<Device> dbDevices)
