@@ -50,7 +50,7 @@ namespace Dramevan.Web.Controllers
             pdfRenderer.Save(ms, false);
 
             Response.AddHeader("Content-Disposition", "attachment;filename=\"" + (string.IsNullOrEmpty(simulation.Name)?"Standardized Patient":simulation.Name) + ".pdf\"");
-            return new FileContentResult(ms.GetBuffer(), "application/pdf");
+            return new FileContentResult(ms.ToArray(), "application/pdf");
         }
 
         public FileContentResult GetFromSSX(string ssxPath, string filterLevel, TimeSpan clientUTCOffset)
@@ -61,7 +61,7 @@ namespace Dramevan.Web.Controllers
             var ms = ReportController.GetStreamFromSSX(ssxPath, clientUTCOffset, level);
 
             Response.AddHeader("Content-Disposition", "attachment;filename=\"" + Path.GetFileNameWithoutExtension(ssxPath) + ".pdf\"");
-            return new FileContentResult(ms.GetBuffer(), "application/pdf");
+            return new FileContentResult(ms.ToArray(), "application/pdf");
         }
 
         public static MemoryStream GetStreamFromSSX(string ssxPath, TimeSpan clientUTCOffset, SimulationReport.LogFilterLevel filterLevel = SimulationReport.LogFilterLevel.Basic )
