@@ -109,7 +109,7 @@ namespace Dramevan.Web.Controllers
                 }
                 else if(ss == DbAdapter.SimulationStatus.NotExistsButHasDramevan) {
                     if(!string.IsNullOrEmpty(dir)) {
-                        Directory.Delete(dir, true);
+                        Directory.Delete(Path.GetDirectoryName(dramevanPaths[item.Key].SimFile), true);
                         l++;
                     }
                 }
