@@ -47,12 +47,14 @@ namespace Dramevan.Web.Controllers
                     migration = pendingMigrations.ToList().FirstOrDefault();
                 }
                 var pending = pendingMigrations.Count();
-
-                percentCompleted = pending == 0 ? 100 : (int)Math.Ceiling(((((count * 1.0) - (pending * 1.0)) * 100) / count) * 1.0);
+                var total = Math.Max(count, pending);
 
                 _dbMigrator.Update(migration);
 
-                var nextMigration = pendingMigrations.ToList().FirstOrDefault();
+                var remaining = _dbMigrator.GetPendingMigrations().ToList();
+                var nextMigration = remaining.FirstOrDefault();
+
+                percentCompleted = remaining.Count == 0 ? 100 : (int)Math.Ceiling(((((total * 1.0) - (remaining.Count * 1.0)) * 100) / total) * 1.0);
 
                 if (percentCompleted == 100)
                 {
