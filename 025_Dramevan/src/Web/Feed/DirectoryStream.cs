@@ -303,9 +303,9 @@ namespace Dramevan.Web.Feed
                 uint streamIndex = 0;
                 IntPtr pHeader = IntPtr.Zero;
 
-                // The header is always read for sample 0, so every sample in the batch gets the
-                // first sample's timestamp and stream index.
-                int hr = samples.GetHeader(0, out streamIndex, out pHeader);
+                // The header is read for each sample, so every sample in the batch gets its own
+                // timestamp and stream index.
+                int hr = samples.GetHeader(x, out streamIndex, out pHeader);
                 dramevanWorkerManager.Core.Base.ThrowFailed(hr);
 
                 tMFSampleHeader header = (tMFSampleHeader)System.Runtime.InteropServices.Marshal.PtrToStructure(pHeader, typeof(tMFSampleHeader));
