@@ -239,7 +239,7 @@ namespace Dramevan.Web.Feed.Playback
             }
             catch (Exception ex)
             {
-                _Error("BeginWritePage_Complete=" + ex.Message);
+                _Error(_responseStreamer, ex, "BeginWritePage_Complete=" + ex.Message);
             }
         }
 
@@ -275,7 +275,7 @@ namespace Dramevan.Web.Feed.Playback
             }
             catch(Exception ex)
             {
-                _Error("BeginWriteCommand_Complete: " + ex.Message);
+                _Error(_responseStreamer, ex, "BeginWriteCommand_Complete: " + ex.Message);
             }
         }
 
@@ -312,7 +312,7 @@ namespace Dramevan.Web.Feed.Playback
             }
             catch(Exception ex)
             {
-                _Error("BegineWriteNoMoreData_Complete: " + ex.Message);
+                _Error(_responseStreamer, ex, "BegineWriteNoMoreData_Complete: " + ex.Message);
             }
         }
 
