@@ -18,7 +18,7 @@ namespace Dramevan.Web.Helpers
         private bool _dbModified;
         private string _dbPath = "";
         private string _backupFile = "";
-        private static Guid _backupId = Guid.NewGuid();
+        private Guid _backupId = Guid.NewGuid();
 
         public DbAdapter(SimViewInstallation simView)
         {
@@ -240,6 +240,7 @@ namespace Dramevan.Web.Helpers
                     }
                     tran.Commit();
                     _dbModified = true;
+                    return true;
                 }
                 catch (Exception ex)
                 {
@@ -390,6 +391,7 @@ namespace Dramevan.Web.Helpers
                     Console.WriteLine("Commit Exception Type: {0}", ex.GetType());
                     Console.WriteLine("  Message: {0}", ex.Message);
                     LoggerManager.LogException(ex);
+                    deviceIdTable = null;
                     try
                     {
                         tran.Rollback();
