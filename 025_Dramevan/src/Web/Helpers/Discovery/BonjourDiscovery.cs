@@ -250,14 +250,17 @@ namespace Dramevan.Web.Helpers.Discovery
         }
 
         /// <summary>
-        /// Called while _services is locked, but _patientMonitors is not locked here. Contains
+        /// Called while _services is locked; _patientMonitors is locked here as well. Contains
         /// relies on MDNSServiceItem equality to avoid duplicates.
         /// </summary>
         private void AddPatientMonitor(MDNSServiceItem item)
         {
-            if (item.FullName.Contains("PatientMonitor") && !_patientMonitors.Contains(item))
+            lock (_patientMonitors)
             {
-                _patientMonitors.Add(item);
+                if (item.FullName.Contains("PatientMonitor") && !_patientMonitors.Contains(item))
+                {
+                    _patientMonitors.Add(item);
+                }
             }
         }
         private static VersionDifference CheckServerVersion(String clientVersion, String serverVersion, out bool? serverOldest)
