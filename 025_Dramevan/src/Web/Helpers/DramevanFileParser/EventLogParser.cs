@@ -27,10 +27,6 @@ namespace Dramevan.Web.Helpers.DramevanFileParser
         public void Parse(string filename)
         {
             Simulation simulation = _unitOfWork.Simulation.Get(x => x.Id == _simulationId, nameIncludeProperties: "Files,Instructors,Participants").SingleOrDefault();
-            simulation.Participants.ToList().ForEach(x => _unitOfWork.Participant.Delete(x.Id));
-            simulation.Instructors.ToList().ForEach(x => _unitOfWork.Instructor.Delete(x.Id));
-            _unitOfWork.Simulation.Update(simulation);
-            _unitOfWork.Save();
 
             var eventLogFile = simulation.Files.Where(x => x.OrgPath == filename).SingleOrDefault();
             var eventLogXml = XDocument.Load(Protect.ReadSimulationFileFromFile(eventLogFile.ServerPath));
@@ -45,12 +41,18 @@ namespace Dramevan.Web.Helpers.DramevanFileParser
                 }
             }
 
-            simulation.Instructors =
+            var instructors =
                 (from o in eventLogXml.Root.Element("Instructors").Elements("Person")
                  select new Instructor { Name = o.Attribute("Name").Value }).ToList();
-            simulation.Participants =
+            var participants =
                 (from o in eventLogXml.Root.Element("Students").Elements("Person")
                  select new Participant { Name = o.Attribute("Name").Value, ParticipantRoleId = 0 }).ToList();
+            simulation.Participants.ToList().ForEach(x => _unitOfWork.Participant.Delete(x.Id));
+            simulation.Instructors.ToList().ForEach(x => _unitOfWork.Instructor.Delete(x.Id));
+            _unitOfWork.Simulation.Update(simulation);
+            _unitOfWork.Save();
+            simulation.Instructors = instructors;
+            simulation.Participants = participants;
             if (eventLogXml.Root.Element("ScenarioName") != null)
             {
                 simulation.ScenarioName = eventLogXml.Root.Element("ScenarioName").Value;
