@@ -47,6 +47,7 @@ namespace Dramevan.Web.Helpers.DramevanFileParser
         {
             this._simulationId = simulationId;
             this._unitOfWork = unitOfWork;
+            this._debriefViewerService = new DebriefViewerService(unitOfWork, (ISimulationManager)null);
             if (sessionInfo != null)
             {
                 this._clientTimeOffset = sessionInfo.ClientTimeOffset;
