@@ -53,7 +53,7 @@ namespace Dramevan.Web.Helpers
             }
 
             decryptedContent.Seek(0, SeekOrigin.Begin);
-            return Encoding.Default.GetString(decryptedContent.ToArray());
+            return Encoding.UTF8.GetString(decryptedContent.ToArray());
         }
 
         public static bool Write(string fileName, string content)
