@@ -63,9 +63,9 @@ namespace Dramevan.Web.Helpers
             if (cookie != null && !string.IsNullOrEmpty(cookie.Value))
             {
                 CultureInfo culture = new CultureInfo(cookie.Value);
-                if (!Shared.AppResources.Culture.Equals(culture))
+                if (Shared.AppResources.Culture != null || !culture.Equals(Thread.CurrentThread.CurrentUICulture))
                 {
-                    Shared.AppResources.Culture = culture;
+                    Shared.AppResources.Culture = null;
                     Thread.CurrentThread.CurrentUICulture = culture;
                     Thread.CurrentThread.CurrentCulture = culture;
                 }
@@ -606,13 +606,13 @@ namespace Dramevan.Web.Helpers
             if (SiteConfiguration.IsSimViewer)
             {
                 if (SiteConfiguration.SimViewerType == Model.SimViewerType.Mobile)
-                    return devices.Where(device => device.Active && device.DeviceProperties.Where(x => x.Tag == "type").FirstOrDefault<DeviceProperty>().Value.ToLower() != "mic").Count() < 4;
+                    return devices.Where(device => device.Active && GetDeviceType(device) != "mic").Count() < 4;
                 else
-                    return devices.Where(device => device.Active && device.DeviceProperties.Where(x => x.Tag == "type").FirstOrDefault<DeviceProperty>().Value.ToLower() != "mic").Count() < 2;
+                    return devices.Where(device => device.Active && GetDeviceType(device) != "mic").Count() < 2;
             }
             else
             {
-                return devices.Where(device => device.Active && device.DeviceProperties.Where(x => x.Tag == "type").FirstOrDefault<DeviceProperty>().Value.ToLower() != "mic").Count() < 4;
+                return devices.Where(device => device.Active && GetDeviceType(device) != "mic").Count() < 4;
             }
         }
 
@@ -622,18 +622,24 @@ namespace Dramevan.Web.Helpers
            return enabled;
         }
 
+        private static string GetDeviceType(Device device)
+        {
+            DeviceProperty typeProperty = device.DeviceProperties.Where(x => x.Tag == "type").FirstOrDefault<DeviceProperty>();
+            return typeProperty == null ? string.Empty : typeProperty.Value.ToLower();
+        }
+
         public static bool IsMoreSoundSourcesAllowed(this HtmlHelper html)
         {
             var unitOfWork = Bootstrapper.Container.Resolve<IUnitOfWork>();
             List<Device> devices = unitOfWork.Device.Get(x => x.Active == true && x.Deleted == false, null, "DeviceProperties").ToList<Device>();
-            return devices.Where(device => device.Active && device.DeviceProperties.Where(x => x.Tag == "type").FirstOrDefault<DeviceProperty>().Value.ToLower() == "mic").Count() < 1;
+            return devices.Where(device => device.Active && GetDeviceType(device) == "mic").Count() < 1;
         }
 
         public static bool PatientMonitorAllowed(this HtmlHelper html)
         {
             var unitOfWork = Bootstrapper.Container.Resolve<IUnitOfWork>();
             List<Device> devices = unitOfWork.Device.Get(x => x.Active == true && x.Deleted == false, null, "DeviceProperties").ToList<Device>();
-            return devices.Where(device => device.Active && device.DeviceProperties.Where(x => x.Tag == "type").FirstOrDefault<DeviceProperty>().Value.ToLower().EndsWith("pm")).Count() < 1;
+            return devices.Where(device => device.Active && GetDeviceType(device).EndsWith("pm")).Count() < 1;
         }
 
         public static bool USBCameraAllowed(this HtmlHelper html)
@@ -645,16 +651,16 @@ namespace Dramevan.Web.Helpers
             {
                 if (SiteConfiguration.SimViewerType == Model.SimViewerType.Mobile)
                 {
-                    return devices.Where(device => device.Active && device.DeviceProperties.Where(x => x.Tag == "type").FirstOrDefault<DeviceProperty>().Value.ToLower() == "webcam").Count() < 3;
+                    return devices.Where(device => device.Active && GetDeviceType(device) == "webcam").Count() < 3;
                 }
                 else
                 {
-                    return devices.Where(device => device.Active && device.DeviceProperties.Where(x => x.Tag == "type").FirstOrDefault<DeviceProperty>().Value.ToLower() == "webcam").Count() < 1;
+                    return devices.Where(device => device.Active && GetDeviceType(device) == "webcam").Count() < 1;
                 }
             }
             else
             {
-                return devices.Where(device => device.Active && device.DeviceProperties.Where(x => x.Tag == "type").FirstOrDefault<DeviceProperty>().Value.ToLower() == "webcam").Count() < 4;
+                return devices.Where(device => device.Active && GetDeviceType(device) == "webcam").Count() < 4;
             }
         }
 
