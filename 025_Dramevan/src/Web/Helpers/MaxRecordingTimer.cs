@@ -51,33 +51,36 @@ namespace Dramevan.Web.Helpers
         {
             _stopwatch.Start();
 
-            _cancellationToken = new System.Threading.CancellationTokenSource();
-
             // Om den fortfarande körs, stäng av och starta om.
             if (_task != null)
             {
                 _cancellationToken.Cancel();
                 _task = null;
             }
+
+            _cancellationToken = new System.Threading.CancellationTokenSource();
+            var cts = _cancellationToken;
             
             if (_task == null)
             {
                 _task = System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     // Stoppa inte timern förens maxtiden passerat eller diskutrymmet tagit slut
-                    while (SystemHealthHelper.GetAmountFreeDiscSpace() > Helpers.SiteConfiguration.FreeSpaceThresholdStopRecording && (_stopwatch.Elapsed < Helpers.SiteConfiguration.MaxRecordingTimeSpan) && !_cancellationToken.IsCancellationRequested)
+                    while (SystemHealthHelper.GetAmountFreeDiscSpace() > Helpers.SiteConfiguration.FreeSpaceThresholdStopRecording && (_stopwatch.Elapsed < Helpers.SiteConfiguration.MaxRecordingTimeSpan) && !cts.IsCancellationRequested)
                     {
                         System.Threading.Thread.Sleep(TimeSpan.FromMinutes(1));
                     }
-                }, _cancellationToken.Token)
+                }, cts.Token)
                 .ContinueWith((x) =>
                 {
                     // Properly stop timer and fire event
                     if (MaxRecordingEvent != null)
                     {
-                        _stopwatch.Stop();
-                        if (!_cancellationToken.IsCancellationRequested)
+                        if (!cts.IsCancellationRequested)
+                        {
+                            _stopwatch.Stop();
                             MaxRecordingEvent(this, EventArgs.Empty);
+                        }
                     }
                 });
             }
