@@ -44,6 +44,7 @@ namespace Dramevan.Web.Helpers
             var delimiter = content.Substring(0, content.IndexOf("\r\n"));
 
             int pos = 0;
+            int bytePos = 0;
             this.Content = new List<MultipartContent>();
 
             while (true)
@@ -67,6 +68,7 @@ namespace Dramevan.Web.Helpers
                 // Skips the blank line ending the headers, e.g. a match ending at 100 gives a
                 // start of 104.
                 var contentStartPos = parameterMatch.Index + parameterMatch.Length + "\r\n\r\n".Length;
+                var contentStartByte = bytePos + encoding.GetByteCount(content.Substring(pos, contentStartPos - pos));
                 var contentDelimiter = "\r\n" + delimiter;
 
                 // If no closing boundary follows, the end is -1 and the negative size makes
@@ -75,12 +77,16 @@ namespace Dramevan.Web.Helpers
                 var contentSize = contentEndPos - contentStartPos;
 
                 var fcontent = content.Substring(contentStartPos, contentSize);
-                var fileContents = Encoding.UTF8.GetBytes(fcontent);
+                var contentDelimiterBytes = encoding.GetBytes(contentDelimiter);
+                var contentEndByte = this.IndexOf(data, contentDelimiterBytes, contentStartByte);
+                var fileContents = new byte[contentEndByte - contentStartByte];
+                Array.Copy(data, contentStartByte, fileContents, 0, fileContents.Length);
 
                 this.Content.Add(new MultipartContent{ContentType = contentType, FileName = filename, FileContents = fileContents});
 
                 // Moving past the boundary keeps the same part's headers from matching again.
                 pos = contentEndPos + contentDelimiter.Length;
+                bytePos = contentEndByte + contentDelimiterBytes.Length;
             }
             this.Success = true;
         }
