@@ -22,9 +22,10 @@ namespace Dramevan.Web.Helpers.SearchQuery
 
         public IQueryable<Simulation> Search(IQueryable<Simulation> search)
         {
-            // Both ends are inclusive. If EndDate is a date with no time, a simulation created
-            // later that same day falls outside the range.
-            return search.Where(simulation => simulation.Created >= _simulationForm.StartDate.Value && simulation.Created <= _simulationForm.EndDate.Value);
+            // Both ends are inclusive. The end date covers the whole of that day, so a simulation
+            // created later that same day still falls inside the range.
+            var endExclusive = _simulationForm.EndDate.Value.Date.AddDays(1);
+            return search.Where(simulation => simulation.Created >= _simulationForm.StartDate.Value && simulation.Created < endExclusive);
         }
     }
 }
