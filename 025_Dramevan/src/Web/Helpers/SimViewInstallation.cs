@@ -58,7 +58,9 @@ namespace Dramevan.Web.Helpers
                         DbConnectionString = child.Attributes("connectionString").First().Value.ToString();
                         string datadir = directory + "App_Data\\";
                         DbConnectionString = DbConnectionString.Replace("|DataDirectory|", datadir);
-                        DbPath = DbConnectionString.Substring(DbConnectionString.LastIndexOf("=") + 1);
+                        var parts = DbConnectionString.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                        string source = parts.FirstOrDefault(p => p.Trim().StartsWith("Data Source", StringComparison.OrdinalIgnoreCase)) ?? parts.LastOrDefault() ?? "";
+                        DbPath = source.Substring(source.IndexOf("=") + 1).Trim();
 
                         break;
                     }
