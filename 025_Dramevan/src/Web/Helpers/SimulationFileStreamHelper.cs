@@ -31,6 +31,10 @@ namespace Dramevan.Web.Helpers
         static public bool ContainsMetaData(Stream data)
         {
             byte[] array = StreamToArray(data);
+            if (array.Length < metadatamarker.Length)
+            {
+                return false;
+            }
             byte[] slice = new byte[4];
             Array.Copy(array, 0, slice, 0, 4);
             if (slice.SequenceEqual(metadatamarker))
