@@ -888,6 +888,7 @@ namespace Dramevan.Web.Helpers
 			{
 				LoggerManager.LogException(ex);
 				Logger.Instance.LogException(ex, "Exception in ImportVideoSession");
+				throw;
 			}
 			Logger.Instance.LogTrace(LogFilter.SimulationManager, "ImportVideoSession Done");
 		}
