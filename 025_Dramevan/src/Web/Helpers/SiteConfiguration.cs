@@ -49,13 +49,22 @@ namespace Dramevan.Web.Helpers
 
             // Returns here when the folder already exists or was just created, without writing
             // back to the database.
-            if (CreateWorkingDirectory(workingDirectory))
+            bool created = false;
+            try
+            {
+                created = CreateWorkingDirectory(workingDirectory);
+            }
+            catch (Exception ex)
+            {
+                LoggerManager.LogException(ex);
+            }
+            if (created)
             {
                 return workingDirectory;
             }
             
-            // Reached only when CreateWorkingDirectory returned false; a CreateDirectory exception
-            // propagates instead of falling back.
+            // Reached when CreateWorkingDirectory returned false or threw; a stored path that
+            // cannot be created falls back to the app setting path.
             if (!Directory.Exists(workingDirectory))
             {
                 workingDirectory = FactoryWorkingDirectory;
