@@ -297,7 +297,7 @@ namespace Dramevan.Web.Helpers.VideoWriter
         {
             IndexPage indexPage = null;
 
-            using (FileStream fs = new FileStream(filepath, FileMode.Open))
+            using (FileStream fs = new FileStream(filepath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 byte[] pageData = new byte[PageSize];
                 if (fs.Read(pageData, 0, PageSize) == PageSize)
