@@ -185,6 +185,7 @@ namespace Dramevan.Web.Helpers
             catch (Exception ex)
             {
                 LoggerManager.LogException(ex);
+                simActivity = null;
             }
 
             return simActivity;
