@@ -100,17 +100,22 @@ namespace Dramevan.Web.Helpers.Zip
 
                     // decrypt
                     byte[] data = new byte[256];
+                    Decoder decoder = encoder.GetDecoder();
+                    char[] chars = new char[encoder.GetMaxCharCount(data.Length)];
                     int r = 0;
                     do
                     {
                         r = cryptStream.Read(data, 0, 256);
                         if (r > 0)
                         {
-                            // Chunks are decoded separately, so a multi-byte UTF-8 character split
-                            // across a 256-byte boundary is not decoded as one character.
-                            sb.Append(encoder.GetString(data, 0, r));
+                            // A stateful decoder carries a multi-byte UTF-8 character split
+                            // across a 256-byte boundary over to the next chunk.
+                            int n = decoder.GetChars(data, 0, r, chars, 0);
+                            sb.Append(chars, 0, n);
                         }
                     } while (r > 0);
+                    int last = decoder.GetChars(data, 0, 0, chars, 0, true);
+                    sb.Append(chars, 0, last);
 
                     // A failed final block means the ciphertext or padding is corrupt.
                     if (!cryptStream.FlushFinal())
