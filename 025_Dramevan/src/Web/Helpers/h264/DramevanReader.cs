@@ -85,7 +85,7 @@ namespace Dramevan.Web.Helpers.h264
                         if (segment.IsValid == false)
                         {
                             // Invalid segment
-                            return;
+                            break;
                         }
                         if (segmentDataBuffer.IsEmpty && segment.Sequence == 0)
                         {
@@ -268,7 +268,7 @@ namespace Dramevan.Web.Helpers.h264
         public static IndexPage GetRecordingFileIndexPage(string filepath)
         {
             IndexPage indexPage = null;
-            using (FileStream fs = new FileStream(filepath, FileMode.Open))
+            using (FileStream fs = new FileStream(filepath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 var buffer = new byte[PageSize];
                 if (fs.Read(buffer, 0, PageSize) == PageSize)
