@@ -26,7 +26,7 @@ namespace Dramevan.Web
             {
                 return @"$.routeManager.constraintTypeDefs.notEmpty = function(param){
                 return function(data){
-                    return data[param] && data[param].length > 0;
+                    return data[param] != null && String(data[param]).length > 0;
                 };
             };";
         }
