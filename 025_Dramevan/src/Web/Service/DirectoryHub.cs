@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
 using DirectoryLib;
@@ -17,6 +19,7 @@ namespace Dramevan.Web.Service
         
         private IDirectoryService _directoryService;
         private IUnitOfWork _unitOfWork;
+        private static readonly ConcurrentDictionary<string, NotifyCollectionChangedEventHandler> _handlers = new ConcurrentDictionary<string, NotifyCollectionChangedEventHandler>();
 
         public DirectoryHub(IDirectoryService directoryService, IUnitOfWork unitOfWork)
         {
@@ -37,26 +40,35 @@ namespace Dramevan.Web.Service
 
         public override Task OnConnected()
         {
-            _directoryService.Devices.CollectionChanged += Devices_CollectionChanged;
+            NotifyCollectionChangedEventHandler handler = Devices_CollectionChanged;
+            _handlers[Context.ConnectionId] = handler;
+            _directoryService.Devices.CollectionChanged += handler;
             SendDevices(this.Clients.Caller);
             return base.OnConnected();
         }
 
         public override Task OnReconnected()
         {
+            NotifyCollectionChangedEventHandler handler = Devices_CollectionChanged;
+            if (_handlers.TryAdd(Context.ConnectionId, handler))
+                _directoryService.Devices.CollectionChanged += handler;
             SendDevices(this.Clients.Caller);
             return base.OnReconnected();
         }
 
         public override Task OnDisconnected()
         {
-            _directoryService.Devices.CollectionChanged -= Devices_CollectionChanged;
+            NotifyCollectionChangedEventHandler handler;
+            if (_handlers.TryRemove(Context.ConnectionId, out handler))
+            {
+                _directoryService.Devices.CollectionChanged -= handler;
+            }
             return base.OnDisconnected();
         }
 
         private void Devices_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            SendDevices(this.Clients.All);
+            SendDevices(this.Clients.Client(Context.ConnectionId));
         }
 
         public void GetDevices()
