@@ -65,6 +65,7 @@ namespace DramevanPlayer.Views
                     if (tileViewItem.TileState == TileViewItemState.Minimized)
                     {
                         tileViewItem.VerticalAlignment = System.Windows.VerticalAlignment.Stretch;
+                        tileViewItem.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
                         tileViewItem.HorizontalContentAlignment = System.Windows.HorizontalAlignment.Stretch;
                     }
                     else
