@@ -37,9 +37,9 @@ namespace Dramevan.Web.Helpers.LifetimeManagers
             get
             {
                 // set the context here in case it's null since there is no default constructor
-                this.httpContext = (HttpContext.Current != null) ? new HttpContextWrapper(HttpContext.Current) : this.httpContext;
+                HttpContextBase context = (HttpContext.Current != null) ? new HttpContextWrapper(HttpContext.Current) : this.httpContext;
 
-                return UnityPerWebRequestLifetimeModule.GetLifetimeManagerInstances(this.httpContext);
+                return UnityPerWebRequestLifetimeModule.GetLifetimeManagerInstances(context);
             }
         }
 
