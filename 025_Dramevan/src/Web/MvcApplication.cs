@@ -196,7 +196,7 @@ namespace Dramevan.Web
                             Thread.CurrentThread.CurrentCulture = ci;
                         }
                     }
-                    Dramevan.Shared.AppResources.Culture = ci;
+                    Dramevan.Shared.AppResources.Culture = null;
                 }
                 catch { }
             }

@@ -15,7 +15,7 @@ namespace Dramevan.Web.Filters
             if (langCookie != null && !string.IsNullOrEmpty(langCookie.Value))
             {
                 CultureInfo ci = new CultureInfo(langCookie.Value);
-                AppResources.Culture = ci;
+                AppResources.Culture = null;
                 Thread.CurrentThread.CurrentUICulture = ci;
                 Thread.CurrentThread.CurrentCulture = ci;
 
