@@ -122,7 +122,7 @@ namespace Dramevan.Web.Controllers
                     if (!device.Active)
                         return false;
 
-                    var type = device.DeviceProperties.FirstOrDefault(x => x.Tag == "type").Value;
+                    var type = device.DeviceProperties.FirstOrDefault(x => x.Tag == "type")?.Value;
                     return type != "mic" && type != "pm" && type != "unifiedpm";
                 });
 
@@ -135,12 +135,12 @@ namespace Dramevan.Web.Controllers
                     return Json(new { Success = false, Message = message });
                 }
             }
-            else if (devices.Count(device => device.Active && device.DeviceProperties.FirstOrDefault(x => x.Tag == "type").Value != "mic") > 4)
+            else if (devices.Count(device => device.Active && device.DeviceProperties.FirstOrDefault(x => x.Tag == "type")?.Value != "mic") > 4)
             {
                 return Json(new { Success = false, Message = "Cannot activate more than 4 cameras" });
             }
 
-            if (devices.Count(device => device.Active && device.DeviceProperties.FirstOrDefault(x => x.Tag == "type").Value == "mic") > 1)
+            if (devices.Count(device => device.Active && device.DeviceProperties.FirstOrDefault(x => x.Tag == "type")?.Value == "mic") > 1)
                 return Json(new { Success = false, Message = "Cannot activate more than 1 sound source" });
 
             var oldDevices = _unitOfWork.Device.GetAllNoTracking(@"DeviceProperties.DevicePropertyOptionValues");

@@ -140,7 +140,7 @@ namespace Dramevan.Web.Controllers
             {
                 if(!deviceNameList.ContainsKey(rec.Device.Id))
                 {
-                    if(rec.Device.DeviceProperties.Where(x=>x.Tag=="type").FirstOrDefault().Value!="mic")
+                    if(rec.Device.DeviceProperties.Where(x=>x.Tag=="type").FirstOrDefault()?.Value!="mic")
                     {
                         deviceNameList.Add(rec.Device.Id, rec.Device.Name);
                     }    
