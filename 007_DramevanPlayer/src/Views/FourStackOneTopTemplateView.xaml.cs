@@ -28,6 +28,8 @@ namespace DramevanPlayer.Views
             // Required to initialize variables
             InitializeComponent();
 
+             Loaded += new RoutedEventHandler(FourStackOneTopTemplateView_Loaded);
+
              Unloaded += new RoutedEventHandler(FourStackOneTopTemplateView_Unloaded);
 
              tileView.SizeChanged += this.tileView_SizeChanged;
@@ -46,6 +48,25 @@ namespace DramevanPlayer.Views
             tileView.TilesStateChanged -= new EventHandler<Telerik.Windows.RadRoutedEventArgs>(tileView_TilesStateChanged);
             tileView.OnFullScreenChanged -= this.tileView_OnFullScreenChanged;
             tileView.LayoutUpdated -= tileView_LayoutUpdated;
+
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void FourStackOneTopTemplateView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+
+            Unloaded += new RoutedEventHandler(FourStackOneTopTemplateView_Unloaded);
+            tileView.SizeChanged += this.tileView_SizeChanged;
+            tileView.TilesStateChanged += new EventHandler<Telerik.Windows.RadRoutedEventArgs>(tileView_TilesStateChanged);
+            tileView.OnFullScreenChanged += this.tileView_OnFullScreenChanged;
+            tileView.LayoutUpdated += tileView_LayoutUpdated;
         }
 
         void tileView_TilesStateChanged(object sender, Telerik.Windows.RadRoutedEventArgs e)

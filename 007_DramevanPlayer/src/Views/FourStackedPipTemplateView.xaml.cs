@@ -18,6 +18,7 @@ namespace DramevanPlayer.Views
         public FourStackedPipTemplateView()
         {
             this.InitializeComponent();
+            this.Loaded += new RoutedEventHandler(this.FourPipTemplateView_Loaded);
             this.Unloaded += new RoutedEventHandler(this.FourPipTemplateView_Unloaded);
             this.LayoutUpdated += this.FourPipTemplateView_LayoutUpdated;
             this.tileView.TileStateChanged += _TileStateChanged;
@@ -28,6 +29,21 @@ namespace DramevanPlayer.Views
             this.Unloaded -= this.FourPipTemplateView_Unloaded;
             this.LayoutUpdated -= this.FourPipTemplateView_LayoutUpdated;
             this.tileView.TileStateChanged -= _TileStateChanged;
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void FourPipTemplateView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+            this.Unloaded += this.FourPipTemplateView_Unloaded;
+            this.LayoutUpdated += this.FourPipTemplateView_LayoutUpdated;
+            this.tileView.TileStateChanged += _TileStateChanged;
         }
 
         private static object _lock = new object();

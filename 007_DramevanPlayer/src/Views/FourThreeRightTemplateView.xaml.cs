@@ -11,6 +11,7 @@ namespace DramevanPlayer.Views
         public FourThreeRightTemplateView()
         {
             this.InitializeComponent();
+            this.Loaded += _Loaded;
             this.Unloaded += _Unloaded;
             this.SizeChanged += _SizeChanged;
             this.tileView.TilesStateChanged += this.tileView_TilesStateChanged;
@@ -21,6 +22,21 @@ namespace DramevanPlayer.Views
             this.Unloaded -= _Unloaded;
             this.SizeChanged -= _SizeChanged;
             this.tileView.TilesStateChanged -= this.tileView_TilesStateChanged;
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void _Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+            this.Unloaded += _Unloaded;
+            this.SizeChanged += _SizeChanged;
+            this.tileView.TilesStateChanged += this.tileView_TilesStateChanged;
         }
 
         private static object _lock = new object() ;

@@ -21,6 +21,7 @@ namespace DramevanPlayer.Views
         {
             InitializeComponent();
 
+            Loaded += SingleDebriefTemplateView_Loaded;
             Unloaded += SingleDebriefTemplateView_Unloaded;
             tileView.LayoutUpdated += tileView_LayoutUpdated;
             tileView.OnFullScreenChanged += tileView_OnFullScreenChanged;
@@ -34,6 +35,21 @@ namespace DramevanPlayer.Views
             Unloaded -= SingleDebriefTemplateView_Unloaded;
             tileView.LayoutUpdated -= tileView_LayoutUpdated;
             tileView.OnFullScreenChanged -= tileView_OnFullScreenChanged;
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void SingleDebriefTemplateView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+            Unloaded += SingleDebriefTemplateView_Unloaded;
+            tileView.LayoutUpdated += tileView_LayoutUpdated;
+            tileView.OnFullScreenChanged += tileView_OnFullScreenChanged;
         }
 
         private void tileView_OnFullScreenChanged(object sender, FullScreenArgs e)

@@ -7,6 +7,7 @@ namespace DramevanPlayer.Views
         public SingleStackedTemplateView()
         {
             this.InitializeComponent();
+            this.Loaded += SingleStackedTemplateView_Loaded;
             this.Unloaded += SingleStackedTemplateView_Unloaded;
             this.SizeChanged += SingleStackedTemplateView_SizeChanged;
         }
@@ -15,6 +16,20 @@ namespace DramevanPlayer.Views
         {
             this.Unloaded -= SingleStackedTemplateView_Unloaded;
             this.SizeChanged -= SingleStackedTemplateView_SizeChanged;
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void SingleStackedTemplateView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+            this.Unloaded += SingleStackedTemplateView_Unloaded;
+            this.SizeChanged += SingleStackedTemplateView_SizeChanged;
         }
 
         private void SingleStackedTemplateView_SizeChanged(object sender, SizeChangedEventArgs e)

@@ -23,6 +23,8 @@ namespace DramevanPlayer.Views
             // Required to initialize variables
             InitializeComponent();
 
+            Loaded += new RoutedEventHandler(FourPipTemplateView_Loaded);
+
             Unloaded += new RoutedEventHandler(FourPipTemplateView_Unloaded);
 
             LayoutUpdated += new EventHandler(FourPipTemplateView_LayoutUpdated);
@@ -35,6 +37,23 @@ namespace DramevanPlayer.Views
 
             this.LayoutUpdated -= new EventHandler(FourPipTemplateView_LayoutUpdated);
             this.tileView.TileStateChanged -= new EventHandler<Telerik.Windows.RadRoutedEventArgs>(_TileStateChanged);
+
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void FourPipTemplateView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+
+            this.Unloaded += new RoutedEventHandler(FourPipTemplateView_Unloaded);
+            this.LayoutUpdated += new EventHandler(FourPipTemplateView_LayoutUpdated);
+            this.tileView.TileStateChanged += new EventHandler<Telerik.Windows.RadRoutedEventArgs>(_TileStateChanged);
         }
 
         private double _maximumTileWidth = Double.NaN;

@@ -18,11 +18,13 @@ namespace DramevanPlayer.Views
         private object _maximizedItem;
 
         /// <summary>
-        /// Wires the handlers; the Unloaded handler below detaches them again, including itself.
+        /// Wires the handlers; the Unloaded handler below detaches them again, including itself, and
+        /// the Loaded handler attaches them once more when the view is loaded again.
         /// </summary>
         public ThreeOneTopTemplateView()
         {
             this.InitializeComponent();
+            this.Loaded += ThreeStackOneTopTemplateView_Loaded;
             this.Unloaded += ThreeStackOneTopTemplateView_Unloaded;
             this.tileView.SizeChanged += this.tileView_SizeChanged;
             this.LayoutUpdated += this.ThreeOneTopTemplateView_LayoutUpdated;
@@ -35,6 +37,22 @@ namespace DramevanPlayer.Views
             this.tileView.SizeChanged -= this.tileView_SizeChanged;
             this.LayoutUpdated -= this.ThreeOneTopTemplateView_LayoutUpdated;
             this.tileView.TilesStateChanged -= this.tileView_TilesStateChanged;
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void ThreeStackOneTopTemplateView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+            this.Unloaded += ThreeStackOneTopTemplateView_Unloaded;
+            this.tileView.SizeChanged += this.tileView_SizeChanged;
+            this.LayoutUpdated += this.ThreeOneTopTemplateView_LayoutUpdated;
+            this.tileView.TilesStateChanged += this.tileView_TilesStateChanged;
         }
 
         private void SetMinimizedColumnWidth()

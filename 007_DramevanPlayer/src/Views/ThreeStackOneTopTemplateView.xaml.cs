@@ -19,6 +19,7 @@ namespace DramevanPlayer.Views
         {
             InitializeComponent();
 
+            Loaded += ThreeStackOneTopTemplateView_Loaded;
             // Every handler added here is removed in the Unloaded handler.
             Unloaded += ThreeStackOneTopTemplateView_Unloaded;
             tileView.SizeChanged += tileView_SizeChanged;
@@ -36,6 +37,24 @@ namespace DramevanPlayer.Views
             tileView.TilesStateChanged -= tileView_TilesStateChanged;
             tileView.OnFullScreenChanged -= tileView_OnFullScreenChanged;
             tileView.LayoutUpdated -= tileView_LayoutUpdated;
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void ThreeStackOneTopTemplateView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+            Unloaded += ThreeStackOneTopTemplateView_Unloaded;
+            tileView.SizeChanged += tileView_SizeChanged;
+            tileView.Loaded += tileView_Loaded;
+            tileView.TilesStateChanged += tileView_TilesStateChanged;
+            tileView.OnFullScreenChanged += tileView_OnFullScreenChanged;
+            tileView.LayoutUpdated += tileView_LayoutUpdated;
         }
 
         // Sets the MinimizedColumnWidth when the TileView is loaded

@@ -17,6 +17,7 @@ namespace DramevanPlayer.Views
         public TripleTwoLeftTemplateView()
         {
             this.InitializeComponent();
+            this.Loaded += _Loaded;
             this.Unloaded += _Unloaded;
             this.SizeChanged += _SizeChanged;
             this.tileview.TilesStateChanged += this.tileView_TilesStateChanged;
@@ -29,6 +30,22 @@ namespace DramevanPlayer.Views
             this.SizeChanged -= _SizeChanged;
             this.tileview.TilesStateChanged -= this.tileView_TilesStateChanged;
             this.LayoutUpdated -= TripleTwoRightTemplateView_LayoutUpdated;
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void _Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+            this.Unloaded += _Unloaded;
+            this.SizeChanged += _SizeChanged;
+            this.tileview.TilesStateChanged += this.tileView_TilesStateChanged;
+            this.LayoutUpdated += TripleTwoRightTemplateView_LayoutUpdated;
         }
 
         private double _maximumTileWidth = double.NaN;

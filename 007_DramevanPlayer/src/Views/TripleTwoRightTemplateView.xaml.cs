@@ -15,6 +15,7 @@ namespace DramevanPlayer.Views
         public TripleTwoRightTemplateView()
         {
             this.InitializeComponent();
+            this.Loaded += _Loaded;
             this.Unloaded += _Unloaded;
             this.SizeChanged += _SizeChanged;
             this.tileView.TilesStateChanged += this.tileView_TilesStateChanged;
@@ -27,6 +28,22 @@ namespace DramevanPlayer.Views
             this.SizeChanged -= _SizeChanged;
             this.tileView.TilesStateChanged -= this.tileView_TilesStateChanged;
             this.LayoutUpdated -= TripleTwoRightTemplateView_LayoutUpdated;
+            _handlersDetached = true;
+        }
+
+        private bool _handlersDetached;
+
+        private void _Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!_handlersDetached)
+            {
+                return;
+            }
+            _handlersDetached = false;
+            this.Unloaded += _Unloaded;
+            this.SizeChanged += _SizeChanged;
+            this.tileView.TilesStateChanged += this.tileView_TilesStateChanged;
+            this.LayoutUpdated += TripleTwoRightTemplateView_LayoutUpdated;
         }
 
         private double _maximumTileWidth = double.NaN;
