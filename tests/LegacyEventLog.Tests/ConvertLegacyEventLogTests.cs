@@ -104,4 +104,20 @@ public class ConvertLegacyEventLogTests
         Assert.Equal(new DateTime(2024, 3, 5, 10, 0, 5, DateTimeKind.Utc), DateTime.FromFileTimeUtc(items[0].Timestamp));
         Assert.Equal(new DateTime(2024, 3, 5, 10, 0, 30, DateTimeKind.Utc), DateTime.FromFileTimeUtc(items[2].Timestamp));
     }
+
+    [Fact]
+    public void ATonicConvulsionAndADrugWithoutARouteConvert()
+    {
+        string unified;
+        ConvertLegacyEventLog converter = Convert(Legacy(
+            Element(10, "<Convulsion>Tonic</Convulsion>"),
+            Element(60, "<DrugAdministered drug=\"ACETYLSALICYLIC\" value=\"300\" unit=\"mg\"/>")), out unified);
+
+        LogElementType[] items = ((Log)ClassFactory.FromXml(unified)).LogElements.LogElementCol.ToArray();
+        ParameterValueType convulsion = items[0].LogItem.ParameterValues.ParameterValueCol.Single();
+        Assert.Equal("Zalrevel.Response.Convulsions.Type", convulsion.ParamId);
+        Assert.Equal("TONIC", convulsion.ParamValue);
+        Assert.Equal("Zalrevel.Drug.ACETYLSALICYLIC", items[1].LogItem.DrugEvent.DrugId);
+        Assert.Equal("", items[1].LogItem.DrugEvent.RouteEnumId);
+    }
 }
