@@ -96,6 +96,22 @@ public class PlayerTests
         Assert.Equal(new[] { "Zalrevel.Event.Analyse" }, result.Events.Select(e => e.EventId));
     }
 
+    [Fact]
+    public void ABreathWithoutVolumeLeavesTheVolumeRangeToTheOthers()
+    {
+        var list = new EventList();
+        list.EvtCol.Add(Event(Enumerations.TYPEEvent.Ventilation, 1000, Param(Enumerations.TYPEEventParam.VentilationVolume, "500")));
+        list.EvtCol.Add(Event(Enumerations.TYPEEvent.Ventilation, 2000, Param(Enumerations.TYPEEventParam.VentilationVolume, "0")));
+        list.EvtCol.Add(Event(Enumerations.TYPEEvent.Ventilation, 3000, Param(Enumerations.TYPEEventParam.VentilationVolume, "650")));
+
+        var result = new BLSResultViewModel();
+        BLSResultParser.Parse(result, list);
+
+        Assert.Equal(3, result.Ventilations.Count);
+        Assert.Equal(500, result.VentilationActualVolRange.Low);
+        Assert.Equal(650, result.VentilationActualVolRange.High);
+    }
+
     private static Evt Event(Enumerations.TYPEEvent type, long msecs, params Param[] parameters)
     {
         var evt = new Evt { Type = type, Msecs = msecs };
