@@ -35,6 +35,25 @@ public class EditorRulesTests
     }
 
     [Fact]
+    public void APulseStrengthLeftUnchangedOnASimBabyWritesNoResponse()
+    {
+        RuntimeModeController.SetRunningMode(RuntimeModeController.RuntimeMode.SIMBABY);
+        try
+        {
+            ScenarioElement action = ScenEdit.getScenarioElement("PulseStrengthAction");
+            action.UnPackAttributes("-;-;-;-");
+            var group = new ResponseGroupType();
+            action.writeToUnifiedFormat(group);
+
+            Assert.Null(group.Responses);
+        }
+        finally
+        {
+            RuntimeModeController.SetRunningMode(RuntimeModeController.RuntimeMode.SIMMAN);
+        }
+    }
+
+    [Fact]
     public void UndoBringsBackARemovedFrameWithItsEventAndConnection()
     {
         Editor.deleteCurrentDiagram();
