@@ -127,6 +127,8 @@ public partial class HostTests
         var today = DateTime.UtcNow;
         Assert.Equal(10, Found("StartDate=" + today.AddDays(-1).ToString("yyyy-MM-dd") + "&EndDate=" + today.AddDays(1).ToString("yyyy-MM-dd")));
         Assert.Equal(0, Found("StartDate=2000-01-01&EndDate=2000-01-02"));
+        // The end date covers its whole day.
+        Assert.Equal(10, Found("StartDate=" + today.AddDays(-1).ToString("yyyy-MM-dd") + "&EndDate=" + today.ToString("yyyy-MM-dd")));
         // One date alone filters nothing.
         Assert.Equal(10, Found("StartDate=2000-01-01"));
     }

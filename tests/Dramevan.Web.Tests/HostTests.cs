@@ -47,7 +47,11 @@ public partial class HostTests : IDisposable
 
         // The update-database page applies the migration to the new database in the site's App_Data.
         using (var update = Send("POST", "UpdateDatabase/Update"))
-            Assert.Contains("\"Updated\":true", new StreamReader(update.GetResponseStream()).ReadToEnd());
+        {
+            var answer = new StreamReader(update.GetResponseStream()).ReadToEnd();
+            Assert.Contains("\"Updated\":true", answer);
+            Assert.Contains("\"PercentCompleted\":100", answer);
+        }
         Assert.True(File.Exists(Path.Combine(_site, "App_Data", "dramevan.db")));
 
         // The REST service at its extension-less address answers with a new session id.

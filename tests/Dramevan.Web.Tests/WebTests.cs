@@ -7,6 +7,7 @@ using System.Text;
 using System.Web.Mvc;
 using Dramevan.Storage;
 using Dramevan.Web.Auth;
+using Dramevan.Web.Helpers;
 using Dramevan.Web.Helpers.VideoWriter;
 using dramevanWorkerManager.Media;
 using Simbox;
@@ -132,5 +133,27 @@ public class StorageTests
         {
             File.Delete(path);
         }
+    }
+}
+
+public class MultipartParserTests
+{
+    [Fact]
+    public void AnUploadedFileKeepsItsBytes()
+    {
+        byte[] file = { 0x00, 0x80, 0xFF, 0xC3, 0x28, 0x10 };
+        var body = new MemoryStream();
+        byte[] head = Encoding.ASCII.GetBytes("--XYZ\r\nContent-Disposition: form-data; name=\"f\"; filename=\"a.bin\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+        byte[] tail = Encoding.ASCII.GetBytes("\r\n--XYZ--\r\n");
+        body.Write(head, 0, head.Length);
+        body.Write(file, 0, file.Length);
+        body.Write(tail, 0, tail.Length);
+        body.Position = 0;
+
+        var parser = new MultipartParser(body);
+
+        Assert.True(parser.Success);
+        Assert.Equal("a.bin", parser.Content.Single().FileName);
+        Assert.Equal(file, parser.Content.Single().FileContents);
     }
 }
