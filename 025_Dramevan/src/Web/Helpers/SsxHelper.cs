@@ -9,8 +9,8 @@ namespace Dramevan.Web.Helpers
     public class SsxHelper
     {
         /// <summary>
-        /// Unpacks into a new GUID-named subfolder of outFolder and returns that folder with a
-        /// trailing backslash, or an empty string if anything throws. Failures are logged, not
+        /// Unpacks into a new GUID-named subfolder of outFolder and returns that folder without a
+        /// trailing separator, or an empty string if anything throws. Failures are logged, not
         /// rethrown.
         /// </summary>
         public static string Extract(string archiveFilenameIn, string password, string outFolder, Regex ignoreFilter = null)
