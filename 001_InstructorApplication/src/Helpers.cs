@@ -125,7 +125,7 @@ namespace InstructorApplication
         }
     }
 
-    /// <summary>The managers of the session's airway, breathing and drugs. Their parameters are mirrored by the next step (issue 20).</summary>
+    /// <summary>The managers of the session's airway, breathing and drugs. The airway and breathing managers mirror no parameters.</summary>
     internal class IntubationManager
     {
         private static readonly IntubationManager instance = new IntubationManager();
