@@ -552,8 +552,6 @@ namespace SimMan
         public override void writeToUnifiedFormat(Zalrevel.ScenarioFileLib.ResponseGroupType responseGroup)
         {
             // SimBaby
-            if (RuntimeModeController.IsSimBabyMode() && PulStrength.State == 3) //3= no change
-                return;
             if (RuntimeModeController.IsSimBabyMode() && PulStrength.State != 3) //3= no change
             {
                 SingleValueResponseType unifiedSingleValueResponse = Unified.getSingleValueResponse(responseGroup);
@@ -603,6 +601,10 @@ namespace SimMan
                 unifiedSingleValueResponse.NewValue = valAsString;
                 return;
             }
+
+            // A SimBaby pulse left unchanged writes nothing; the SimMan pulses below are not its own.
+            if (RuntimeModeController.IsSimBabyMode())
+                return;
 
             //for SimJunior
             if (CentralPulse.State != 3)//no change
