@@ -151,24 +151,18 @@ namespace LegacyContentConverter.ViewModel
             {
                 try
                 {
-                foreach (DriveItem d in AvailableDrives)
-                {
-                    if (d.IsSelected)
+                    foreach (DriveItem d in AvailableDrives)
                     {
-                        // Relative path, resolved against the process working directory at copy
-                        // time.
-                        DirectoryInfo di = new DirectoryInfo("ZalrevelContentCollector");
-                        CopyDir(di, Path.Combine(d.VolumePath, "ZalrevelContentCollector"));
+                        if (d.IsSelected)
+                        {
+                            // Relative path, resolved against the process working directory at copy
+                            // time.
+                            DirectoryInfo di = new DirectoryInfo("ZalrevelContentCollector");
+                            CopyDir(di, Path.Combine(d.VolumePath, "ZalrevelContentCollector"));
+                        }
                     }
                 }
-                }
-                catch (IOException ex)
-                {
-                    MessageBox.Show(ex.Message);
-                    StartTimer();
-                    return;
-                }
-                catch (UnauthorizedAccessException ex)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     MessageBox.Show(ex.Message);
                     StartTimer();
