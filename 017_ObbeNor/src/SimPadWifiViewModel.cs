@@ -423,8 +423,8 @@ namespace ObbeNor
         {
             if (parEnum == VSParameterEnum.BUWiFiStatus)
             {
-                // While connecting, every status report restarts the 15-second timeout, so the attempt fails only
-                // after 15 seconds without any report.
+                // While connecting, every status report restarts the 15-second timeout, so the
+                // attempt fails only after 15 seconds without any report.
                 if (_connectionState == ConnectionStateEnum.Connecting)
                     StartConnectionTimer();
                 var statusCode = (BUWiFiStatusEnum)Convert.ToInt32(vscom.ParameterManager[VSParameterEnum.BUWiFiStatus]);
