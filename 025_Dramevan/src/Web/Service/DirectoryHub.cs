@@ -40,20 +40,26 @@ namespace Dramevan.Web.Service
 
         public override Task OnConnected()
         {
-            NotifyCollectionChangedEventHandler handler = Devices_CollectionChanged;
-            _handlers[Context.ConnectionId] = handler;
-            _directoryService.Devices.CollectionChanged += handler;
+            AddHandler();
             SendDevices(this.Clients.Caller);
             return base.OnConnected();
         }
 
         public override Task OnReconnected()
         {
+            AddHandler();
+            SendDevices(this.Clients.Caller);
+            return base.OnReconnected();
+        }
+
+        /// <summary>
+        /// Registers this connection's handler for device changes, unless it already has one.
+        /// </summary>
+        private void AddHandler()
+        {
             NotifyCollectionChangedEventHandler handler = Devices_CollectionChanged;
             if (_handlers.TryAdd(Context.ConnectionId, handler))
                 _directoryService.Devices.CollectionChanged += handler;
-            SendDevices(this.Clients.Caller);
-            return base.OnReconnected();
         }
 
         public override Task OnDisconnected()
