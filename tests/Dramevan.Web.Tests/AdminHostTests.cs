@@ -136,13 +136,33 @@ public partial class HostTests
 
         Text("GET", "Account/LogOff");
         Assert.Equal("{\"loggedIn\":false}", Text("GET", "Account/LoggedIn"));
-        Assert.Equal("{\"success\":true,\"refresh\":true}", Text("GET", "Account/LogOnWithToken?returnUrl=" + Uri.EscapeDataString("/Simulation?token=anna")));
+        // A token is a shared link's: one that names a user logs nobody on.
+        Assert.Equal("{\"success\":true}", Text("GET", "Account/LogOnWithToken?returnUrl=" + Uri.EscapeDataString("/Simulation?token=anna")));
+        Assert.Equal("{\"loggedIn\":false}", Text("GET", "Account/LoggedIn"));
+        Assert.Equal("{\"success\":true,\"refresh\":true}", Text("GET", "Account/LogOnWithToken?returnUrl=" + Uri.EscapeDataString("/?token=0123ABCD")));
         Assert.Equal("{\"loggedIn\":true}", Text("GET", "Account/LoggedIn"));
 
         // On this machine the licence log-on lists the administrators and resets one to the default password.
         Assert.Contains("ResetPassword?username=anna", Text("GET", "LicenseLogIn"));
         using (var reset = Send("GET", "LicenseLogIn/ResetPassword?username=anna")) Assert.Equal("/Account", reset.Headers["Location"]);
         Assert.Equal("{\"success\":true}", Text("POST", "Account/LogOn", "UserName=anna&Password=sim1234"));
+    }
+
+    [Fact]
+    public void OnlyAnAdministratorChangesTheUsersAndDrivesTheRecorder()
+    {
+        AsAdministrator();
+        Text("GET", "Account/LogOff");
+        using (var create = Send("POST", "Account/CreateUser/false", "UserName=mallory&Email=m%40b.c&Password=secret9&ConfirmPassword=secret9&Role=Administrator")) Assert.Equal("/", create.Headers["Location"]);
+        using (var edit = Send("POST", "Account/Edit", "UserName=anna&Email=m%40b.c&Role=User")) Assert.Equal("/", edit.Headers["Location"]);
+        Assert.Equal("{\"success\":false}", Text("POST", "Account/DeleteUser", "username=anna"));
+        foreach (var action in new[] { "DeActivatedAllDevices", "ReCreateFailedDevices", "StopSession", "StartRecording", "StopRecording", "StopAppPool" })
+            using (var response = Send("GET", "SimulationManager/" + action)) Assert.Equal("/", response.Headers["Location"]);
+
+        Assert.Contains("incorrect", Text("POST", "Account/LogOn", "UserName=mallory&Password=secret9"));
+        Assert.Equal("{\"success\":true}", Text("POST", "Account/LogOn", "UserName=anna&Password=secret1"));
+        Assert.Contains("<td>anna</td><td>Administrator</td>", Text("GET", "Account"));
+        Assert.Contains("value=\"a@b.c\"", Text("GET", "Account/Edit?username=anna"));
     }
 
     [Fact]

@@ -67,6 +67,13 @@ namespace Dramevan.Web.Controllers
                     return Json(new { success = true }, JsonRequestBehavior.AllowGet);
                 }
 
+                // A token is a shared link's, never a user's name: that would log on as the user
+                // without a password.
+                if (Membership.GetUser(authCookie) != null)
+                {
+                    return Json(new { success = true }, JsonRequestBehavior.AllowGet);
+                }
+
                 FormsAuthentication.SetAuthCookie(authCookie, true);
 
                 return Json(new { success = true, refresh = true }, JsonRequestBehavior.AllowGet);
@@ -134,6 +141,12 @@ namespace Dramevan.Web.Controllers
         [HttpPost]
         public ActionResult CreateUser(string loginAfterCreation, CreateUserModel createUserModel)
         {
+            // Anyone may make the first user; after that only an administrator makes users.
+            if (Membership.GetAllUsers().Count > 0 && !CanAdminister())
+            {
+                return Redirect("~/");
+            }
+
             if (ModelState.IsValid)
             {
                 MembershipCreateStatus createStatus;
@@ -169,7 +182,7 @@ namespace Dramevan.Web.Controllers
         {
             var host = HttpContext.Request.Url.Host.ToLowerInvariant();
             
-            if (host == "localhost")
+            if (host == "localhost" && Request.IsLocal)
             {
                 MembershipCreateStatus createStatus;
                 Membership.CreateUser(username, password, email, null, null, true, null, out createStatus);
@@ -206,6 +219,11 @@ namespace Dramevan.Web.Controllers
         [HttpPost]
         public ActionResult Edit(EditUserModel editUserModel)
         {            
+            if (!CanAdminister())
+            {
+                return Redirect("~/");
+            }
+
             if (ModelState.IsValid)
             {
                 var user = Membership.GetUser(editUserModel.UserName);
@@ -314,6 +332,11 @@ namespace Dramevan.Web.Controllers
         [HttpPost]
         public JsonResult DeleteUser(string username)
         {
+            if (!CanAdminister())
+            {
+                return Json(new { success = false });
+            }
+
             // The role provider keeps a deleted user's roles unless they are taken away first.
             var roles = Roles.GetRolesForUser(username);
             if (roles.Length > 0) Roles.RemoveUserFromRoles(username, roles);
@@ -335,6 +358,19 @@ namespace Dramevan.Web.Controllers
         // **************************************
         // Private actions.
         // **************************************
+        /// <summary>
+        /// The users page's own check: on the recorder a request from this machine, else a
+        /// logged-on administrator.
+        /// </summary>
+        private bool CanAdminister()
+        {
+            if (SiteConfiguration.IsSimViewer)
+            {
+                return Request.IsLocal;
+            }
+            return User.Identity.IsAuthenticated && Roles.IsUserInRole("Administrator");
+        }
+
         private ActionResult UpdateUser(MembershipUser user, EditUserModel editUserModel)
         {
             string[] usersInRole = Roles.GetUsersInRole("Administrator");

@@ -61,12 +61,16 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult ReCreateFailedDevices()
         {
+            if (!CanAdminister())
+                return Redirect("~/");
             _simulationManager.LoadGraphs(true, false);
             return RedirectToAction("Index");
         }
 
         public ActionResult DeActivatedAllDevices()
         {
+            if (!CanAdminister())
+                return Redirect("~/");
             _unitOfWork.Device.GetAll().ToList().ForEach(device =>
                 {
                     device.Active = false;
@@ -79,18 +83,24 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult StopSession()
         {
+            if (!CanAdminister())
+                return Redirect("~/");
             _simulationManager.SessionClose(_simulationManager.GetSimulationId(), false, false, false);
             return RedirectToAction("Index");
         }
 
         public ActionResult StartRecording()
         {
+            if (!CanAdminister())
+                return Redirect("~/");
             _simulationManager.StartRecording(_simulationManager.GetSimulationId());
             return RedirectToAction("Index");
         }
 
         public ActionResult StopRecording()
         {
+            if (!CanAdminister())
+                return Redirect("~/");
             _simulationManager.StopRecording(_simulationManager.GetSimulationId(), false);
             return RedirectToAction("Index");
         }
@@ -102,6 +112,8 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult StopAppPool()
         {
+            if (!CanAdminister())
+                return Redirect("~/");
             string appPoolID = Request.ServerVariables["APP_POOL_ID"];
             string domainName = Environment.MachineName;
             string path = "IIS://" + domainName + "/W3SVC/AppPools/" + appPoolID;
@@ -117,6 +129,17 @@ namespace Dramevan.Web.Controllers
                 Response.Write(ex.ToString());
             }
             return RedirectToAction("Index");
+        }
+
+        /// <summary>
+        /// The site's check for these actions: on the recorder a request from this machine, else a
+        /// logged-on administrator.
+        /// </summary>
+        private bool CanAdminister()
+        {
+            if (SiteConfiguration.IsSimViewer)
+                return Request.IsLocal;
+            return User.Identity.IsAuthenticated && Roles.IsUserInRole("Administrator");
         }
     }
 }
