@@ -27,3 +27,17 @@ public class FileLocationTests
         Assert.Equal("", FileLocationFilter.GetDefaultSuffix(FileLocationEnum.WindowLayout, true));
     }
 }
+
+public class LogFilterTests
+{
+    [Fact]
+    public void TheBasicLogViewHidesParameterValuesAboveLevelZeroAndShowsCommentsToLevelFive()
+    {
+        var filter = LogFilterManager.Get();
+        Assert.Equal("LogFilter_BasicView", filter.SelectedFilter);
+        Assert.False(filter.IsLogItemShown("ParameterValues", 1));
+        Assert.True(filter.IsLogItemShown("ParameterValues", 0));
+        Assert.True(filter.IsLogItemShown("Comment", 5));
+        Assert.False(filter.IsLogItemShown("Comment", 6));
+    }
+}

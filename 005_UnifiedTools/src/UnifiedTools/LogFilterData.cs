@@ -14,21 +14,22 @@ namespace UnifiedTools
 
         public LogFilterData()
         {
-            // Every level starts at 1; LogFilterManager raises some of them.
+            // The main level starts at 1 and every element level at 0, so the main level governs a
+            // type until LogFilterManager raises its element level.
             MainDataItemFilter = new LogFilterDataItem(1);
 
             ElementDataItemFilter = new Dictionary<string, LogFilterDataItem>();
-            ElementDataItemFilter.Add("InitialParameterValues", new LogFilterDataItem(1));
-            ElementDataItemFilter.Add("ParameterValues", new LogFilterDataItem(1));
-            ElementDataItemFilter.Add("Comment", new LogFilterDataItem(1));
-            ElementDataItemFilter.Add("InstructorFeedback", new LogFilterDataItem(1));
-            ElementDataItemFilter.Add("CompositeEventStart", new LogFilterDataItem(1));
+            ElementDataItemFilter.Add("InitialParameterValues", new LogFilterDataItem(0));
+            ElementDataItemFilter.Add("ParameterValues", new LogFilterDataItem(0));
+            ElementDataItemFilter.Add("Comment", new LogFilterDataItem(0));
+            ElementDataItemFilter.Add("InstructorFeedback", new LogFilterDataItem(0));
+            ElementDataItemFilter.Add("CompositeEventStart", new LogFilterDataItem(0));
             // One "event_" entry stands for all event items, so callers must pass "event_" as the
             // type for them.
-            ElementDataItemFilter.Add("event_", new LogFilterDataItem(1)); // Covers all events
-            ElementDataItemFilter.Add("DrugEvent", new LogFilterDataItem(1));
-            ElementDataItemFilter.Add("FastForwardStart", new LogFilterDataItem(1));
-            ElementDataItemFilter.Add("FastForwardStop", new LogFilterDataItem(1));
+            ElementDataItemFilter.Add("event_", new LogFilterDataItem(0)); // Covers all events
+            ElementDataItemFilter.Add("DrugEvent", new LogFilterDataItem(0));
+            ElementDataItemFilter.Add("FastForwardStart", new LogFilterDataItem(0));
+            ElementDataItemFilter.Add("FastForwardStop", new LogFilterDataItem(0));
         }
 
         /// <summary>
