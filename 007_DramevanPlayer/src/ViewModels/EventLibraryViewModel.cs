@@ -101,13 +101,12 @@ namespace DramevanPlayer.ViewModels
         #region Public Methods
 
         /// <summary>
-        /// ShowDialog returns before the dialog closes, so the tab is set after the window is
-        /// already open.
+        /// ShowDialog returns only when the dialog closes, so the tab is set before it opens.
         /// </summary>
         public void ShowDialog(EventLibraryTab startTab)
         {
-            Globals.WindowManager.ShowDialog(this);
             SelectedTabIndex = (int)startTab;
+            Globals.WindowManager.ShowDialog(this);
         }
 
         /// <summary>
