@@ -142,10 +142,11 @@ namespace DramevanPlayer.ViewModels
                                                             ref _minRespiratoryRateRange, ref _maxRespiratoryRateRange,
                                                             _videoSyncManager.Mapper, TimeLineMaximum).ToList();
 
-                respiratoryRates =
-                    VitalsParser.ParseRespiratoryRateVitals(LogFile, ".RR_BreathsPerMinute", ref _minRespiratoryRateRange,
-                                                            ref _maxRespiratoryRateRange, _videoSyncManager.Mapper,
-                                                            TimeLineMaximum).ToList();
+                if (selectedRespiratoryRates.Count == 0)
+                    respiratoryRates =
+                        VitalsParser.ParseRespiratoryRateVitals(LogFile, ".RR_BreathsPerMinute", ref _minRespiratoryRateRange,
+                                                                ref _maxRespiratoryRateRange, _videoSyncManager.Mapper,
+                                                                TimeLineMaximum).ToList();
             }
             else // VitalSigns were supplied externally
             {
@@ -169,15 +170,15 @@ namespace DramevanPlayer.ViewModels
                                                             ref _minRespiratoryRateRange, ref _maxRespiratoryRateRange,
                                                             startTime, endTime).ToList();
 
-                respiratoryRates =
-                    VitalsParser.ParseRespiratoryRateVitals(VitalSigns, ".RR_BreathsPerMinute", ref _minRespiratoryRateRange,
-                                                            ref _maxRespiratoryRateRange, startTime, endTime).ToList();
+                if (selectedRespiratoryRates.Count == 0)
+                    respiratoryRates =
+                        VitalsParser.ParseRespiratoryRateVitals(VitalSigns, ".RR_BreathsPerMinute", ref _minRespiratoryRateRange,
+                                                                ref _maxRespiratoryRateRange, startTime, endTime).ToList();
             }
 
             // The ".awRR_BreathsPerMinute" series is preferred, and ".RR_BreathsPerMinute" is used
             // only when the preferred series is empty. Both parses write the same min/max
-            // respiratory range fields, so the range left afterwards is the one from the second
-            // call.
+            // respiratory range fields, so the second is parsed only then.
             if (selectedRespiratoryRates.Count > 0)
                 RespiratoryRateVitals = selectedRespiratoryRates;
             else
@@ -250,7 +251,7 @@ namespace DramevanPlayer.ViewModels
                 {
                     // Comments whose message is "BOOKMARK" are shown by Bookmarks instead, so each
                     // comment appears in only one of the two lists.
-                    if (item.LogItem.Comment != null && item.LogItem.Comment.Message.PrimitiveValue != "BOOKMARK")
+                    if (item.LogItem.Comment != null && item.LogItem.Comment.Message?.PrimitiveValue != "BOOKMARK")
                     {
                         ChartEventMarker newEventMarker = CreateChartEventMarker(item);
                         if (item.LogItem.Comment.IsValidCommentType)
