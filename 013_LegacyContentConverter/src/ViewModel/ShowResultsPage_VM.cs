@@ -146,7 +146,7 @@ namespace LegacyContentConverter.ViewModel
             if (Parent.ResourcesToConvert.HasError)
                 StatusText = Properties.Resources.RESULT_ERRORS;
             else if (Parent.ResourcesToConvert.HasWarning)
-                StatusText = Properties.Resources.RESULT_ALLOK;
+                StatusText = Properties.Resources.RESULT_WARNINGS;
             else
                 StatusText = Properties.Resources.RESULT_ALLOK;
         }
