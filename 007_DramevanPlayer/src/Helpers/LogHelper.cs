@@ -59,7 +59,7 @@ namespace DramevanPlayer.Helpers
         /// <summary>
         /// Removes skipped fast-forward time from timestamps. While a fast-forward is open, each
         /// element is pinned to the start timestamp; after a stop, later elements are shifted back
-        /// by the sum of fast-forward durations.
+        /// by the sum of fast-forward durations less the time that really elapsed during them.
         /// </summary>
         private static void UpdateFastForwards(Log log)
         {
@@ -91,9 +91,9 @@ namespace DramevanPlayer.Helpers
 
                 if (logElement.LogItem.FastForwardStop != null)
                 {
-                    // The pinned timestamp advances by the real elapsed time, but the stop element
-                    // itself was already set to the pre-advance value.
-                    fastForwardStartTimestamp += ElapsedInTicks(logElement.LogItem.FastForwardStop);
+                    // The time that really elapsed during the fast-forward stays in later
+                    // timestamps, e.g. a 30 s skip that took 2 s shifts them back by 28 s.
+                    fastForwardSum -= ElapsedInTicks(logElement.LogItem.FastForwardStop);
                     fastForwardStarted = false;
                 }
             }

@@ -60,12 +60,11 @@ namespace DramevanPlayer.Helpers
         // modified timestamps, the fastforwards must be taken out again.
         private static void UpdateFastForwards(Log log)
         {
-            // Total skipped length, in ticks, of every fast-forward started so far; it is
-            // subtracted from later timestamps.
+            // Total skipped length, in ticks, of every fast-forward started so far, less the time
+            // that really elapsed during the stopped ones; it is subtracted from later timestamps.
             var ffAccumulatedTimestamp = (long)0;
-            // While inside a fast-forward, every element gets the timestamp of the start element
-            // plus any really-elapsed time already added, so the skipped stretch collapses onto
-            // one point.
+            // While inside a fast-forward, every element gets the timestamp of the start element,
+            // so the skipped stretch collapses onto one point.
             var ffAccumulatedLength = (long)0;
             var isInFastforward = false;
             foreach (var logElementType in log.LogElements.LogElementCol)
@@ -90,9 +89,9 @@ namespace DramevanPlayer.Helpers
                 }
                 if (logElementType.LogItem.FastForwardStop != null)
                 {
-                    // A stop adds the really-elapsed time onto the frozen value; since the flag is
-                    // cleared, that value is not read again until another start reloads it.
-                    ffAccumulatedLength = ffAccumulatedLength + ElapsedInTicks(logElementType.LogItem.FastForwardStop);
+                    // The time that really elapsed during the fast-forward stays in later
+                    // timestamps, e.g. a 30 s skip that took 2 s subtracts 28 s from them.
+                    ffAccumulatedTimestamp = ffAccumulatedTimestamp - ElapsedInTicks(logElementType.LogItem.FastForwardStop);
                     isInFastforward = false;
                 }
                 
