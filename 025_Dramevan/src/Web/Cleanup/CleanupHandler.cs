@@ -43,12 +43,18 @@ namespace Dramevan.Web.Cleanup
                                       {
                                           _currentTaskID = System.Threading.Tasks.Task.CurrentId;
                                       }                
-                                      var _migrator = new DbMigrator(new Dramevan.Repositories.Migrations.Configuration());                
-                                      if (_migrator.GetPendingMigrations().Count() == 0)
+                                      try
                                       {
-                                          DoCleanup();
+                                          var _migrator = new DbMigrator(new Dramevan.Repositories.Migrations.Configuration());                
+                                          if (_migrator.GetPendingMigrations().Count() == 0)
+                                          {
+                                              DoCleanup();
+                                          }
                                       }
-                                      CleanupIsRunning = false;
+                                      finally
+                                      {
+                                          CleanupIsRunning = false;
+                                      }
                                       return;
                                   }, _cancellationToken.Token);        
         }
