@@ -166,6 +166,8 @@ namespace Dramevan.Web.Feed
             }
 
             _graph = null;
+            // A closed stream no longer waits for the host's shutdown.
+            System.Web.Hosting.HostingEnvironment.UnregisterObject(_hostingEnvironmentLifecycleObserver);
         }
 
         #endregion
