@@ -123,6 +123,7 @@ public class StorageTests
             };
             reader.Done += (s, p) => { foundSps = s; foundPps = p; };
             reader.Start();
+            using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { } // the reader closed the file
 
             Assert.Equal(new[] { a, b }, samples);
             Assert.Equal(sps, foundSps.Single());

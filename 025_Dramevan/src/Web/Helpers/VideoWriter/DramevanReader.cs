@@ -40,108 +40,118 @@ namespace Dramevan.Web.Helpers.VideoWriter
         public event GetVideoSecondaryHandler GetVideoSecondary;
 
         /// <summary>
-        /// Opened streams are collected but not closed here, because listeners receive the stream
-        /// with each sample.
+        /// Opened streams are collected and closed when Start ends; listeners receive the stream
+        /// with each sample and use it only then.
         /// </summary>
         public void Start()
         {
             List<FileStream> streams = new List<FileStream>();
             var sequenceParameters = new List<byte[]>();
             var pictureParameters = new List<byte[]>();
-            foreach (var path in paths)
+            try
             {
-                var fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-                streams.Add(fs);
-
-                // Raised once per file, before its index page is read, even if the file turns out
-                // to be shorter than a page.
-                StartSequence();
-                byte[] pageData = new byte[PageSize];
-
-                // First page on each stream is the index/header page.
-                if (fs.Read(pageData, 0, PageSize) == PageSize)
+                foreach (var path in paths)
                 {
-                    IndexPage indexPage = new IndexPage(pageData, 0);
+                    var fs = new FileStream(path, FileMode.Open, FileAccess.Read);
+                    streams.Add(fs);
 
-                    // The first DRAMEVAN file (guaranteed to exist) will have the header describing the stream(s)
-                    if (sequenceParameters.Count == 0)
+                    // Raised once per file, before its index page is read, even if the file turns out
+                    // to be shorter than a page.
+                    StartSequence();
+                    byte[] pageData = new byte[PageSize];
+
+                    // First page on each stream is the index/header page.
+                    if (fs.Read(pageData, 0, PageSize) == PageSize)
                     {
-                        foreach (StreamDescription sd in indexPage.StreamDescriptions)
+                        IndexPage indexPage = new IndexPage(pageData, 0);
+
+                        // The first DRAMEVAN file (guaranteed to exist) will have the header describing the stream(s)
+                        if (sequenceParameters.Count == 0)
                         {
-                            GetVideoSecondary(sd.Secondary, sd.PrivateData);
-                            if (sd.Primary == MediaTypes.guidMediaType_Video)
+                            foreach (StreamDescription sd in indexPage.StreamDescriptions)
                             {
-                                if (sd.Secondary == MediaTypes.guidMediaSubType_H264)
+                                GetVideoSecondary(sd.Secondary, sd.PrivateData);
+                                if (sd.Primary == MediaTypes.guidMediaType_Video)
                                 {
-                                    ExtractSPSPPS(sd.PrivateData, sequenceParameters, pictureParameters);
-                                    // Stops at the first H.264 or MJPEG video description, so
-                                    // GetVideoSecondary is not raised for descriptions after it.
-                                    break;
-                                }
-                                else if (sd.Secondary == MediaTypes.guidMediaSubType_VideoMJPEG)
-                                {
-                                    break;
+                                    if (sd.Secondary == MediaTypes.guidMediaSubType_H264)
+                                    {
+                                        ExtractSPSPPS(sd.PrivateData, sequenceParameters, pictureParameters);
+                                        // Stops at the first H.264 or MJPEG video description, so
+                                        // GetVideoSecondary is not raised for descriptions after it.
+                                        break;
+                                    }
+                                    else if (sd.Secondary == MediaTypes.guidMediaSubType_VideoMJPEG)
+                                    {
+                                        break;
+                                    }
                                 }
                             }
                         }
-                    }
 
-                    // Carries the byte count of a sample torn across a page end into the next
-                    // page, so offsets point at the original file position.
-                    long shiftNeeded = 0;
-                    long offset = 0;
-                    SegmentDataBuffer buffer = new SegmentDataBuffer();
+                        // Carries the byte count of a sample torn across a page end into the next
+                        // page, so offsets point at the original file position.
+                        long shiftNeeded = 0;
+                        long offset = 0;
+                        SegmentDataBuffer buffer = new SegmentDataBuffer();
 
-                    while (fs.Read(pageData, 0, PageSize) > 0)
-                    {
-                        // Offset of the page just read; the index page occupies the first PageSize
-                        // bytes, so the first data page starts at 524288.
-                        offset += PageSize;
-                        // A page holds consecutive segments, each advanced by its Size.
-                        for (int index = 0; index < pageData.Length; )
+                        while (fs.Read(pageData, 0, PageSize) > 0)
                         {
-                            Segment seg = new Segment(pageData, index);
-                            long firstSampleOffset = offset + index + Segment.Length;
-
-                            if (!seg.IsValid)
+                            // Offset of the page just read; the index page occupies the first PageSize
+                            // bytes, so the first data page starts at 524288.
+                            offset += PageSize;
+                            // A page holds consecutive segments, each advanced by its Size.
+                            for (int index = 0; index < pageData.Length; )
                             {
-                                // A zero-size invalid segment marks the unused tail of the page; a
-                                // non-zero one is skipped by its size.
-                                if (seg.Size == 0)
+                                Segment seg = new Segment(pageData, index);
+                                long firstSampleOffset = offset + index + Segment.Length;
+
+                                if (!seg.IsValid)
                                 {
-                                    break;
+                                    // A zero-size invalid segment marks the unused tail of the page; a
+                                    // non-zero one is skipped by its size.
+                                    if (seg.Size == 0)
+                                    {
+                                        break;
+                                    }
+                                    else
+                                    {
+                                        index += seg.Size;
+                                        continue;
+                                    }
                                 }
-                                else
+
+                                // Sequence 0 with nothing pending starts a fresh run of samples.
+                                if (buffer.IsEmpty && seg.Sequence == 0)
                                 {
-                                    index += seg.Size;
-                                    continue;
+                                    // seg.DataSize is the real data size
+                                    byte[] buf = new byte[seg.DataSize];
+                                    Buffer.BlockCopy(pageData, index + Segment.Length, buf, 0, seg.DataSize);
+
+                                    shiftNeeded = TraverseSegment(buf, buffer, fs, firstSampleOffset, false, shiftNeeded);
                                 }
-                            }
 
-                            // Sequence 0 with nothing pending starts a fresh run of samples.
-                            if (buffer.IsEmpty && seg.Sequence == 0)
-                            {
-                                // seg.DataSize is the real data size
-                                byte[] buf = new byte[seg.DataSize];
-                                Buffer.BlockCopy(pageData, index + Segment.Length, buf, 0, seg.DataSize);
-
-                                shiftNeeded = TraverseSegment(buf, buffer, fs, firstSampleOffset, false, shiftNeeded);
+                                // A continuation segment completes a sample started on an earlier page
+                                // by joining it with the buffered part.
+                                if (seg.IsSequence && buffer.HasData)
+                                {
+                                    var segmentData = buffer.CreateSegmentData(pageData, index + Segment.Length, seg.DataSize, firstSampleOffset);
+                                    shiftNeeded = TraverseSegment(segmentData, buffer, fs, firstSampleOffset, true, shiftNeeded);
+                                }
+                                index += seg.Size;
                             }
-
-                            // A continuation segment completes a sample started on an earlier page
-                            // by joining it with the buffered part.
-                            if (seg.IsSequence && buffer.HasData)
-                            {
-                                var segmentData = buffer.CreateSegmentData(pageData, index + Segment.Length, seg.DataSize, firstSampleOffset);
-                                shiftNeeded = TraverseSegment(segmentData, buffer, fs, firstSampleOffset, true, shiftNeeded);
-                            }
-                            index += seg.Size;
                         }
                     }
                 }
-            }
 
-            Done(sequenceParameters, pictureParameters);
+                Done(sequenceParameters, pictureParameters);
+            }
+            finally
+            {
+                // The listeners use each stream only while its samples are delivered, so all
+                // are closed here.
+                foreach (var stream in streams)
+                    stream.Dispose();
+            }
         }
 
         /// <summary>

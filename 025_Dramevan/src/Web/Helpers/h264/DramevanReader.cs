@@ -48,63 +48,73 @@ namespace Dramevan.Web.Helpers.h264
             var sequenceParameters = new List<byte[]>();
             var pictureParameters = new List<byte[]>();
 
-            foreach (var path in paths)
+            try
             {
-                var fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-                fileStreams.Add(fs);
-                StartSequence();
-
-                var buffer = new byte[PageSize];
-                if (fs.Read(buffer, 0, PageSize) != PageSize)
-                    continue;
-
-                var indexPage = new IndexPage(buffer, 0);
-                if (sequenceParameters.Count == 0)
+                foreach (var path in paths)
                 {
-                    foreach (var desc in indexPage.StreamDescriptions)
-                    {
-                        if (desc.Primary != MediaTypes.guidMediaType_Video)
-                            continue;
+                    var fs = new FileStream(path, FileMode.Open, FileAccess.Read);
+                    fileStreams.Add(fs);
+                    StartSequence();
 
-                        // Found video stream description
-                        ExtractSPSPPS(desc.PrivateData, sequenceParameters, pictureParameters);
-                        break;
-                    }
-                }
+                    var buffer = new byte[PageSize];
+                    if (fs.Read(buffer, 0, PageSize) != PageSize)
+                        continue;
 
-                var fileOffset = 0L;
-                var shiftNeeded = 0L;
-                var segmentDataBuffer = new SegmentDataBuffer();
-                while (fs.Read(buffer, 0, PageSize) > 0)
-                {
-                    fileOffset += PageSize;
-                    for (int index = 0; index < buffer.Length; )
+                    var indexPage = new IndexPage(buffer, 0);
+                    if (sequenceParameters.Count == 0)
                     {
-                        var segment = new Segment(buffer, index);
-                        var firstSampleOffset = fileOffset + index + Segment.Length;
-                        if (segment.IsValid == false)
+                        foreach (var desc in indexPage.StreamDescriptions)
                         {
-                            // Invalid segment
+                            if (desc.Primary != MediaTypes.guidMediaType_Video)
+                                continue;
+
+                            // Found video stream description
+                            ExtractSPSPPS(desc.PrivateData, sequenceParameters, pictureParameters);
                             break;
                         }
-                        if (segmentDataBuffer.IsEmpty && segment.Sequence == 0)
-                        {
-                            // Extract video data
-                            var videodata = new byte[segment.DataSize];
-                            Buffer.BlockCopy(buffer, index + Segment.Length, videodata, 0, segment.DataSize);
-                            shiftNeeded = TraverseSegment(videodata, segmentDataBuffer, fs, firstSampleOffset, false, shiftNeeded);
-                        }
+                    }
 
-                        if (segment.IsSequence && segmentDataBuffer.HasData)
+                    var fileOffset = 0L;
+                    var shiftNeeded = 0L;
+                    var segmentDataBuffer = new SegmentDataBuffer();
+                    while (fs.Read(buffer, 0, PageSize) > 0)
+                    {
+                        fileOffset += PageSize;
+                        for (int index = 0; index < buffer.Length; )
                         {
-                            var videodata = segmentDataBuffer.CreateSegmentData(buffer, index + Segment.Length, segment.DataSize, firstSampleOffset);
-                            shiftNeeded = TraverseSegment(videodata, segmentDataBuffer, fs, firstSampleOffset, true, shiftNeeded);
+                            var segment = new Segment(buffer, index);
+                            var firstSampleOffset = fileOffset + index + Segment.Length;
+                            if (segment.IsValid == false)
+                            {
+                                // Invalid segment
+                                break;
+                            }
+                            if (segmentDataBuffer.IsEmpty && segment.Sequence == 0)
+                            {
+                                // Extract video data
+                                var videodata = new byte[segment.DataSize];
+                                Buffer.BlockCopy(buffer, index + Segment.Length, videodata, 0, segment.DataSize);
+                                shiftNeeded = TraverseSegment(videodata, segmentDataBuffer, fs, firstSampleOffset, false, shiftNeeded);
+                            }
+
+                            if (segment.IsSequence && segmentDataBuffer.HasData)
+                            {
+                                var videodata = segmentDataBuffer.CreateSegmentData(buffer, index + Segment.Length, segment.DataSize, firstSampleOffset);
+                                shiftNeeded = TraverseSegment(videodata, segmentDataBuffer, fs, firstSampleOffset, true, shiftNeeded);
+                            }
+                            index += segment.Size;
                         }
-                        index += segment.Size;
                     }
                 }
+                Done(sequenceParameters, pictureParameters);
             }
-            Done(sequenceParameters, pictureParameters);
+            finally
+            {
+                // The listeners use each stream only while its samples are delivered, so all
+                // are closed here.
+                foreach (var stream in fileStreams)
+                    stream.Dispose();
+            }
         }
 
         /// <summary>
