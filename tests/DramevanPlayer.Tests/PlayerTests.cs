@@ -112,6 +112,72 @@ public class PlayerTests
         Assert.Equal(650, result.VentilationActualVolRange.High);
     }
 
+    [Fact]
+    public void TheTimeThatReallyElapsedInAFastForwardStaysInLaterTimestamps()
+    {
+        var log = new Log { LogElements = new LogElementsType() };
+        log.LogElements.LogElementCol.Add(new LogElementType { When_msec = 1000, LogItem = new AnyLogItemType { FastForwardStart = new FastForwardStartType { Seconds = 30 } } });
+        log.LogElements.LogElementCol.Add(new LogElementType { When_msec = 31000, LogItem = new AnyLogItemType { FastForwardStop = new FastForwardStopType { ReallyElapsed_msec = 2000 } } });
+        log.LogElements.LogElementCol.Add(new LogElementType { When_msec = 32000, LogItem = new AnyLogItemType() });
+
+        DramevanPlayer.Helpers.LogHelper.UpdateMissingTimestamps(log, new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc));
+
+        var items = log.LogElements.LogElementCol;
+        Assert.Equal(items[0].Timestamp, items[1].Timestamp);
+        // the 30 s skip took 2 s, and the next element came 1 s after the stop
+        Assert.Equal(3000 * TimeSpan.TicksPerMillisecond, items[2].Timestamp - items[0].Timestamp);
+    }
+
+    [Fact]
+    public void TheTimelineTakesTheBreathingRangeOfThePreferredSeriesAndReadsACommentWithoutText()
+    {
+        var vitals = new VitalSigns();
+        vitals.VitalSignCol.Add(Series("Patient.awRR_BreathsPerMinute", 12, 60));
+        vitals.VitalSignCol.Add(Series("Patient.RR_BreathsPerMinute", 20, 22));
+        var log = new Log { LogElements = new LogElementsType() };
+        log.LogElements.LogElementCol.Add(new LogElementType { When_msec = 2000, LogItem = new AnyLogItemType { Comment = new CommentType() } });
+        var events = new Caliburn.Micro.EventAggregator();
+        var tracer = new DramevanPlayer.Helpers.DiagnosticsTracer();
+        var timeline = new TimeLineViewModel(events, new VideoSyncManager(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1), false, tracer, events), tracer)
+        {
+            VitalSigns = vitals, TimeLineMaximum = 1000, LogFile = log
+        };
+
+        timeline.UpdateEventMarkersAndVitals();
+
+        Assert.Equal(new[] { 12, 60 }, new[] { timeline.MinRespiratoryRateRange, timeline.MaxRespiratoryRateRange });
+        Assert.NotNull(timeline.EventMarkers);
+    }
+
+    [Fact]
+    public void ANumberEventIsKeptInTheLogAsTheSameTextOnEveryMachine()
+    {
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            var logItem = new AnyLogItemType { event_ = new EventType() };
+            logItem.event_.EventValueCol.Add("1.5");
+            var number = new DramevanPlayer.ViewModels.Events.DoubleEventViewModel(
+                new Zalrevel.ScenarioFileLib.AnyViewItemType { DoubleEvent = new Zalrevel.ScenarioFileLib.DoubleEventType { Id = "Zalrevel.Event.Temperature" } }, logItem, () => { });
+
+            Assert.Equal(1.5, number.DoubleValue);
+            number.DoubleValue = 2.25;
+            Assert.Equal("2.25", logItem.event_.EventValueCol[0]);
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+    }
+
+    private static VitalSignType Series(string id, params double[] values)
+    {
+        var series = new VitalSignType { Id = id };
+        for (var i = 0; i < values.Length; i++) series.VTCol.Add(new VTType { T = i * 10, V = values[i] });
+        return series;
+    }
+
     private static Evt Event(Enumerations.TYPEEvent type, long msecs, params Param[] parameters)
     {
         var evt = new Evt { Type = type, Msecs = msecs };

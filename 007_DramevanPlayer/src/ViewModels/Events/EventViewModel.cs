@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
+using System.Globalization;
 using System.Linq;
 using Dramevan.Shared;
 using Dramevan.Storage;
@@ -233,10 +234,10 @@ namespace DramevanPlayer.ViewModels.Events
             get
             {
                 // A missing list entry or a null slot reads as 0. Parsing and writing both use the
-                // current culture, so the stored text follows the user's locale.
+                // invariant culture, so a log reads the same on every machine.
                 return (LogItem.event_.EventValueCol.Count > 0)  ? 
                             LogItem.event_.EventValueCol[0] != null 
-                                    ? double.Parse(LogItem.event_.EventValueCol[0]) 
+                                    ? double.Parse(LogItem.event_.EventValueCol[0], CultureInfo.InvariantCulture) 
                                     : 0 
                             : 0;
             }
@@ -244,10 +245,10 @@ namespace DramevanPlayer.ViewModels.Events
             {
                 if (LogItem.event_.EventValueCol.Count < 1)
                 {
-                    LogItem.event_.EventValueCol.Add(value.ToString());
+                    LogItem.event_.EventValueCol.Add(value.ToString(CultureInfo.InvariantCulture));
                     return;
                 }
-                LogItem.event_.EventValueCol[0] = value.ToString();
+                LogItem.event_.EventValueCol[0] = value.ToString(CultureInfo.InvariantCulture);
             }
         }
 
