@@ -82,7 +82,6 @@ namespace Dramevan.Web.Helpers.h264
         private static void Read(string[] paths, FileStream file, Track track, Action<List<byte[]>, List<byte[]>> done)
         {
             if (paths.Length == 0) return;
-            var opened = new HashSet<FileStream>();
             var reader = new Reader(paths);
             reader.StartSequence += () => { };
             reader.GetVideoSecondary += (secondary, privateData) =>
@@ -93,7 +92,6 @@ namespace Dramevan.Web.Helpers.h264
             reader.Done += (sps, pps) => { if (done != null) done(sps, pps); };
             reader.DeliverSample += (sample, fs, offsets, sizes) =>
             {
-                opened.Add(fs);
                 var data = new byte[sizes.Sum()];
                 for (int i = 0, at = 0; i < offsets.Count; at += sizes[i], i++)
                 {
@@ -119,8 +117,7 @@ namespace Dramevan.Web.Helpers.h264
                     track.Duration += (uint)data.Length / track.SampleSize;
                 }
             };
-            try { reader.Start(); }
-            finally { foreach (var fs in opened) fs.Dispose(); }
+            reader.Start();
         }
 
         /// <summary>Annex B (start codes) to 4-byte lengths; a sample already in lengths is kept as it is.</summary>
