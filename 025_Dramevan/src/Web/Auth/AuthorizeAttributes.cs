@@ -22,6 +22,17 @@ namespace Dramevan.Web.Auth
                 return false;
             return !string.IsNullOrEmpty(Roles) || System.Web.Security.Roles.GetRolesForUser(httpContext.User.Identity.Name).Any();
         }
+
+        /// <summary>
+        /// Who may change users and drive the recorder: on the recorder a request from this machine,
+        /// else a logged-on administrator.
+        /// </summary>
+        public static bool CanAdminister(HttpContextBase httpContext)
+        {
+            if (SiteConfiguration.IsSimViewer)
+                return httpContext.Request.IsLocal;
+            return httpContext.User.Identity.IsAuthenticated && System.Web.Security.Roles.IsUserInRole("Administrator");
+        }
     }
 
     /// <summary>

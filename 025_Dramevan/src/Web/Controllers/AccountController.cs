@@ -142,7 +142,7 @@ namespace Dramevan.Web.Controllers
         public ActionResult CreateUser(string loginAfterCreation, CreateUserModel createUserModel)
         {
             // Anyone may make the first user; after that only an administrator makes users.
-            if (Membership.GetAllUsers().Count > 0 && !CanAdminister())
+            if (Membership.GetAllUsers().Count > 0 && !DramevanAuthorizeAttribute.CanAdminister(HttpContext))
             {
                 return Redirect("~/");
             }
@@ -219,7 +219,7 @@ namespace Dramevan.Web.Controllers
         [HttpPost]
         public ActionResult Edit(EditUserModel editUserModel)
         {            
-            if (!CanAdminister())
+            if (!DramevanAuthorizeAttribute.CanAdminister(HttpContext))
             {
                 return Redirect("~/");
             }
@@ -332,7 +332,7 @@ namespace Dramevan.Web.Controllers
         [HttpPost]
         public JsonResult DeleteUser(string username)
         {
-            if (!CanAdminister())
+            if (!DramevanAuthorizeAttribute.CanAdminister(HttpContext))
             {
                 return Json(new { success = false });
             }
@@ -358,19 +358,6 @@ namespace Dramevan.Web.Controllers
         // **************************************
         // Private actions.
         // **************************************
-        /// <summary>
-        /// The users page's own check: on the recorder a request from this machine, else a
-        /// logged-on administrator.
-        /// </summary>
-        private bool CanAdminister()
-        {
-            if (SiteConfiguration.IsSimViewer)
-            {
-                return Request.IsLocal;
-            }
-            return User.Identity.IsAuthenticated && Roles.IsUserInRole("Administrator");
-        }
-
         private ActionResult UpdateUser(MembershipUser user, EditUserModel editUserModel)
         {
             string[] usersInRole = Roles.GetUsersInRole("Administrator");

@@ -61,7 +61,7 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult ReCreateFailedDevices()
         {
-            if (!CanAdminister())
+            if (!DramevanAuthorizeAttribute.CanAdminister(HttpContext))
                 return Redirect("~/");
             _simulationManager.LoadGraphs(true, false);
             return RedirectToAction("Index");
@@ -69,7 +69,7 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult DeActivatedAllDevices()
         {
-            if (!CanAdminister())
+            if (!DramevanAuthorizeAttribute.CanAdminister(HttpContext))
                 return Redirect("~/");
             _unitOfWork.Device.GetAll().ToList().ForEach(device =>
                 {
@@ -83,7 +83,7 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult StopSession()
         {
-            if (!CanAdminister())
+            if (!DramevanAuthorizeAttribute.CanAdminister(HttpContext))
                 return Redirect("~/");
             _simulationManager.SessionClose(_simulationManager.GetSimulationId(), false, false, false);
             return RedirectToAction("Index");
@@ -91,7 +91,7 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult StartRecording()
         {
-            if (!CanAdminister())
+            if (!DramevanAuthorizeAttribute.CanAdminister(HttpContext))
                 return Redirect("~/");
             _simulationManager.StartRecording(_simulationManager.GetSimulationId());
             return RedirectToAction("Index");
@@ -99,7 +99,7 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult StopRecording()
         {
-            if (!CanAdminister())
+            if (!DramevanAuthorizeAttribute.CanAdminister(HttpContext))
                 return Redirect("~/");
             _simulationManager.StopRecording(_simulationManager.GetSimulationId(), false);
             return RedirectToAction("Index");
@@ -112,7 +112,7 @@ namespace Dramevan.Web.Controllers
 
         public ActionResult StopAppPool()
         {
-            if (!CanAdminister())
+            if (!DramevanAuthorizeAttribute.CanAdminister(HttpContext))
                 return Redirect("~/");
             string appPoolID = Request.ServerVariables["APP_POOL_ID"];
             string domainName = Environment.MachineName;
@@ -129,17 +129,6 @@ namespace Dramevan.Web.Controllers
                 Response.Write(ex.ToString());
             }
             return RedirectToAction("Index");
-        }
-
-        /// <summary>
-        /// The site's check for these actions: on the recorder a request from this machine, else a
-        /// logged-on administrator.
-        /// </summary>
-        private bool CanAdminister()
-        {
-            if (SiteConfiguration.IsSimViewer)
-                return Request.IsLocal;
-            return User.Identity.IsAuthenticated && Roles.IsUserInRole("Administrator");
         }
     }
 }
