@@ -56,6 +56,21 @@ public partial class HostTests
     }
 
     [Fact]
+    public void ASessionWhoseRecordingHasNoEndAndNoFileIsRecoveredWhenTheViewerAsks()
+    {
+        var id = RecorderSession("");
+        Send("POST", "Device/Create", "DeviceType=analogcamera&ChannelPlusOne=1").Dispose();
+        var record = "DramevanWebservice/session_record?id=" + id + "&command=";
+        Text("POST", record + "start&lic=2");
+        // The recording has no end yet, and its file is gone.
+        foreach (var file in Directory.GetFiles(Path.Combine(_site, "App_Data", id.ToString(), "Recordings"))) File.Delete(file);
+        // The viewer asks before the session has its activity file: recovery writes it, naming the recording.
+        Assert.Contains("SimulationActivity.xml", Text("GET", "DebriefViewerService/getsimulationactivitycatalog?simulationactivityid=" + id));
+        Assert.Contains("<File Id=", Text("GET", "DebriefViewerService/getsimulationactivityfile?simulationactivityid=" + id + "&orgpath=SimulationActivity.xml"));
+        Text("POST", record + "stop&lic=2");
+    }
+
+    [Fact]
     public void TheLiveFeedOfADevicesGraphSendsItsFramesUntilItIsStopped()
     {
         NewSession();

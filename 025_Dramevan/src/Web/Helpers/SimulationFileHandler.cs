@@ -477,8 +477,8 @@ namespace Dramevan.Web.Helpers
             // Create EventLog.xml based on comments in the database
             AddCommentsAndUpdateTimestampsEventLog(unitOfWork, simulation.Id);
 
-            // Add snapshot
-            AddSnapshot(unitOfWork, simulation.Id, "Snapshot.jpeg", true);
+            // Add snapshot; the key-frame library (dramevanKeyFrames.dll) is Windows-only: without it the session is recovered with no snapshot
+            try { AddSnapshot(unitOfWork, simulation.Id, "Snapshot.jpeg", true); } catch (DllNotFoundException ex) { LoggerManager.LogException(ex); }
 
             return true;
         }
@@ -883,7 +883,7 @@ namespace Dramevan.Web.Helpers
                                                                                              new XElement("File",
                                                                                                           new XAttribute("Id", recording.Id),
                                                                                                           new XAttribute("Start", recording.StartTime.ToFileTimeUtc()),
-                                                                                                          new XAttribute("End", recording.EndTime.Value.ToFileTimeUtc())))));
+                                                                                                          new XAttribute("End", (recording.EndTime ?? recording.StartTime).ToFileTimeUtc())))));
                     }
                     else
                     {
@@ -891,7 +891,7 @@ namespace Dramevan.Web.Helpers
                         fileElement.Add(new XElement("File",
                                                      new XAttribute("Id", recording.Id),
                                                      new XAttribute("Start", recording.StartTime.ToFileTimeUtc()),
-                                                     new XAttribute("End", recording.EndTime.Value.ToFileTimeUtc())));
+                                                     new XAttribute("End", (recording.EndTime ?? recording.StartTime).ToFileTimeUtc())));
                     }
                 }
                 if (simulation.Recordings.Count > 0)
