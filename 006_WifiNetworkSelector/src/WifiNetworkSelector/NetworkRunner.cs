@@ -915,8 +915,15 @@ namespace WifiNetworkSelector
                 {
                     startInfo.Verb = "runas";
                 }
-                //We are done start and exit
-                Process.Start(startInfo);
+                try
+                {
+                    //We are done start and exit
+                    Process.Start(startInfo);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    //The user cancelled the UAC prompt: the host is left running
+                }
             }
 
             // Starts a new monitor without the host; skipped if the /stophost runner is still
