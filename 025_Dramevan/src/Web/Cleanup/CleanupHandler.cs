@@ -152,7 +152,7 @@ namespace Dramevan.Web.Cleanup
                     }
                 }
             }
-            catch (UnauthorizedAccessException ex)
+            catch (Exception ex)
             {
                 CSharp.Library.Log.Logger.Instance.LogException(ex);
                 Helpers.LoggerManager.LogException(ex);
