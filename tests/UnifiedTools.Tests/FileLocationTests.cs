@@ -26,6 +26,16 @@ public class FileLocationTests
         Assert.Equal(".scx", FileLocationFilter.GetDefaultSuffix(FileLocationEnum.ScenarioFiles, true));
         Assert.Equal("", FileLocationFilter.GetDefaultSuffix(FileLocationEnum.WindowLayout, true));
     }
+
+    [Fact]
+    public void SettingsThatCannotBeWrittenAreReportedToTheCaller()
+    {
+        var locations = new FileLocationManager();
+        // A folder stands where the settings file would be written.
+        locations.CreateSettingsLocation(Path.GetTempPath());
+        try { Assert.ThrowsAny<Exception>(() => locations.Save()); }
+        finally { locations.CreateSettingsLocation(locations.DefaultSettingsLocation); }
+    }
 }
 
 public class LogFilterTests

@@ -447,8 +447,8 @@ namespace UnifiedTools
         }
 
         /// <summary>
-        /// The settings file is written before directories are created. A failure in either skips
-        /// the rest of the try block, but links are still attempted.
+        /// The settings file is written before directories are created. A failure in either is
+        /// passed on to the caller, and links are then not attempted.
         /// </summary>
         public void Save()
         {
@@ -464,6 +464,7 @@ namespace UnifiedTools
             }
             catch (Exception)
             {
+                throw;
             }
 
             CreateLinks();
