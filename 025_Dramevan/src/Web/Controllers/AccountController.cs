@@ -306,7 +306,11 @@ namespace Dramevan.Web.Controllers
                 }
 
 
-                user.ChangePassword(user.ResetPassword(), newpassword);
+                if (!user.ChangePassword(user.ResetPassword(), newpassword))
+                {
+                    ModelState.AddModelError("", AppResources.Account_PasswordNotChanged);
+                    return PartialView();
+                }
 
 
 
