@@ -477,8 +477,8 @@ namespace Dramevan.Web.Helpers
             // Create EventLog.xml based on comments in the database
             AddCommentsAndUpdateTimestampsEventLog(unitOfWork, simulation.Id);
 
-            // Add snapshot; the key-frame library (dramevanKeyFrames.dll) is Windows-only: without it the session is recovered with no snapshot
-            try { AddSnapshot(unitOfWork, simulation.Id, "Snapshot.jpeg", true); } catch (DllNotFoundException ex) { LoggerManager.LogException(ex); }
+            // Add snapshot
+            AddSnapshot(unitOfWork, simulation.Id, "Snapshot.jpeg", true);
 
             return true;
         }
@@ -1000,6 +1000,11 @@ namespace Dramevan.Web.Helpers
                         unitOfWork.Save();
                     }
                     Logger.Instance.LogTrace(LogFilter.Debug, "AddSnapshot done");
+                }
+                catch (DllNotFoundException e)
+                {
+                    // The key-frame library (dramevanKeyFrames.dll) is Windows-only: without it the session has no snapshot
+                    LoggerManager.LogException(e);
                 }
                 catch (Exception e)
                 {

@@ -736,8 +736,8 @@ namespace Dramevan.Web.Helpers
 
                     if (!SiteConfiguration.IsSimViewer)
                     {
-                        //always except simviewer; the key-frame library (dramevanKeyFrames.dll) is Windows-only: without it the session closes with no snapshot
-                        try { fileHandler.AddSnapshot(_unitOfWork, simulationId, "Snapshot.jpeg", false); } catch (DllNotFoundException ex) { LoggerManager.LogException(ex); }
+                        //always except simviewer
+                        fileHandler.AddSnapshot(_unitOfWork, simulationId, "Snapshot.jpeg", false);
                     }
 
                     SessionInfo = null;
